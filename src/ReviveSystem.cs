@@ -1,0 +1,56 @@
+using UnityEngine;
+
+public class ReviveSystem : BaseSystem {
+
+    private BattleData battleData;
+
+    public override RSG.IPromise DoInit() {
+        battleData = ((BattleData) stageData);
+        battleData.regist("show-revive", showRevive);
+        battleData.regist("show-boss-revive", showBossRevive);
+
+        return base.DoInit();
+    }
+
+    /// <summary>
+    /// obj comes straight from the show-revive event and is passed to SetKillTip, so its first
+    /// entry must be the killer name or null.
+    /// </summary>
+    private void showRevive(object[] obj) {
+        var resources = app.assetSystem.LoadGameObject("Battle/UI/Revive/Revive");
+        resources = GameObject.Instantiate(resources);
+
+        ReviveMediator reviveMediator = resources.GetComponent<ReviveMediator>();
+
+        // The kill tip is set before the mediator is added, so the name is in place before the
+        // popup starts.
+        reviveMediator.SetKillTip(obj);
+
+        app.layerSystem.addToUILayer(resources.GetComponent<RectTransform>());
+        AddMediator(reviveMediator);
+    }
+
+    private void showBossRevive(object[] obj) {
+        var resources = app.assetSystem.LoadGameObject("Battle/UI/Revive/BossRevive");
+        resources = GameObject.Instantiate(resources);
+
+        app.layerSystem.addToUILayer(resources.GetComponent<RectTransform>());
+        AddMediator(resources.GetComponent<BossReviveMediator>());
+    }
+
+    public override RSG.IPromise DoStart() {
+        return base.DoStart();
+    }
+
+    /// <summary>
+    /// Unregistering both events stops later events from creating popups after the system has
+    /// stopped.
+    /// </summary>
+    public override RSG.IPromise DoStop() {
+
+        battleData.unregist("show-revive", showRevive);
+        battleData.unregist("show-boss-revive", showBossRevive);
+
+        return base.DoStop();
+    }
+}

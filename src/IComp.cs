@@ -1,0 +1,6 @@
+/// <summary>
+/// A component of a BaseEntity, found again by its type through GetComponent.
+/// </summary>
+public interface IComp
+{
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// A config row drawn by its weight.
+/// </summary>
+public interface IWeight
+{
+    int Weight { get; }
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Rewarded video scenes of the rewards.
+/// </summary>
+public enum AdVideoType
+{
+    NewbieEquipReward = 6,
+}

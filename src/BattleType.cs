@@ -1,0 +1,10 @@
+/// <summary>
+/// The kinds of battle.
+/// </summary>
+public enum BattleType
+{
+    Normal,
+    Boss,
+    Single,
+    PvP,
+}

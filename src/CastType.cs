@@ -1,0 +1,8 @@
+/// <summary>
+/// PASSIVE skills are attributes, applied once and never cast.
+/// </summary>
+public enum CastType
+{
+    ACTIVE,
+    PASSIVE,
+}

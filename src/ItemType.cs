@@ -1,0 +1,15 @@
+/// <summary>
+/// What an item is: a currency, an equipment piece, a box of the merge board, a chest, ...
+/// </summary>
+public enum ItemType
+{
+    Coin,
+    Diamond,
+    Equip,
+    Weapon_Box,
+    Solid_Box,
+    Merge_Lock,
+    Chest,
+    Fragment,
+    Boss_Ticket,
+}

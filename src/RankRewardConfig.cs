@@ -1,0 +1,13 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// The reward of a rank of a career's list.
+/// </summary>
+public class RankRewardConfig
+{
+    public int ID;
+    public CareerType Career;
+    public int Rank;
+    public List<int> Rewards = new List<int>();
+    public List<int> Nums = new List<int>();
+}

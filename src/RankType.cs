@@ -1,0 +1,7 @@
+/// <summary>
+/// What the rank list is ordered by.
+/// </summary>
+public enum RankType
+{
+    Kill,
+}

@@ -13,5 +13,6 @@ public class BaseApp : MonoBehaviour
     public TipsSystem tipsSystem;
     public TransitionSystem transitionSystem;
     public AudioSystem audioSystem;
+    public PlatformSystem platformSystem;
     public Android_Call Android_Call;
 }

@@ -22,6 +22,7 @@ public class BaseMediator : MonoBehaviour
 
     public virtual IPromise DoInit()
     {
+        AppData.languageData.regist(LanguageData.LANGUAGE_CHANGE, OnLanguageChange);
         return Promise.Resolved();
     }
 
@@ -32,6 +33,18 @@ public class BaseMediator : MonoBehaviour
 
     public virtual IPromise DoStop()
     {
+        AppData.languageData.unregist(LanguageData.LANGUAGE_CHANGE, OnLanguageChange);
         return Promise.Resolved();
+    }
+
+    /// <summary>
+    /// Shows the texts of the view in the new language.
+    /// </summary>
+    public virtual void OnLanguageChange(params object[] obj)
+    {
+        foreach (var text in GetComponentsInChildren<LanguageText>(true))
+        {
+            text.OnChangeLanguage();
+        }
     }
 }

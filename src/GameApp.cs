@@ -15,6 +15,9 @@ public class GameApp : BaseApp
     [SerializeField] private GameObject transition;
 
     public CpsSystem cpsSystem;
+    public AdSystem adSystem;
+    public ConfigData configData;
+    public AppData appData;
 
     public BaseStage Stage { get; private set; }
 
@@ -31,6 +34,22 @@ public class GameApp : BaseApp
         touchSystem = new TouchSystem(this);
         Android_Call = new Android_Call();
         cpsSystem = new CpsSystem();
+        platformSystem = new PlatformSystem(this);
+        adSystem = new AdSystem(this);
+        configData = new ConfigData(assetSystem);
+        AppData.languageData = new LanguageData(configData.languageConfigs);
+        appData = new AppData();
+        new GetAppDataCmd(this).Send();
+        updateSystem.regist(new StatisticsSystem(this, cpsSystem, appData.userInfo));
+    }
+
+    /// <summary>
+    /// Records when the game was left, for the offline earnings of the next start.
+    /// </summary>
+    private void OnApplicationQuit()
+    {
+        appData.userInfo.lastOfflineTime = System.DateTime.Now.Ticks;
+        new SaveUserInfoCmd(this).Send();
     }
 
     private void Update()

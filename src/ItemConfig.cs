@@ -15,6 +15,8 @@ public class ItemConfig
     public int Quality;
     public int Price;
     public long Gold;
+    // Coins a weapon on the merge board earns every MergeData.INCOME_TIME seconds.
+    public long Income;
     public int Diamond;
     public int Res;
     public List<int> Param = new List<int>();

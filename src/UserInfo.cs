@@ -1,6 +1,7 @@
 using System.Numerics;
 using System;
 using UnityEngine;
+using Vector3 = UnityEngine.Vector3;
 
 /// <summary>
 /// Player profile. Most setters raise their event only on a real change.

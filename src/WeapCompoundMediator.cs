@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Numerics;
-using AppLog;
+using static AppLog;
 using DragonBones;
 using Newtonsoft.Json;
 using PureMVC.Utils;

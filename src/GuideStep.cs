@@ -1,0 +1,7 @@
+/// <summary>
+/// Named steps of the guide.
+/// </summary>
+public enum GuideStep
+{
+    BuyAD = 12,
+}

@@ -109,6 +109,7 @@ public class GetAppDataCmd : MsgCmd
         {
             var role = new RoleInfo();
             role.roleId = config.ID;
+            role.config = config;
             for (int pos = 0; pos < 6; pos++)
             {
                 role.equipInfos.Add(new EquipInfo { pos = pos });

@@ -1,8 +1,10 @@
 /// <summary>
-/// normal skills go through a pre-cast; moment skills are instant.
+/// normal skills are attacks that combo; moment skills are instant; the others, a hero's career
+/// skills, cut a normal skill short.
 /// </summary>
 public enum SkillType
 {
     normal,
     moment,
+    skill,
 }

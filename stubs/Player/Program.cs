@@ -1,5 +1,6 @@
 // Stand-in for Unity's player, the host's part: boots the engine stand-in with the boot scene's
-// GameApp, runs a second of frames, then runs one typed command a line, each followed by a frame.
+// GameApp, runs a second of frames, then runs one typed command a line, each followed by a frame,
+// and tells the game it quits at quit or at the end of its input.
 using System;
 using UnityEngine;
 
@@ -27,7 +28,7 @@ public static class Program
                     case "key": Host.Key((KeyCode)Enum.Parse(typeof(KeyCode), parts[1], true)); break;
                     case "wait": Host.Run(float.Parse(parts[1], System.Globalization.CultureInfo.InvariantCulture)); break;
                     case "screen": Console.Write(Host.Screen()); break;
-                    case "quit": return;
+                    case "quit": Host.Quit(); return;
                     default: Console.WriteLine("unknown command: " + parts[0]); break;
                 }
             }
@@ -37,5 +38,6 @@ public static class Program
             }
             Host.Frame(1f / 30);
         }
+        Host.Quit();
     }
 }

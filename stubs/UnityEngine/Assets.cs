@@ -109,7 +109,7 @@ namespace UnityEngine
 
         public void Stop() { isPlaying = false; }
 
-        public void PlayOneShot(AudioClip clip) { }
+        public void PlayOneShot(AudioClip clip) { isPlaying = clip != null; }
     }
 
     public class Camera : Behaviour { }

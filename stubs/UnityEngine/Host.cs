@@ -94,6 +94,15 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>Unity's quit: every behaviour is told before the player exits.</summary>
+        public static void Quit()
+        {
+            foreach (MonoBehaviour b in behaviours.ToList())
+            {
+                Send(b, "OnApplicationQuit");
+            }
+        }
+
         public static void Tap(string path)
         {
             GameObject target = FindPath(path);
@@ -513,7 +522,7 @@ namespace UnityEngine
                 foreach (FieldInfo field in t.GetFields(Any | BindingFlags.DeclaredOnly))
                 {
                     bool serialized = (field.IsPublic || field.IsDefined(typeof(SerializeField)))
-                        && !field.IsInitOnly && !field.IsNotSerialized;
+                        && !field.IsInitOnly && !field.IsDefined(typeof(NonSerializedAttribute));
                     if (!serialized)
                     {
                         continue;

@@ -16,9 +16,19 @@ public abstract class GameTest : IDisposable
         Host.Reset();
     }
 
+    /// <summary>Starts the game as the player does, and runs its first frame.</summary>
+    protected GameApp Boot()
+    {
+        GameApp app = Host.Boot<GameApp>("GameApp");
+        Host.Frame(1f / 30);
+        Assert.Empty(Host.Errors);
+        return app;
+    }
+
     /// <summary>Quits and starts again on the same data folder: what was saved is read back.</summary>
     protected void Restart()
     {
+        Host.Quit();
         Host.Reset();
     }
 

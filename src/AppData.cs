@@ -24,6 +24,7 @@ public class AppData
     public LevelRewardData levelRewardData = new LevelRewardData();
     public ShopItemsData shopItemsData = new ShopItemsData();
     public ShopBoxesData shopBoxesData;
+    public ShopFreeData shopFreeData = new ShopFreeData();
     public MergeData mergeData = new MergeData();
     public GuideData guideData = new GuideData();
     public TaskData taskData = new TaskData();

@@ -21,6 +21,11 @@ public class BaseSystem
         get { return stage.stageData; }
     }
 
+    protected T Instantiate<T>(T original) where T : UnityEngine.Object
+    {
+        return UnityEngine.Object.Instantiate(original);
+    }
+
     public void AddSystemData(IData data)
     {
         systemData = data;

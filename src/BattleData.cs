@@ -85,6 +85,7 @@ public class BattleData : IData
         }
         if (dead == playerInfo)
         {
+            playerInfo.GetComponent<CurrentAttributeComponent>().DeadCount++;
             Ranking = LivingRivals().Count + 1;
             ReviveTimes++;
             changeProperty(battleType == BattleType.Boss ? SHOW_BOSS_REVIVE : SHOW_REVIVE, killerEntity == null ? null : killerEntity.nick);

@@ -11,6 +11,11 @@ public class CampComponent : IComp
         return ++lastCamp;
     }
 
+    public int GetBossCamp()
+    {
+        return GetNewCamp();
+    }
+
     public int GetBoxCamp()
     {
         return BOX_CAMP;

@@ -38,6 +38,7 @@ public class CurrentAttributeComponent : IData, IComp
     public int level;
     public int exp;
     public int Dan;
+    public int DeadCount;
     public bool IsCreateOver;
 
     public bool IsDead

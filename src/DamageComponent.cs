@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Deals the damage of a battle. A target may dodge; a source may strike critically and drinks
 /// its life steal. A fighter about to die uses a near-death item instead, whose skills it then
-/// casts on itself.
+/// casts on itself. A crate the player breaks leaves it plunder.
 /// </summary>
 public class DamageComponent : IData, IComp
 {
@@ -56,6 +56,28 @@ public class DamageComponent : IData, IComp
         if (current.IsDead)
         {
             battleData.OnDie(source, target);
+            var box = target as BoxEntity;
+            if (box != null && source == battleData.playerInfo)
+            {
+                Plunder(box);
+            }
+        }
+    }
+
+    /// <summary>
+    /// A crate the player breaks gives it a roll of each of its boxes, to take home.
+    /// </summary>
+    private void Plunder(BoxEntity box)
+    {
+        foreach (int boxId in box.config.Param)
+        {
+            BoxConfig roll = Utils.GetItemByWeight(app.configData.boxByBoxIdConfigs[boxId]);
+            if (roll.ItemId != 0)
+            {
+                var item = ItemUtils.CreateItem(app, roll.ItemId, roll.ItemNum, roll.Level, roll.Quality);
+                SkillUtils.InitItemSkills(app, item);
+                battleData.playerInfo.drops.Add(item);
+            }
         }
     }
 }

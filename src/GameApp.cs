@@ -52,6 +52,11 @@ public class GameApp : BaseApp
         new SaveUserInfoCmd(this).Send();
     }
 
+    private void Start()
+    {
+        RunWithStage(new LobbyStage(), new LobbyStageData());
+    }
+
     private void Update()
     {
         updateSystem.Update(Time.deltaTime);

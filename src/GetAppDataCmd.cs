@@ -13,6 +13,8 @@ public class GetAppDataCmd : MsgCmd
     private const int SLOT_COUNT = 12;
     private const int FIRST_LOCKED_SLOT = 8;
     private const int MERGE_LOCK = 1002;
+    // Shop rows from this position on are chests.
+    private const int CHEST_POS = 4;
     // Offline earnings stop growing after two hours.
     private const int MAX_OFFLINE_SECONDS = 7200;
 
@@ -67,7 +69,11 @@ public class GetAppDataCmd : MsgCmd
             }
         }
         data.mergeData.userInfo = data.userInfo;
+        data.mergeData.videoBoxConfig = app.configData.itemConfig[MergeData.VIDEO_BOX];
         app.updateSystem.regist(data.mergeData);
+
+        LoadShop();
+        data.taskData.Refresh(app.configData.taskConfigs);
 
         new GetSignCmd(app).Send();
         new GetSign1Cmd(app).Send();
@@ -79,6 +85,58 @@ public class GetAppDataCmd : MsgCmd
         Login();
         p.Resolve(null);
         return p;
+    }
+
+    /// <summary>
+    /// The shop's offers, chests and free rewards, saved ones or new ones. A new shop rolls its
+    /// offers and chest at once; then they roll again whenever their time runs out.
+    /// </summary>
+    private void LoadShop()
+    {
+        AppData data = app.appData;
+        var configs = app.configData.shopItemConfigs;
+        data.shopBoxesData = new ShopBoxesData(configs);
+        data.shopBoxesData.boxBuyRecord = Load<Dictionary<int, int>>("shop_box_record") ?? new Dictionary<int, int>();
+        data.shopItemsData = Load<ShopItemsData>("shop_items") ?? new ShopItemsData();
+        data.shopBoxesData.list = Load<List<ShopBoxInfo>>("shop_boxes");
+        data.shopFreeData = Load<ShopFreeData>("shop_free") ?? new ShopFreeData();
+        bool newShop = data.shopItemsData.shopItemDatas == null;
+        if (newShop)
+        {
+            data.shopItemsData.shopItemDatas = new List<ShopItemInfo>();
+            data.shopBoxesData.list = new List<ShopBoxInfo>();
+            foreach (var config in configs.Values)
+            {
+                if (config.Pos < CHEST_POS)
+                {
+                    data.shopItemsData.shopItemDatas.Add(new ShopItemInfo { id = config.ID });
+                }
+                else if (!data.shopBoxesData.list.Exists(b => b.config.Pos == config.Pos))
+                {
+                    data.shopBoxesData.list.Add(new ShopBoxInfo { id = config.ID, config = config });
+                }
+            }
+        }
+        data.shopItemsData.shopItemDatas.ForEach(info => info.config = configs[info.id]);
+        data.shopBoxesData.list.ForEach(info => info.config = configs[info.id]);
+        data.shopBoxesData.woodTime = (long)app.localStorageSystem.GetFloat("shop_box_refresh_time");
+        if (data.shopFreeData.list == null)
+        {
+            data.shopFreeData.list = new List<ShopFreeInfo>();
+            for (int id = 1; id <= 4; id++)
+            {
+                data.shopFreeData.list.Add(new ShopFreeInfo { id = id });
+            }
+        }
+        var refreshItems = new RefreshShopItemsCmd(app);
+        var refreshBoxes = new RefreshShopBoxesCmd(app);
+        if (newShop)
+        {
+            refreshItems.Send();
+            refreshBoxes.Send();
+        }
+        app.updateSystem.regist(refreshItems);
+        app.updateSystem.regist(refreshBoxes);
     }
 
     private T Load<T>(string key)

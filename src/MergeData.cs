@@ -47,6 +47,15 @@ public class MergeData : IData, UpdateAble
     public bool isInNewWeaponShow;
     [JsonIgnore]
     public UserInfo userInfo;
+    [JsonIgnore]
+    public ItemConfig videoBoxConfig;
+    // A video box was just claimed: the next one waits a full VIDEO_BOX_TIME.
+    [JsonIgnore]
+    public bool isRefreshVideoBox;
+
+    public const int VIDEO_BOX_TIME = 60;
+    public const int VIDEO_BOX = 1003;
+    private int videoBoxTime;
 
     public int GetBuyCount(int id)
     {
@@ -104,8 +113,28 @@ public class MergeData : IData, UpdateAble
     {
     }
 
+    /// <summary>
+    /// The board earns, and every VIDEO_BOX_TIME seconds a video box comes to an empty open slot
+    /// while none lies there.
+    /// </summary>
     public void secondUpdate()
     {
+        if (isRefreshVideoBox)
+        {
+            isRefreshVideoBox = false;
+            videoBoxTime = 0;
+        }
+        if (++videoBoxTime >= VIDEO_BOX_TIME && !slots.Exists(s => s.propItemInfo != null && s.propItemInfo.PropId == VIDEO_BOX))
+        {
+            SlotInfo empty = GetEmptySlot();
+            if (empty != null)
+            {
+                videoBoxTime = 0;
+                empty.propItemInfo = new PropItemInfo(ItemType.Solid_Box, VIDEO_BOX, 1);
+                empty.propItemInfo.config = videoBoxConfig;
+                empty.commit();
+            }
+        }
         foreach (var slot in slots.Where(IsEarning))
         {
             slot.time++;

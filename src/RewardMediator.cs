@@ -4,6 +4,7 @@ using System.Linq;
 using System.Numerics;
 using UnityEngine;
 using UnityEngine.UI;
+using Vector2 = UnityEngine.Vector2;
 
 public class RewardMediator : BaseMediator
 {

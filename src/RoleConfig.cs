@@ -17,4 +17,6 @@ public class RoleConfig
     public List<int> SkillLevels = new List<int>();
     public List<int> UnlockCondition = new List<int>();
     public int ConditionValue;
+    // An unlocked hero is owned after this many rewarded videos; 0: not by videos.
+    public int Vedio;
 }

@@ -295,7 +295,7 @@ public class RoleInfoMediator : BaseMediator
             {
                 var prefab = GameObject.Instantiate(attributePrefab, roleAttributeContent.transform);
                 var sm = prefab.GetComponent<AttributeItemMeditor>();
-                sm.SetAttribute((AttributeType)attr.type, AppData.GetLangStr(attr.GetNameKey()), attr.value);
+                sm.SetAttribute(attr.type, AppData.GetLangStr(attr.GetNameKey()), attr.value);
             }
         }
     }

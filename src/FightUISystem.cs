@@ -3,7 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// The battle's screens: the broadcast of the start and the kills, the result screen, and the
-/// rank-up panel the result asks for, over the FightUIData they share.
+/// rank-up panel the result asks for, over the FightUIData they share. They lie on the battle
+/// scene's canvas and go with the scene.
 /// </summary>
 public class FightUISystem : BaseSystem
 {
@@ -27,9 +28,7 @@ public class FightUISystem : BaseSystem
 
     private GameObject AddView(string path)
     {
-        var view = Instantiate(app.assetSystem.LoadGameObject(path));
-        app.layerSystem.addToUILayer(view.GetComponent<RectTransform>());
-        return view;
+        return Object.Instantiate(app.assetSystem.LoadGameObject(path), GameObject.Find("Canvas").transform);
     }
 
     private void OnShowUpDanPanel(object[] args)

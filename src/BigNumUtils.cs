@@ -11,7 +11,7 @@ public static class BigNumUtils
     /// Below 1000 the number is shown whole; above, in thousands, millions, ... and past the
     /// named units in aa, ab, ... with the decimals cut, not rounded.
     /// </summary>
-    public static string ToString(BigInteger num, int decimals = 0)
+    public static string ToString(BigInteger num, int decimals = 2)
     {
         BigInteger absolute = BigInteger.Abs(num);
         if (absolute < 1000)
@@ -38,7 +38,7 @@ public static class BigNumUtils
     /// <summary>
     /// Coins are kept as BigInteger strings.
     /// </summary>
-    public static string ToString(string num, int decimals = 0)
+    public static string ToString(string num, int decimals = 2)
     {
         return ToString(BigInteger.Parse(num), decimals);
     }

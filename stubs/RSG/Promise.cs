@@ -1,6 +1,6 @@
 // Replacement of the RSG promise library (RSG): a promise settles once; handlers added after it
-// settled run at once; a throw in a handler rejects the promise that Then returned, and a
-// rejection passes down the chain to the next Catch.
+// settled run at once; a throw in a handler is written to the error output and rejects the
+// promise that Then returned, and a rejection passes down the chain to the next Catch.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -76,6 +76,7 @@ namespace RSG
             }
             catch (Exception e)
             {
+                Console.Error.WriteLine("promise handler threw: " + e);
                 reject(e);
             }
         }

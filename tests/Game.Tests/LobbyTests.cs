@@ -1,0 +1,115 @@
+using UnityEngine;
+using Xunit;
+
+public class LobbyTests : GameTest
+{
+    private const string Board = "GameApp/uiLayer/WeaponCompoundView(Clone)/";
+
+    private GameApp Lobby()
+    {
+        GameApp app = Boot();
+        Host.Run(1);
+        return app;
+    }
+
+    private static void Put(GameApp app, int slot, int weapon)
+    {
+        var item = new PropItemInfo(ItemType.Equip, weapon, 1);
+        item.config = app.configData.itemConfig[weapon];
+        app.appData.mergeData.slots[slot].propItemInfo = item;
+        app.appData.mergeData.slots[slot].commit();
+    }
+
+    [Fact]
+    public void BuyingAWeaponPaysItsPriceAndPutsItOnTheBoard()
+    {
+        GameApp app = Lobby();
+        Host.Tap(Board + "buyBtn");
+        Host.Frame(1f / 30);
+
+        Assert.Equal("900", app.appData.userInfo.coin);
+        Assert.Equal(10001, app.appData.mergeData.slots[0].propItemInfo.PropId);
+        Assert.Contains("slots0\n        Icon <item_10001>", Host.Screen());
+    }
+
+    [Fact]
+    public void ADropMergesEqualWeaponsMovesOntoAnEmptySlotAndLeavesOthers()
+    {
+        GameApp app = Lobby();
+        var slots = app.appData.mergeData.slots;
+        Put(app, 0, 10001);
+        Put(app, 1, 10001);
+        Put(app, 2, 10002);
+
+        Host.Drag(Board + "slots0", Board + "slots2");
+        Assert.Equal(10001, slots[0].propItemInfo.PropId);
+        Assert.Equal(10002, slots[2].propItemInfo.PropId);
+
+        Host.Drag(Board + "slots0", Board + "slots1");
+        Assert.Null(slots[0].propItemInfo);
+        Assert.Equal(10002, slots[1].propItemInfo.PropId);
+        Assert.Equal(2, app.appData.mergeData.MergeLevel);
+
+        Host.Tap("GameApp/uiLayer/NewWeaponReward(Clone)/btnClose");
+        Host.Drag(Board + "slots1", Board + "slots5");
+        Assert.Null(slots[1].propItemInfo);
+        Assert.Equal(10002, slots[5].propItemInfo.PropId);
+    }
+
+    [Fact]
+    public void APurchaseThatIsNotPaidGivesNothing()
+    {
+        GameApp app = Lobby();
+        Host.Tap("Canvas/IAP");
+        Host.Frame(1f / 30);
+
+        Host.Tap("GameApp/uiLayer/IAPView(Clone)/items0/Btn");
+        Host.Run(1);
+
+        Assert.False(app.adSystem.IsAdWipe());
+        Assert.True(app.appData.iapData.products.TrueForAll(p => !p.isIapRewarded));
+        Assert.Equal(50, app.appData.userInfo.diamonds);
+    }
+
+    [Fact]
+    public void ATaskCompletesAtItsCountAndPaysOnce()
+    {
+        GameApp app = Lobby();
+        for (int i = 0; i < 3; i++)
+        {
+            new UpdateTaskCmd(app).Send(TaskConditionType.Daily_Battle_Win, 0, 1);
+        }
+        Assert.True(app.appData.taskData.HasCompletedTask());
+        Host.Tap("Canvas/task");
+        Host.Frame(1f / 30);
+
+        Host.Tap("GameApp/uiLayer/Task(Clone)/btnClaims0");
+        Host.Frame(1f / 30);
+        Host.Tap("GameApp/topLayer/RewardUI(Clone)/txtBtn");
+        Host.Frame(1f / 30);
+
+        Assert.Equal(70, app.appData.userInfo.diamonds);
+        Assert.False(app.appData.taskData.HasCompletedTask());
+        Assert.DoesNotContain("btnClaims0", Host.Screen());
+    }
+
+    [Fact]
+    public void SigningInAdvancesTheDayAndPaysItsRewardOnce()
+    {
+        GameApp app = Lobby();
+        Host.Tap("Canvas/sign");
+        Host.Frame(1f / 30);
+
+        Host.Tap("GameApp/uiLayer/Sign(Clone)/btnSign");
+        Host.Frame(1f / 30);
+        Host.Tap("GameApp/topLayer/RewardUI(Clone)/txtBtn");
+        Host.Frame(1f / 30);
+
+        Assert.Equal(1, app.appData.signInfo.day);
+        Assert.Equal("1500", app.appData.userInfo.coin);
+        Assert.DoesNotContain("BtnParent", Host.Screen());
+        Restart();
+        app = Lobby();
+        Assert.Equal(1, app.appData.signInfo.day);
+    }
+}

@@ -12,6 +12,10 @@ public class BuyCoinMediator : BaseMediator {
 
     [SerializeField]
     private Button btnClose;
+    [SerializeField]
+    private Button btnReceive;
+    [SerializeField]
+    private Button btnDouble;
 
     public GameObject ImgAd;
     public override IPromise DoInit() {
@@ -29,6 +33,8 @@ public class BuyCoinMediator : BaseMediator {
         TextNum.text = BigNumUtils.ToString(gold / (BigInteger)100, 2);
         ImgAd.SetActive(!app.adSystem.IsAdWipe());
         app.touchSystem.Regist(btnClose, onCloseClick);
+        app.touchSystem.Regist(btnReceive, () => BtnReceiveClick());
+        app.touchSystem.Regist(btnDouble, BtnDoubleClick);
 
         return base.DoInit();
     }

@@ -11,6 +11,10 @@ public class BuyDiamondMediator : BaseMediator
 
     [SerializeField]
     private Button btnClose;
+    [SerializeField]
+    private Button btnReceive;
+    [SerializeField]
+    private Button btnDouble;
 
     public GameObject ImgAd;
     public override IPromise DoInit()
@@ -21,6 +25,8 @@ public class BuyDiamondMediator : BaseMediator
         app.cpsSystem.EventRequest("9001", "1");
         TextNum.text = "" + app.configData.gameConfig[10].Value;
         app.touchSystem.Regist(btnClose, onCloseClick);
+        app.touchSystem.Regist(btnReceive, () => BtnReceiveClick());
+        app.touchSystem.Regist(btnDouble, BtnDoubleClick);
 
         return base.DoInit();
     }

@@ -10,11 +10,14 @@ public class ChangeNameMediator : BaseMediator {
     private int MinLimit = 3;
 
     public GameObject inputField;
+    [SerializeField]
+    private UnityEngine.UI.Button btnOk;
 
     private string ResultStr;
     private static string[] SentiWords ;
 
     public override IPromise DoInit() {
+        app.touchSystem.Regist(btnOk, CheckName);
         return base.DoInit();
     }
 
@@ -43,9 +46,9 @@ public class ChangeNameMediator : BaseMediator {
             //改名字 看视频判定
             app.adSystem.PlayRewardedVideoAd(1, (isOver, adType) => {
                 if (isOver) {
-                    // The nick is committed but no save command is sent here.
                     app.appData.userInfo.nick = inputText;
                     app.appData.userInfo.commit();
+                    new SaveUserInfoCmd(app).Send();
 
                     ShowErrorTips(AppData.GetLangStr("ChangeName_CN_102"));
                     inputField.GetComponent<UnityEngine.UI.InputField>().text = "";

@@ -38,6 +38,7 @@ public class GameApp : BaseApp
         adSystem = new AdSystem(this);
         configData = new ConfigData(assetSystem);
         AppData.languageData = new LanguageData(configData.languageConfigs);
+        AppData.languageData.LanguageType = (LanguageType)localStorageSystem.GetInt(ChangLanguageCmd.LANGUAGE_KEY, (int)Config.LanguageType);
         appData = new AppData();
         new GetAppDataCmd(this).Send();
         updateSystem.regist(new StatisticsSystem(this, cpsSystem, appData.userInfo));

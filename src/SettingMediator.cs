@@ -17,6 +17,8 @@ public class SettingMediator : BaseMediator
     [SerializeField]
     private InputField code;
     [SerializeField]
+    private Button btnLanguage;
+    [SerializeField]
     private Toggle Music;
     [SerializeField]
     private GameObject MusicClose;
@@ -42,6 +44,8 @@ public class SettingMediator : BaseMediator
         app.touchSystem.Regist(btnService, OnServiceBtnClick);
         app.touchSystem.Regist(btnPrivacy, OnPrivacyBtnClick);
         app.touchSystem.Regist(btnExchange, OnExchangeClick);
+        // Each tap moves on to the next language.
+        app.touchSystem.Regist(btnLanguage, () => new ChangLanguageCmd(app).Send((LanguageType)(((int)AppData.languageData.LanguageType + 1) % 3)));
 
         btnPrivacy.gameObject.SetActive(app.platformSystem.platformInfo.IsHavePrivacy);
         btnService.gameObject.SetActive(app.platformSystem.platformInfo.IsShowSeviceBtn);

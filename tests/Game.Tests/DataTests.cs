@@ -1,5 +1,6 @@
 using System;
 using Newtonsoft.Json.Linq;
+using UnityEngine;
 using Xunit;
 
 public class DataTests : GameTest
@@ -46,5 +47,108 @@ public class DataTests : GameTest
         app = Boot();
 
         Assert.Equal(10 * weapon.config.Income, (long)app.appData.userInfo.offLineCoin);
+    }
+
+    private static object Result(RSG.IPromise<object> promise)
+    {
+        object result = null;
+        promise.Then(v => result = v);
+        return result;
+    }
+
+    [Fact]
+    public void TheSignRewardOfDaySevenIsAHeroAndAChestDayGivesTheChestsContents()
+    {
+        GameApp app = Boot();
+        app.appData.signInfo.day = 6;
+        var heroDay = (RewardData)Result(new DoSignCmd(app).Send());
+        Assert.Equal(7, app.appData.signInfo.day);
+        Assert.Equal(1, heroDay.rewardType);
+        Assert.True(app.configData.roleConfig.ContainsKey(heroDay.rewardList[0].ItemId));
+
+        app.appData.signInfo.day = 2;
+        var chestDay = (RewardData)Result(new DoSignCmd(app).Send());
+        Assert.NotEmpty(chestDay.rewardList);
+        Assert.DoesNotContain(chestDay.rewardList, r => r.ItemId == 2001);
+    }
+
+    [Fact]
+    public void EquippingAndUnequippingMovesAnItemBetweenTheBagAndTheHeroAndSavesBoth()
+    {
+        GameApp app = Boot();
+        ItemInfo boots = ItemUtils.CreateItem(app, 3001, 1, 1, 1);
+        app.appData.itemData.AddItem(boots);
+        int hero = app.appData.roles[0].roleId;
+
+        new EquipOnCmd(app).Send(boots, hero);
+        Assert.True(boots.state);
+        Restart();
+        app = Boot();
+        ItemInfo worn = app.appData.roles[0].equipInfos[1].itemInfo;
+        Assert.Equal(3001, worn.ID);
+        Assert.True(worn.state);
+
+        new EquipOffCmd(app).Send(worn);
+        Restart();
+        app = Boot();
+        Assert.Null(app.appData.roles[0].equipInfos[1].itemInfo);
+        Assert.False(app.appData.itemData.GetItemByConfigId(3001).state);
+    }
+
+    [Fact]
+    public void SellingEquipmentPaysItsPrice()
+    {
+        GameApp app = Boot();
+        ItemInfo boots = ItemUtils.CreateItem(app, 3001, 1, 1, 1);
+        app.appData.itemData.AddItem(boots);
+
+        new SellEquipCmd(app).Send(new System.Collections.Generic.List<ItemInfo> { boots });
+
+        Assert.Equal(50 + boots.config.Price, app.appData.userInfo.diamonds);
+        Assert.Null(app.appData.itemData.GetItemByConfigId(3001));
+    }
+
+    [Fact]
+    public void ChangingTheHeroOrTheLanguageIsSaved()
+    {
+        GameApp app = Boot();
+        RoleInfo second = app.appData.roles[1];
+        new ChangeUseHeroCmd(app).Send(second);
+        new ChangLanguageCmd(app).Send(LanguageType.en);
+
+        Restart();
+        app = Boot();
+        Assert.Equal(second.roleId, app.appData.userInfo.roldId);
+        Assert.Equal(3, app.appData.roles[1].status);
+        Assert.Equal(LanguageType.en, AppData.languageData.LanguageType);
+    }
+
+    [Fact]
+    public void RewardsArePaidOnceAndASecondClaimIsRefused()
+    {
+        GameApp app = Boot();
+        Host.Run(1);
+        Host.Tap("Canvas/dan");
+        Host.Frame(1f / 30);
+        string danReward = "GameApp/uiLayer/DanRewardUI(Clone)/ItemContent/DanItem(Clone)/BtnReward";
+        Host.Tap(danReward);
+        Host.Frame(1f / 30);
+        Host.Tap("GameApp/topLayer/RewardUI(Clone)/txtBtn");
+        Host.Frame(1f / 30);
+        Assert.Equal(60, app.appData.userInfo.diamonds);
+        Host.Tap(danReward);
+        Host.Frame(1f / 30);
+        Assert.Null(app.Stage.GetBean<RewardSystem>());
+
+        var ticket = (RewardData)Result(new GetBossTicketCmd(app).Send());
+        Assert.Equal(20006, ticket.rewardList[0].ItemId);
+        Assert.True(Utils.SameDay(System.DateTime.Now, app.localStorageSystem.GetDate("boss_ticket")));
+
+        RankInfo mine = app.appData.rankData.rankByType[RankType.Kill][CareerType.Warrior].Find(r => r.config == null);
+        mine.LastRewardId = mine.PreviewReward = 1;
+        new GetRankRewardCmd(app).Send(mine);
+        Assert.Equal(110, app.appData.userInfo.diamonds);
+        Assert.Equal(1, mine.RewardState);
+        Assert.Throws<System.NullReferenceException>(() => new GetRankRewardCmd(app).Send(mine));
     }
 }

@@ -112,4 +112,18 @@ public class LobbyTests : GameTest
         app = Lobby();
         Assert.Equal(1, app.appData.signInfo.day);
     }
+
+    [Fact]
+    public void BuyingCoinsPaysThemOnce()
+    {
+        GameApp app = Lobby();
+        Host.Tap("Canvas/addCoin");
+        Host.Frame(1f / 30);
+
+        Host.Tap("GameApp/uiLayer/BuyCoin(Clone)/btnReceive");
+        Host.Frame(1f / 30);
+
+        Assert.Equal("1208", app.appData.userInfo.coin);
+        Assert.DoesNotContain("BuyCoin(Clone)", Host.Screen());
+    }
 }

@@ -60,6 +60,8 @@ public class GetAppDataCmd : MsgCmd
             {
                 equip.itemInfo = equip.unique == null ? null : data.itemData.GetItemUnique(equip.unique);
             }
+            SkillUtils.InitRoleSkills(app, role);
+            AttributeUtils.RefreshAllAttribute(role);
         }
         foreach (var slot in data.mergeData.slots)
         {

@@ -70,7 +70,7 @@ namespace UnityEngine
             {
                 if (invokes.Remove(t) && !Object.IsNull(t.owner))
                 {
-                    Call(() => t.owner.GetType().GetMethod(t.method, Any).Invoke(t.owner, null));
+                    Call(() => Method(t.owner.GetType(), t.method).Invoke(t.owner, null));
                 }
             }
             foreach (DG.Tweening.Tween t in tweens.ToList())
@@ -308,6 +308,17 @@ namespace UnityEngine
         private static readonly Dictionary<(System.Type, string), MethodInfo> messages =
             new Dictionary<(System.Type, string), MethodInfo>();
 
+        /// <summary>A method of the type or of a base type, private ones included.</summary>
+        internal static MethodInfo Method(System.Type type, string name)
+        {
+            MethodInfo method = null;
+            for (System.Type t = type; method == null && t != null; t = t.BaseType)
+            {
+                method = t.GetMethod(name, Any | BindingFlags.DeclaredOnly, null, System.Type.EmptyTypes, null);
+            }
+            return method;
+        }
+
         /// <summary>Runs one of Unity's messages (Awake, Start, Update, ...) found by reflection.</summary>
         internal static void Send(Behaviour b, string message)
         {
@@ -323,10 +334,7 @@ namespace UnityEngine
             System.Type type = b.GetType();
             if (!messages.TryGetValue((type, message), out MethodInfo method))
             {
-                for (System.Type t = type; method == null && t != typeof(MonoBehaviour); t = t.BaseType)
-                {
-                    method = t.GetMethod(message, Any | BindingFlags.DeclaredOnly, null, System.Type.EmptyTypes, null);
-                }
+                method = Method(type, message);
                 messages[(type, message)] = method;
             }
             if (method != null)

@@ -330,7 +330,7 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(string methodName)
         {
-            var method = GetType().GetMethod(methodName, Host.Any);
+            var method = Host.Method(GetType(), methodName);
             var coroutine = new Coroutine(this, (IEnumerator)method.Invoke(this, null), methodName);
             Host.coroutines.Add(coroutine);
             coroutine.Step();

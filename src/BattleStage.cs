@@ -6,11 +6,12 @@ using RSG;
 /// lasts every frame moves its fighters, what their casts left, and the power-ups, which come back
 /// at their spawn points and are picked up by whoever reaches them. The player's hero fights on
 /// its own, with the AI of a computer fighter. Once settled, the battle is over and its result
-/// shows.
+/// shows; after a boss battle the lobby comes back.
 /// </summary>
 public class BattleStage : BaseStage, UpdateAble
 {
     private const float PICK_RANGE = 1;
+    private const float BOSS_RESULT_TIME = 3;
 
     private BattleData battleData;
 
@@ -28,8 +29,11 @@ public class BattleStage : BaseStage, UpdateAble
         }
         foreach (var spawn in battleData.entityComponent.props)
         {
-            float half = battleData.mapInfo.size / 2;
-            spawn.pos = new UnityEngine.Vector3(UnityEngine.Random.Range(-half, half), 0, UnityEngine.Random.Range(-half, half));
+            spawn.pos = RandomPlace();
+        }
+        foreach (var entity in battleData.entityComponent.players.Cast<BaseEntity>().Concat(battleData.entityComponent.boxes))
+        {
+            entity.GetComponent<MoveComponent>().pos = RandomPlace();
         }
         battleData.regist(BattleData.STATE_CHANGE, OnStateChange);
         AddSystem(new BattlePrepareSystem());
@@ -52,6 +56,18 @@ public class BattleStage : BaseStage, UpdateAble
         return base.DoStop();
     }
 
+    /// <summary>
+    /// A place on the battle ground, as the battle scene's spawn points would give.
+    /// </summary>
+    private UnityEngine.Vector3 RandomPlace()
+    {
+        float half = battleData.mapInfo.size / 2;
+        return new UnityEngine.Vector3(UnityEngine.Random.Range(-half, half), 0, UnityEngine.Random.Range(-half, half));
+    }
+
+    /// <summary>
+    /// A boss battle's result screen shows nothing, so after a moment the lobby comes back.
+    /// </summary>
     private void OnStateChange(object[] args)
     {
         if (battleData.state == GameState.Settlement)
@@ -59,6 +75,15 @@ public class BattleStage : BaseStage, UpdateAble
             battleData.state = GameState.Over;
             battleData.changeProperty(BattleData.GAME_OVER);
             battleData.commit();
+            if (battleData.battleType == BattleType.Boss)
+            {
+                app.updateSystem.regist(new DelayAction(BOSS_RESULT_TIME, () =>
+                {
+                    var data = new LobbyStageData();
+                    data.isBattleFailed = !battleData.IsWin();
+                    app.RunWithStage(new LobbyStage(), data);
+                }));
+            }
         }
     }
 

@@ -43,6 +43,6 @@ public class CurrentAttributeComponent : IData, IComp
 
     public bool IsDead
     {
-        get { return IsCreateOver && hp <= 0; }
+        get { return hp <= 0; }
     }
 }

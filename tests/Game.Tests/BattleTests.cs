@@ -6,11 +6,11 @@ using Vector3 = UnityEngine.Vector3;
 
 public class BattleTests : GameTest
 {
-    /// <summary>A normal battle from the lobby's start button, through its prepare screen, to the fight.</summary>
-    private BattleData StartBattle(GameApp app)
+    /// <summary>A battle from the lobby's start button, through its prepare screen, to the fight.</summary>
+    private BattleData StartBattle(GameApp app, string button = "Canvas/startGame")
     {
         Host.Run(1);
-        Host.Tap("Canvas/startGame");
+        Host.Tap(button);
         Host.Run(2);
         Host.Tap("GameApp/uiLayer/BattlePrepare(Clone)/skillBtns0");
         Host.Run(4);
@@ -19,10 +19,15 @@ public class BattleTests : GameTest
         return battleData;
     }
 
-    /// <summary>Takes the fighters' AI away, so that the test moves them.</summary>
+    /// <summary>Takes the fighters' AI and what they were doing away, so that the test moves them.</summary>
     private static void StopAI(BattleData battleData)
     {
-        battleData.entityComponent.players.ForEach(p => p.behaviorTree = null);
+        battleData.entityComponent.players.ForEach(p =>
+        {
+            p.behaviorTree = null;
+            p.CleanAction();
+            p.GetComponent<MoveComponent>().direction = Vector3.zero;
+        });
     }
 
     [Fact]
@@ -145,5 +150,20 @@ public class BattleTests : GameTest
         Host.Run(2);
         Assert.IsType<LobbyStage>(app.Stage);
         Assert.Contains("startGame [button]", Host.Screen());
+    }
+
+    [Fact]
+    public void ABossBattleEndsWhenTheBossFallsAndTheLobbyComesBack()
+    {
+        GameApp app = Boot();
+        BattleData battleData = StartBattle(app, "Canvas/startBossGame");
+        Assert.Equal(BattleType.Boss, battleData.battleType);
+        Assert.Contains(battleData.bossInfo, battleData.entityComponent.players);
+
+        battleData.damageComponent.Damage(battleData.playerInfo, battleData.bossInfo, 1e9f);
+        Host.Run(4);
+
+        Assert.True(battleData.IsWin());
+        Assert.IsType<LobbyStage>(app.Stage);
     }
 }

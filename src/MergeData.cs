@@ -115,7 +115,8 @@ public class MergeData : IData, UpdateAble
 
     /// <summary>
     /// The board earns, and every VIDEO_BOX_TIME seconds a video box comes to an empty open slot
-    /// while none lies there.
+    /// while none lies there, once weapons of level 3 are merged: the box offers one two levels
+    /// below the merge level.
     /// </summary>
     public void secondUpdate()
     {
@@ -124,7 +125,7 @@ public class MergeData : IData, UpdateAble
             isRefreshVideoBox = false;
             videoBoxTime = 0;
         }
-        if (++videoBoxTime >= VIDEO_BOX_TIME && !slots.Exists(s => s.propItemInfo != null && s.propItemInfo.PropId == VIDEO_BOX))
+        if (++videoBoxTime >= VIDEO_BOX_TIME && MergeLevel > 2 && !slots.Exists(s => s.propItemInfo != null && s.propItemInfo.PropId == VIDEO_BOX))
         {
             SlotInfo empty = GetEmptySlot();
             if (empty != null)

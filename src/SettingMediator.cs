@@ -19,6 +19,8 @@ public class SettingMediator : BaseMediator
     [SerializeField]
     private Button btnLanguage;
     [SerializeField]
+    private Button btnName;
+    [SerializeField]
     private Toggle Music;
     [SerializeField]
     private GameObject MusicClose;
@@ -46,6 +48,7 @@ public class SettingMediator : BaseMediator
         app.touchSystem.Regist(btnExchange, OnExchangeClick);
         // Each tap moves on to the next language.
         app.touchSystem.Regist(btnLanguage, () => new ChangLanguageCmd(app).Send((LanguageType)(((int)AppData.languageData.LanguageType + 1) % 3)));
+        app.touchSystem.Regist(btnName, () => stage.AddSystem(new ChangeNameSystem()));
 
         btnPrivacy.gameObject.SetActive(app.platformSystem.platformInfo.IsHavePrivacy);
         btnService.gameObject.SetActive(app.platformSystem.platformInfo.IsShowSeviceBtn);

@@ -147,7 +147,7 @@ namespace UnityEngine
 
         public static void Type(string path, string text)
         {
-            InputField field = FindPath(path).GetComponents<InputField>().FirstOrDefault();
+            InputField field = FindPath(path).GetComponent<InputField>();
             if (field == null)
             {
                 throw new InvalidOperationException(path + " is no input field");

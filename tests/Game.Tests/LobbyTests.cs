@@ -126,4 +126,24 @@ public class LobbyTests : GameTest
         Assert.Equal("1208", app.appData.userInfo.coin);
         Assert.DoesNotContain("BuyCoin(Clone)", Host.Screen());
     }
+
+    [Fact]
+    public void SettingsTurnTheMusicOffAndChangeTheName()
+    {
+        GameApp app = Lobby();
+        Host.Tap("Canvas/setting");
+        Host.Frame(1f / 30);
+        Host.Tap("GameApp/uiLayer/Setting(Clone)/Music");
+        Host.Tap("GameApp/uiLayer/Setting(Clone)/btnName");
+        Host.Frame(1f / 30);
+
+        Host.Type("GameApp/uiLayer/ChangeName(Clone)/inputField", "Heroine");
+        Host.Tap("GameApp/uiLayer/ChangeName(Clone)/btnOk");
+        Host.Frame(1f / 30);
+
+        Restart();
+        app = Boot();
+        Assert.False(app.audioSystem.MusicOn);
+        Assert.Equal("Heroine", app.appData.userInfo.nick);
+    }
 }

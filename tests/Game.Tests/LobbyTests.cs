@@ -146,4 +146,95 @@ public class LobbyTests : GameTest
         Assert.False(app.audioSystem.MusicOn);
         Assert.Equal("Heroine", app.appData.userInfo.nick);
     }
+
+    [Fact]
+    public void TheLobbyShowsThePlayersCoinsDiamondsLevelAndDan()
+    {
+        Lobby();
+        string screen = Host.Screen();
+
+        Assert.Contains("coinTxt \"1.00K\"", screen);
+        Assert.Contains("diamondTxt \"50\"", screen);
+        Assert.Contains("lvTxt \"1\"", screen);
+        Assert.Contains("danTxt \"Dan 1\"", screen);
+    }
+
+    [Fact]
+    public void WeaponsOnTheBoardEarnCoinsOverTime()
+    {
+        GameApp app = Lobby();
+        Put(app, 0, 10003);
+        long income = app.configData.itemConfig[10003].Income;
+
+        Host.Run(MergeData.INCOME_TIME);
+
+        Assert.Equal((1000 + income).ToString(), app.appData.userInfo.coin);
+        Assert.Contains("moneyTxt \"+" + income, Host.Screen());
+    }
+
+    [Fact]
+    public void TheDialSpinsAndItsRewardIsCollected()
+    {
+        GameApp app = Lobby();
+        Host.Tap("Canvas/dial");
+        Host.Frame(1f / 30);
+
+        Host.Tap("GameApp/uiLayer/DialUI(Clone)/tryAgainBtn");
+        Host.Run(5);
+        Assert.Contains("RewardUI(Clone)", Host.Screen());
+        Host.Tap("GameApp/topLayer/RewardUI(Clone)/txtBtn");
+        Host.Frame(1f / 30);
+
+        Assert.True(app.appData.userInfo.coin != "1000" || app.appData.userInfo.diamonds != 50 || app.appData.itemData.items.Count > 1);
+    }
+
+    [Fact]
+    public void ALevelRewardIsPaidOnceWhenTheLevelIsReached()
+    {
+        GameApp app = Lobby();
+        Host.Tap("Canvas/levelReward");
+        Host.Frame(1f / 30);
+        Assert.Contains("btnClaims1 [button off]", Host.Screen());
+
+        Host.Tap("GameApp/uiLayer/LevelReward(Clone)/btnClaims0");
+        Host.Frame(1f / 30);
+        Host.Tap("GameApp/topLayer/RewardUI(Clone)/txtBtn");
+        Host.Frame(1f / 30);
+
+        Assert.Equal(55, app.appData.userInfo.diamonds);
+        Assert.True(app.appData.levelRewardData.list[0].state);
+        Assert.DoesNotContain("btnClaims0 ", Host.Screen());
+    }
+
+    [Fact]
+    public void AShopFreeRewardIsTakenOnceADay()
+    {
+        GameApp app = Lobby();
+        Host.Tap("Canvas/shop");
+        Host.Frame(1f / 30);
+        string free = "GameApp/uiLayer/TreasureShop(Clone)/frees0/BtnBuy";
+
+        Host.Tap(free);
+        Host.Frame(1f / 30);
+        Host.Tap(free);
+        Host.Frame(1f / 30);
+
+        Assert.Equal(50 + app.configData.gameConfig[45].Value, app.appData.userInfo.diamonds);
+    }
+
+    [Fact]
+    public void TheNewbieEquipmentIsClaimedAfterAVideo()
+    {
+        GameApp app = Lobby();
+        Host.Tap("Canvas/newbie");
+        Host.Frame(1f / 30);
+
+        Host.Tap("GameApp/uiLayer/NewbieEquipView(Clone)/BtnNormal");
+        Host.Frame(1f / 30);
+        Host.Tap("GameApp/topLayer/RewardUI(Clone)/txtBtn");
+        Host.Frame(1f / 30);
+
+        Assert.Equal(1, app.appData.userInfo.newbieEquipTime);
+        Assert.Contains(app.appData.itemData.items, i => i.config.EquipType != EquipType.Weapon);
+    }
 }

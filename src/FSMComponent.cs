@@ -34,6 +34,9 @@ public class FSMComponent : IComp
         transitions[from].Add(transition);
     }
 
+    /// <summary>
+    /// The FSM's states are the StateType values themselves.
+    /// </summary>
     public StateType GetState(StateType type)
     {
         return type;

@@ -1,5 +1,5 @@
-// Stand-in for the DragonBones runtime (DragonBones): an armature whose animation records what it
-// was told to play; nothing is drawn.
+// Stand-in for the DragonBones runtime (DragonBones): an armature whose animation is told what to
+// play; nothing is drawn.
 using UnityEngine;
 
 namespace DragonBones
@@ -11,13 +11,6 @@ namespace DragonBones
 
     public class Animation
     {
-        public string lastAnimationName { get; private set; }
-        public int playTimes { get; private set; }
-
-        public void Play(string animationName, int playTimes = -1)
-        {
-            lastAnimationName = animationName;
-            this.playTimes = playTimes;
-        }
+        public void Play(string animationName, int playTimes = -1) { }
     }
 }

@@ -1,6 +1,7 @@
 // Replacement of the RSG promise library (RSG): a promise settles once; handlers added after it
-// settled run at once; a throw in a handler is written to the error output and rejects the
-// promise that Then returned, and a rejection passes down the chain to the next Catch.
+// settled run at once; a throw in a handler is logged as the engine logs errors (Host.Errors and
+// the error output) and rejects the promise that Then returned, and a rejection passes down the
+// chain to the next Catch.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -24,7 +25,7 @@ namespace RSG
         IPromise<T> Catch(Action<Exception> onRejected);
     }
 
-    public enum PromiseState
+    internal enum PromiseState
     {
         Pending,
         Rejected,
@@ -36,11 +37,11 @@ namespace RSG
     {
         private readonly List<Action> waiting = new List<Action>();
 
-        public PromiseState CurState { get; private set; }
+        internal PromiseState CurState { get; private set; }
 
         protected Exception error;
 
-        protected void Settle(PromiseState state)
+        private protected void Settle(PromiseState state)
         {
             if (CurState != PromiseState.Pending)
             {
@@ -76,6 +77,7 @@ namespace RSG
             }
             catch (Exception e)
             {
+                UnityEngine.Host.Errors.Add(e);
                 Console.Error.WriteLine("promise handler threw: " + e);
                 reject(e);
             }
@@ -96,13 +98,6 @@ namespace RSG
         {
             var promise = new Promise();
             promise.Resolve();
-            return promise;
-        }
-
-        public static IPromise Rejected(Exception ex)
-        {
-            var promise = new Promise();
-            promise.Reject(ex);
             return promise;
         }
 
@@ -134,8 +129,6 @@ namespace RSG
             }
             return all;
         }
-
-        public static IPromise All(params IPromise[] promises) { return All((IEnumerable<IPromise>)promises); }
 
         private void Handle(Action onResolved, Action<Exception> onRejected)
         {

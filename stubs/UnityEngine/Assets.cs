@@ -167,32 +167,22 @@ namespace UnityEngine
 
         public void Play(string stateName) { Play(stateName, 0, 0); }
 
-        private readonly HashSet<string> triggers = new HashSet<string>();
+        /// <summary>Triggers do nothing: no controller's transitions are written.</summary>
+        public void SetTrigger(string name) { }
 
-        /// <summary>Triggers are only recorded: no controller's transitions are written.</summary>
-        public void SetTrigger(string name) { triggers.Add(name); }
-
-        public void ResetTrigger(string name) { triggers.Remove(name); }
+        public void ResetTrigger(string name) { }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
-            return new AnimatorStateInfo(state, state == null ? 0 : startNormalized + Time.time - startTime);
+            return new AnimatorStateInfo(state == null ? 0 : startNormalized + Time.time - startTime);
         }
     }
 
     public struct AnimatorStateInfo
     {
-        private readonly string state;
-
-        public AnimatorStateInfo(string state, float normalizedTime)
-        {
-            this.state = state;
-            this.normalizedTime = normalizedTime;
-        }
+        public AnimatorStateInfo(float normalizedTime) { this.normalizedTime = normalizedTime; }
 
         public float normalizedTime { get; }
-
-        public bool IsName(string name) { return state == name; }
     }
 }
 

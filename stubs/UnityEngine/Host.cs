@@ -111,14 +111,14 @@ namespace UnityEngine
             var handler = Handler<IPointerClickHandler>(target);
             if (button != null)
             {
-                if (button.interactable)
+                if (Clickable(button))
                 {
                     Call(() => button.onClick.Invoke());
                 }
             }
             else if (toggle != null)
             {
-                if (toggle.interactable)
+                if (Clickable(toggle))
                 {
                     Call(() => toggle.isOn = !toggle.isOn);
                 }
@@ -131,6 +131,12 @@ namespace UnityEngine
             {
                 throw new InvalidOperationException(path + " takes no tap");
             }
+        }
+
+        /// <summary>As in Unity, a click reaches only an active, enabled and interactable widget.</summary>
+        private static bool Clickable(Selectable widget)
+        {
+            return widget.isActiveAndEnabled && widget.interactable;
         }
 
         public static void Drag(string from, string to)
@@ -165,10 +171,7 @@ namespace UnityEngine
         public static string Screen()
         {
             var text = new StringBuilder();
-            foreach (GameObject root in roots.ToList())
-            {
-                Print(root, 0, text);
-            }
+            PrintAll(roots.ToList(), 0, text);
             return text.ToString();
         }
 
@@ -195,45 +198,61 @@ namespace UnityEngine
             PlayerPrefs.Clear();
         }
 
-        private static void Print(GameObject go, int depth, StringBuilder text)
+        /// <summary>Prints the active objects; the n-th of several siblings of one name as name#n.</summary>
+        private static void PrintAll(IEnumerable<GameObject> siblings, int depth, StringBuilder text)
         {
-            if (!go.activeSelf || go.destroyed)
+            var seen = new Dictionary<string, int>();
+            foreach (GameObject go in siblings.Where(go => go.activeSelf && !go.destroyed))
             {
-                return;
+                seen[go.name] = seen.GetValueOrDefault(go.name) + 1;
+                Print(go, seen[go.name], depth, text);
             }
-            text.Append(' ', depth * 2).Append(go.name);
+        }
+
+        private static void Print(GameObject go, int index, int depth, StringBuilder text)
+        {
+            text.Append(' ', depth * 2).Append(go.name).Append(index > 1 ? "#" + index : "");
             foreach (Component c in go.components)
             {
                 switch (c)
                 {
                     case Text t: text.Append(" \"").Append(t.text).Append('"'); break;
                     case Image i: text.Append(" <").Append(i.overrideSprite == null ? "" : i.overrideSprite.name).Append('>'); break;
-                    case Button b: text.Append(b.interactable ? " [button]" : " [button off]"); break;
+                    case Button b: text.Append(Clickable(b) ? " [button]" : " [button off]"); break;
                     case Toggle t: text.Append(t.isOn ? " [toggle on]" : " [toggle off]"); break;
                     case InputField f: text.Append(" [input \"").Append(f.text).Append("\"]"); break;
                 }
             }
             text.Append('\n');
-            foreach (Transform child in go.transform.children.ToList())
-            {
-                Print(child.gameObject, depth + 1, text);
-            }
+            PrintAll(go.transform.children.Select(c => c.gameObject).ToList(), depth + 1, text);
         }
 
         internal static GameObject FindPath(string path)
         {
             string[] parts = path.Split('/');
-            GameObject current = roots.FirstOrDefault(r => r.name == parts[0] && r.activeInHierarchy);
+            GameObject current = Named(roots, parts[0]);
             for (int i = 1; i < parts.Length && current != null; i++)
             {
-                current = current.transform.children.Select(c => c.gameObject)
-                    .FirstOrDefault(c => c.name == parts[i] && c.activeInHierarchy);
+                current = Named(current.transform.children.Select(c => c.gameObject), parts[i]);
             }
             if (current == null)
             {
                 throw new InvalidOperationException("no active object at " + path);
             }
             return current;
+        }
+
+        /// <summary>The active object of a path's part: name, or name#n for the n-th of that name.</summary>
+        private static GameObject Named(IEnumerable<GameObject> siblings, string part)
+        {
+            int mark = part.LastIndexOf('#');
+            int index = 1;
+            if (mark > 0 && int.TryParse(part.Substring(mark + 1), out int n))
+            {
+                part = part.Substring(0, mark);
+                index = n;
+            }
+            return siblings.Where(c => c.name == part && c.activeInHierarchy).Skip(index - 1).FirstOrDefault();
         }
 
         internal static GameObject FindActive(string name)
@@ -294,9 +313,6 @@ namespace UnityEngine
             {
                 position = end,
                 delta = end - start,
-                pointerDrag = from,
-                pointerEnter = to,
-                pointerPress = from,
             };
         }
 
@@ -465,7 +481,7 @@ namespace UnityEngine
 
         private static GameObject CopyTree(GameObject source, Transform parent, List<Component> created)
         {
-            var copy = new GameObject(source.name, false) { placeholder = source.placeholder, tag = source.tag };
+            var copy = new GameObject(source.name, false) { placeholder = source.placeholder };
             copy.active = source.active;
             if (parent != null)
             {
@@ -516,7 +532,7 @@ namespace UnityEngine
         /// Fills each null field of a blank game component that Unity would serialize, as the
         /// unwritten scene or prefab would: objects and components become child placeholders named
         /// after the field, assets blank assets; the view file of the type says how many items a
-        /// list holds, or how many children an object holds.
+        /// list holds, or how many children an object holds, and where a placeholder is placed.
         /// </summary>
         internal static void Fill(Component component)
         {
@@ -536,12 +552,13 @@ namespace UnityEngine
                         continue;
                     }
                     view.TryGetValue(field.Name, out JsonElement spec);
-                    FillField(component, field, spec);
+                    FillField(component, field, spec, view);
                 }
             }
         }
 
-        private static void FillField(Component component, FieldInfo field, JsonElement spec)
+        private static void FillField(Component component, FieldInfo field, JsonElement spec,
+            Dictionary<string, JsonElement> view)
         {
             System.Type type = field.FieldType;
             object value = field.GetValue(component);
@@ -558,7 +575,7 @@ namespace UnityEngine
                     var items = (System.Collections.IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(item));
                     foreach (string name in names)
                     {
-                        items.Add(Make(owner, name, item, default));
+                        items.Add(Make(owner, name, item, default, view));
                     }
                     if (type.IsArray)
                     {
@@ -577,14 +594,14 @@ namespace UnityEngine
                     {
                         if (list[i] == null)
                         {
-                            list[i] = Make(owner, field.Name + i, item, default);
+                            list[i] = Make(owner, field.Name + i, item, default, view);
                         }
                     }
                 }
             }
             else if (typeof(Object).IsAssignableFrom(type) && Object.IsNull((Object)value) && !type.IsAbstract)
             {
-                field.SetValue(component, Make(owner, field.Name, type, spec));
+                field.SetValue(component, Make(owner, field.Name, type, spec, view));
             }
         }
 
@@ -601,23 +618,51 @@ namespace UnityEngine
             return new List<string>();
         }
 
-        private static Object Make(GameObject owner, string name, System.Type type, JsonElement spec)
+        private static Object Make(GameObject owner, string name, System.Type type, JsonElement spec,
+            Dictionary<string, JsonElement> view)
         {
             if (type != typeof(GameObject) && !typeof(Component).IsAssignableFrom(type))
             {
                 return Resources.Blank(type, name);
             }
-            GameObject child = owner.transform.Find(name)?.gameObject;
+            GameObject child = Place(owner, name, spec, view);
+            return type == typeof(GameObject) ? (Object)child : child.GetComponent(type);
+        }
+
+        /// <summary>
+        /// The placeholder of a view's field or object, made where the prefab holds it: a spec of
+        /// {"parent": name} puts it under another field or object of the view, "active": false
+        /// makes it start hidden and "isOn": true makes its toggle start on.
+        /// </summary>
+        private static GameObject Place(GameObject owner, string name, JsonElement spec, Dictionary<string, JsonElement> view)
+        {
+            Transform parent = owner.transform;
+            JsonElement parentName = Property(spec, "parent");
+            if (parentName.ValueKind == JsonValueKind.String)
+            {
+                view.TryGetValue(parentName.GetString(), out JsonElement parentSpec);
+                parent = Place(owner, parentName.GetString(), parentSpec, view).transform;
+            }
+            GameObject child = parent.Find(name)?.gameObject;
             if (child == null)
             {
-                child = new GameObject(name, owner.asset);
-                child.transform.SetParent(owner.transform, false);
+                child = new GameObject(name, owner.asset) { active = Property(spec, "active").ValueKind != JsonValueKind.False };
+                child.transform.SetParent(parent, false);
                 foreach (string childName in Names(name, spec))
                 {
                     new GameObject(childName, owner.asset).transform.SetParent(child.transform, false);
                 }
+                if (Property(spec, "isOn").ValueKind == JsonValueKind.True)
+                {
+                    child.GetComponent<Toggle>().on = true;
+                }
             }
-            return type == typeof(GameObject) ? (Object)child : child.GetComponent(type);
+            return child;
+        }
+
+        private static JsonElement Property(JsonElement spec, string name)
+        {
+            return spec.ValueKind == JsonValueKind.Object && spec.TryGetProperty(name, out JsonElement value) ? value : default;
         }
     }
 }

@@ -45,7 +45,6 @@ namespace UnityEngine.Networking
         public DownloadHandler downloadHandler { get; }
         public Result result { get; private set; }
         public string error { get; private set; }
-        public long responseCode { get; private set; }
 
         public static UnityWebRequest Get(string uri) { return new UnityWebRequest(uri, new DownloadHandler()); }
 
@@ -61,10 +60,9 @@ namespace UnityEngine.Networking
             try
             {
                 using HttpResponseMessage response = await client.GetAsync(url).ConfigureAwait(false);
-                responseCode = (long)response.StatusCode;
                 downloadHandler.data = await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
                 result = response.IsSuccessStatusCode ? Result.Success : Result.ProtocolError;
-                error = response.IsSuccessStatusCode ? null : "HTTP/1.1 " + responseCode;
+                error = response.IsSuccessStatusCode ? null : "HTTP/1.1 " + (int)response.StatusCode;
             }
             catch (Exception e) when (e is HttpRequestException || e is TaskCanceledException || e is InvalidOperationException)
             {

@@ -137,10 +137,6 @@ namespace UnityEngine
             }
         }
 
-        public string tag { get; set; } = "Untagged";
-
-        public bool CompareTag(string value) { return tag == value; }
-
         public void SetActive(bool value)
         {
             if (active == value)
@@ -269,8 +265,6 @@ namespace UnityEngine
 
         public override string name { get { return owner.name; } set { owner.name = value; } }
 
-        public string tag { get { return owner.tag; } set { owner.tag = value; } }
-
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
 
         public Component GetComponent(Type type) { return owner.GetComponent(type); }
@@ -347,11 +341,6 @@ namespace UnityEngine
             Host.coroutines.Remove(routine);
         }
 
-        public void StopAllCoroutines()
-        {
-            Host.coroutines.RemoveAll(c => c.owner == this);
-        }
-
         public void Invoke(string methodName, float time)
         {
             Host.invokes.Add(new Host.Timer { owner = this, method = methodName, time = Time.time + time });
@@ -365,11 +354,6 @@ namespace UnityEngine
         public void CancelInvoke(string methodName)
         {
             Host.invokes.RemoveAll(i => i.owner == this && i.method == methodName);
-        }
-
-        public bool IsInvoking(string methodName)
-        {
-            return Host.invokes.Any(i => i.owner == this && i.method == methodName);
         }
     }
 
@@ -467,34 +451,12 @@ namespace UnityEngine
             return current;
         }
 
-        public int GetSiblingIndex()
-        {
-            return parent == null ? Host.roots.IndexOf(gameObject) : parent.children.IndexOf(this);
-        }
-
-        public void SetSiblingIndex(int index)
-        {
-            if (parent != null)
-            {
-                parent.children.Remove(this);
-                parent.children.Insert(Math.Min(Math.Max(index, 0), parent.children.Count), this);
-            }
-        }
-
-        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
-
         public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
     }
 
     public class RectTransform : Transform
     {
-        public Vector2 anchoredPosition { get; set; }
-        public Vector2 sizeDelta { get; set; }
         public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
-        public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
-        public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
         public Vector2 offsetMin { get; set; }
         public Vector2 offsetMax { get; set; }
     }

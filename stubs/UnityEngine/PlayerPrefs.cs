@@ -71,8 +71,6 @@ namespace UnityEngine
             return Prefs.ints.ContainsKey(key) || Prefs.floats.ContainsKey(key) || Prefs.strings.ContainsKey(key);
         }
 
-        public static void DeleteKey(string key) { Remove(key); }
-
         public static void Save()
         {
             Directory.CreateDirectory(Application.persistentDataPath);

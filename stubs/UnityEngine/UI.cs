@@ -52,7 +52,7 @@ namespace UnityEngine.UI
     {
         public class ToggleEvent : UnityEvent<bool> { }
 
-        private bool on;
+        internal bool on;
 
         public ToggleEvent onValueChanged { get; private set; } = new ToggleEvent();
 
@@ -95,12 +95,7 @@ namespace UnityEngine.UI
         }
     }
 
-    public class ScrollRect : Behaviour
-    {
-        public RectTransform content { get; set; }
-        public float verticalNormalizedPosition { get; set; }
-        public float horizontalNormalizedPosition { get; set; }
-    }
+    public class ScrollRect : Behaviour { }
 
     public class InputField : Selectable
     {
@@ -168,15 +163,5 @@ namespace UnityEngine.UI
         public static void ForceRebuildLayoutImmediate(RectTransform layoutRoot) { }
     }
 
-    public class CanvasScaler : Behaviour
-    {
-        public enum ScreenMatchMode
-        {
-            MatchWidthOrHeight,
-            Expand,
-            Shrink,
-        }
-
-        public float matchWidthOrHeight { get; set; }
-    }
+    public class CanvasScaler : Behaviour { }
 }

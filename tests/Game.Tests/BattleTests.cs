@@ -146,7 +146,7 @@ public class BattleTests : GameTest
         Assert.True(BigInteger.Parse(user.coin) > coins);
         Assert.True(user.diamonds > diamonds);
         Assert.True(user.DanStar > 0);
-        Host.Tap("Canvas/BattleResult(Clone)/BtnContinue");
+        Host.Tap("Canvas/BattleResult(Clone)/BattleResultView/BtnContinue");
         Host.Run(2);
         Assert.IsType<LobbyStage>(app.Stage);
         Assert.Contains("startGame [button]", Host.Screen());

@@ -98,4 +98,14 @@ public class FrameworkTests : GameTest
 
         Assert.True(soundFirst);
     }
+
+    [Fact]
+    public void AThrowInACommandsHandlerIsLoggedAsAnError()
+    {
+        GameApp app = Boot();
+
+        new DoSignCmd(app).Send().Then(v => throw new System.InvalidOperationException("handler"));
+
+        Assert.Equal("handler", Assert.Single(Host.Errors).Message);
+    }
 }

@@ -100,14 +100,14 @@ public class LobbyTests : GameTest
         Host.Tap("Canvas/sign");
         Host.Frame(1f / 30);
 
-        Host.Tap("GameApp/uiLayer/Sign(Clone)/btnSign");
+        Host.Tap("GameApp/uiLayer/Sign(Clone)/BtnParent/btnSign");
         Host.Frame(1f / 30);
         Host.Tap("GameApp/topLayer/RewardUI(Clone)/txtBtn");
         Host.Frame(1f / 30);
 
         Assert.Equal(1, app.appData.signInfo.day);
         Assert.Equal("1500", app.appData.userInfo.coin);
-        Assert.DoesNotContain("BtnParent", Host.Screen());
+        Assert.DoesNotContain("btnSign", Host.Screen());
         Restart();
         app = Lobby();
         Assert.Equal(1, app.appData.signInfo.day);
@@ -142,9 +142,11 @@ public class LobbyTests : GameTest
         Host.Frame(1f / 30);
 
         Restart();
-        app = Boot();
-        Assert.False(app.audioSystem.MusicOn);
+        app = Lobby();
         Assert.Equal("Heroine", app.appData.userInfo.nick);
+        Host.Tap("Canvas/setting");
+        Host.Frame(1f / 30);
+        Assert.Contains("Music [toggle off]\n      MusicClose\n      Sound [toggle on]\n      SoundOpen\n", Host.Screen());
     }
 
     [Fact]
@@ -180,8 +182,11 @@ public class LobbyTests : GameTest
         Host.Frame(1f / 30);
 
         Host.Tap("GameApp/uiLayer/DialUI(Clone)/tryAgainBtn");
+        Assert.Contains("tryAgainBtn [button off]", Host.Screen());
+        Host.Tap("GameApp/uiLayer/DialUI(Clone)/tryAgainBtn");
         Host.Run(5);
         Assert.Contains("RewardUI(Clone)", Host.Screen());
+        Assert.DoesNotContain("RewardUI(Clone)#2", Host.Screen());
         Host.Tap("GameApp/topLayer/RewardUI(Clone)/txtBtn");
         Host.Frame(1f / 30);
 

@@ -3,11 +3,14 @@ using System;
 
 /// <summary>
 /// Buys the product args[0] at the price args[1]: an order is made and paid through the platform.
-/// When the platform answers that it is paid, the order is complete, the product is bought and the
-/// promise resolves; until then, as off a device where nothing is paid, nothing is given.
+/// The promise resolves with the platform's answer; only a paid answer completes the order and
+/// records the product as bought. Off a device nothing answers, and nothing is given.
 /// </summary>
 public class BuyProductCmd : MsgCmd
 {
+    // The platform's answer for a paid order.
+    private const string PAID = "1";
+
     public BuyProductCmd(GameApp _app) : base(_app) { }
 
     public override string GetMain()
@@ -32,14 +35,17 @@ public class BuyProductCmd : MsgCmd
         app.appData.iapData.orders.Add(order);
         app.platformSystem.pay(order.cp_order, productId, money).Then(result =>
         {
-            order.game_status = OrderState.Complete;
-            ProductInfo product = app.appData.iapData.GetProductByProductId(productId);
-            if (product != null)
+            if (PAID.Equals(result))
             {
-                product.isIapRewarded = true;
-                product.commit();
+                order.game_status = OrderState.Complete;
+                ProductInfo product = app.appData.iapData.GetProductByProductId(productId);
+                if (product != null)
+                {
+                    product.isIapRewarded = true;
+                    product.commit();
+                }
+                new SaveIapCmd(app).Send();
             }
-            new SaveIapCmd(app).Send();
             p.Resolve(result);
         });
         return p;

@@ -32,7 +32,6 @@ public class GameApp : BaseApp
         transitionSystem = new TransitionSystem(transition);
         audioSystem.Init(localStorageSystem);
         touchSystem = new TouchSystem(this);
-        Android_Call = new Android_Call();
         cpsSystem = new CpsSystem();
         platformSystem = new PlatformSystem(this);
         adSystem = new AdSystem(this);

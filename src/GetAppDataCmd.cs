@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Numerics;
 using Newtonsoft.Json;
 using RSG;
@@ -52,6 +53,7 @@ public class GetAppDataCmd : MsgCmd
         {
             item.config = app.configData.itemConfig[item.ID];
             SkillUtils.InitItemSkills(app, item);
+            AttributeUtils.RefreshSingleAttribute(item);
         }
         foreach (var role in data.roles)
         {
@@ -147,9 +149,9 @@ public class GetAppDataCmd : MsgCmd
     }
 
     /// <summary>
-    /// A new player: the starting coins and diamonds of game config 1 and 2, the first hero in use
-    /// with the first weapon, every other hero locked, an empty merge board whose last slots are
-    /// locked, and the products not bought.
+    /// A new player: the starting coins and diamonds of game config 1 and 2, each hero with the
+    /// first weapon that suits its career, the first hero in use and every other hero locked, an
+    /// empty merge board whose last slots are locked, and the products not bought.
     /// </summary>
     private void CreatePlayer()
     {
@@ -174,16 +176,17 @@ public class GetAppDataCmd : MsgCmd
             {
                 role.equipInfos.Add(new EquipInfo { pos = pos });
             }
+            var weapon = app.configData.itemConfig.Values.Where(c => c.EquipType == EquipType.Weapon)
+                .Select(c => ItemUtils.CreateItem(app, c.ID, 1)).First(w => ItemInfo.IsCareerWeapon(w, config.Career));
+            weapon.state = true;
+            data.itemData.AddItem(weapon);
+            role.equipInfos[0].unique = weapon.unique;
             data.roles.Add(role);
         }
         RoleInfo first = data.roles[0];
         first.status = 3;
         user.roldId = first.roleId;
         user.selectRoleId = first.roleId;
-        var weapon = ItemUtils.CreateItem(app, MergeData.FIRST_WEAPON, 1);
-        weapon.state = true;
-        data.itemData.AddItem(weapon);
-        first.equipInfos[0].unique = weapon.unique;
 
         for (int i = 0; i < SLOT_COUNT; i++)
         {
@@ -211,12 +214,21 @@ public class GetAppDataCmd : MsgCmd
 
     /// <summary>
     /// Counts the login, and gives the coins the merge board earned while the game was left, for
-    /// at most MAX_OFFLINE_SECONDS.
+    /// at most MAX_OFFLINE_SECONDS. The first login of a day restores the day's video counts and
+    /// gives the daily bundle of product_1.
     /// </summary>
     private void Login()
     {
         var user = app.appData.userInfo;
         DateTime now = DateTime.Now;
+        bool newDay = !Utils.SameDay(new DateTime(user.lastLoginTime), now);
+        if (newDay)
+        {
+            user.VedioCoinMax = user.VedioDiamondMax = user.VedioDialMax = user.VedioChestMax = 0;
+            user.VedioReviveMax = user.VedioBossReviveMax = 0;
+            app.appData.iapData.todayAdCount = 0;
+            new SaveIapCmd(app).Send();
+        }
         user.loginCount++;
         user.lastLoginTime = now.Ticks;
         if (user.lastOfflineTime > 0)
@@ -228,5 +240,9 @@ public class GetAppDataCmd : MsgCmd
             }
         }
         new SaveUserInfoCmd(app).Send();
+        if (newDay)
+        {
+            new IAPRewardCmd(app).Send();
+        }
     }
 }

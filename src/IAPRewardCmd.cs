@@ -23,7 +23,7 @@ public class IAPRewardCmd : MsgCmd
 
     /// <summary>
     /// Daily top-up for "product_1": grants the fixed bundle of 3, 5 and 3 items while fewer than 7
-    /// grants have been given.
+    /// grants have been given. The promise resolves either way.
     /// </summary>
     public override IPromise<object> Send(params object[] args)
     {
@@ -35,49 +35,47 @@ public class IAPRewardCmd : MsgCmd
             p.Resolve(null);
             return p;
         }
-        // When the count is already 7 or more the promise is never resolved.
         if(app.appData.iapData.IAP_Product2_Reward_Count < 7)
         {
             var itemInfo = app.appData.itemData.GetItemByConfigId(20006);
             if(itemInfo == null)
             {
-                // A new item gets the amount directly, while an existing stack is increased and
-                // then re-added.
+                // A new item gets the amount directly and joins the bag; an existing stack is
+                // increased.
                 itemInfo = ItemUtils.CreateItem(app, 20006, 3, 0, 0);
+                app.appData.itemData.AddItem(itemInfo);
             }
             else
             {
                 itemInfo.count += 3;
-                app.appData.itemData.AddItem(itemInfo);
             }
             itemInfo = app.appData.itemData.GetItemByConfigId(20002);
             if(itemInfo == null)
             {
                 itemInfo = ItemUtils.CreateItem(app, 20002, 5, 0, 0);
+                app.appData.itemData.AddItem(itemInfo);
             }
             else
             {
                 itemInfo.count += 5;
-                app.appData.itemData.AddItem(itemInfo);
             }
             itemInfo = app.appData.itemData.GetItemByConfigId(20001);
             if(itemInfo == null)
             {
                 itemInfo = ItemUtils.CreateItem(app, 20001, 3, 0, 0);
+                app.appData.itemData.AddItem(itemInfo);
             }
             else
             {
                 itemInfo.count += 3;
-                app.appData.itemData.AddItem(itemInfo);
             }
             app.appData.itemData.commit();
-            // The counter is raised before saving so the saved user data holds the new value.
+            // The counter is raised before saving so the saved purchase data holds the new value.
             app.appData.iapData.IAP_Product2_Reward_Count++;
             new SaveItemInfoCmd(app).Send();
-            new SaveUserInfoCmd(app).Send();
-            p.Resolve(null);
+            new SaveIapCmd(app).Send();
         }
-
+        p.Resolve(null);
         return p;
     }
 }

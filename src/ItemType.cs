@@ -12,4 +12,6 @@ public enum ItemType
     Chest,
     Fragment,
     Boss_Ticket,
+    // A stackable item used up by its screen: the dial ticket, the skill card.
+    Prop,
 }

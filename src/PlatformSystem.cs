@@ -247,12 +247,12 @@ public class PlatformSystem
     {  
         AppLog.Log("发起支付 orderId : " + orderId + " productId : " + productId +" money : "+ money);
         var promise = new Promise<object>();
+        app.Android_Call.payPromise = promise;
         try
         {
             if (androidInstance != null)
             {
                 #region 安卓平台
-                app.Android_Call.payPromise = promise;
                 androidInstance.Call("pay", orderId, productId, money);
                 #endregion
             }

@@ -337,7 +337,7 @@ public class WeaponSkinItemMediator : BaseMediator
 
     /// <summary>
     /// Only reachable when the fragment count meets the requirement. The item's count is reduced in
-    /// place, and the new state is saved on the next SaveWeaponSkinDataCmd.
+    /// place, and the bag and the unlocked skin are saved.
     /// </summary>
     private void OnBtnLockClick()
     {
@@ -347,6 +347,7 @@ public class WeaponSkinItemMediator : BaseMediator
 
         skinInfo.state = 1;
         skinInfo.commit();
+        new SaveWeaponSkinDataCmd(app).Send();
 
         // The event id is derived from the skin id, so skin 30001 sends "100030".
         app.cpsSystem.EventRequest((100029 + skinInfo.config.ID - 30000).ToString(), "1");

@@ -31,6 +31,23 @@ public class BattleTests : GameTest
     }
 
     [Fact]
+    public void AHeroTrialBattleLoadsWithTheTrialHerosSkills()
+    {
+        GameApp app = Boot();
+        Host.Run(1);
+        TrialConfig heroTrial = app.configData.trialConfigs.Values.First(t => t.ItemType == 2);
+        app.Stage.AddSystem(new RoleOrWeapSkinTrialSystem(), new RoleOrWeapSkinTrialData(heroTrial, BattleType.PvP));
+        Host.Frame(1f / 30);
+
+        Host.Tap("GameApp/uiLayer/RoleOrWeapSkinTrial(Clone)/BtnUse");
+        Host.Run(2);
+
+        Assert.Empty(Host.Errors);
+        Assert.Equal(heroTrial.Id, ((BattleData)app.Stage.stageData).playerInfo.roleConfig.ID);
+        Assert.Contains("skillNames0 \"Archer skill 1\"", Host.Screen());
+    }
+
+    [Fact]
     public void ANormalBattleFightsToAResultWithARanking()
     {
         GameApp app = Boot();

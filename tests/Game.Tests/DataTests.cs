@@ -49,6 +49,29 @@ public class DataTests : GameTest
         Assert.Equal(10 * weapon.config.Income, (long)app.appData.userInfo.offLineCoin);
     }
 
+    [Fact]
+    public void TheFirstLoginOfADayRestoresTheVideoCountsAndGivesTheDailyBundleOnce()
+    {
+        GameApp app = Boot();
+        app.appData.iapData.GetProductByProductId(ProductInfo.REWARD_7).isIapRewarded = true;
+        new SaveIapCmd(app).Send();
+        app.appData.userInfo.VedioCoinMax = 5;
+        new SaveUserInfoCmd(app).Send();
+        Restart();
+        var storage = new LocalStorageSystem();
+        var user = JObject.Parse(storage.GetString("user_info"));
+        user["lastLoginTime"] = DateTime.Now.AddDays(-1).Ticks;
+        storage.SetString("user_info", user.ToString());
+
+        app = Boot();
+        Assert.Equal(0, app.appData.userInfo.VedioCoinMax);
+        Assert.Equal(5, app.appData.itemData.GetItemByConfigId(20002).count);
+        Restart();
+        app = Boot();
+        Assert.Equal(5, app.appData.itemData.GetItemByConfigId(20002).count);
+        Assert.Equal(1, app.appData.iapData.IAP_Product2_Reward_Count);
+    }
+
     private static object Result(RSG.IPromise<object> promise)
     {
         object result = null;

@@ -57,18 +57,42 @@ public class LobbyTests : GameTest
     }
 
     [Fact]
-    public void APurchaseThatIsNotPaidGivesNothing()
+    public void APurchaseIsRecordedOnlyWhenThePlatformAnswersPaid()
     {
         GameApp app = Lobby();
         Host.Tap("Canvas/IAP");
         Host.Frame(1f / 30);
+        string buy = "GameApp/uiLayer/IAPView(Clone)/items0/Btn";
 
-        Host.Tap("GameApp/uiLayer/IAPView(Clone)/items0/Btn");
+        Host.Tap(buy);
         Host.Run(1);
-
-        Assert.False(app.adSystem.IsAdWipe());
         Assert.True(app.appData.iapData.products.TrueForAll(p => !p.isIapRewarded));
+        app.Android_Call.PayCallBack("0");
+        Host.Frame(1f / 30);
+        Assert.False(app.adSystem.IsAdWipe());
         Assert.Equal(50, app.appData.userInfo.diamonds);
+
+        Host.Tap(buy);
+        app.Android_Call.PayCallBack("1");
+        Restart();
+        app = Boot();
+        Assert.True(app.adSystem.IsAdWipe());
+    }
+
+    [Fact]
+    public void AnUnlockedWeaponSkinIsStillUnlockedAfterARestart()
+    {
+        GameApp app = Lobby();
+        app.appData.itemData.AddItem(ItemUtils.CreateItem(app, 20003, 12));
+        Host.Tap("Canvas/weaponSkin");
+        Host.Frame(1f / 30);
+
+        Host.Tap("GameApp/uiLayer/WeaponSkin(Clone)/contain/itemPrefab(Clone)#2/BtnLock");
+        Restart();
+        app = Boot();
+
+        Assert.Equal(1, WeaponSkinData.GetSkinById(app.appData.weaponSkinData.weaponSkins[WeaponType.Sword], 5001).state);
+        Assert.Equal(2, app.appData.itemData.GetItemByConfigId(20003).count);
     }
 
     [Fact]

@@ -508,12 +508,13 @@ public class BattleResultMediator : BaseMediator
 
     private void UpdateRankData(bool isWin)
     {
+        CareerType career = battleData.playerInfo.roleConfig.Career;
+        app.appData.rankData.TodayKill[career] += battleData.playerInfo.GetComponent<CurrentAttributeComponent>().killCount;
         if (isWin)
         {
-            app.appData.rankData.TodayWin[battleData.playerInfo.roleConfig.Career]++;
-            SaveRankDataCmd cmd = new SaveRankDataCmd(app);
-            cmd.Send();
+            app.appData.rankData.TodayWin[career]++;
         }
+        new UpdateRankCmd(app).Send();
     }
 
     private void AddBoxExp()

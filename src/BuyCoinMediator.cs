@@ -54,8 +54,8 @@ public class BuyCoinMediator : BaseMediator {
             if (isOver) {
                 //金币购买UI双倍领取数量到账
                 app.cpsSystem.EventRequest("8004", "1");
-                // The ad path grants the same amount as a normal claim; index is ignored.
-                BtnReceiveClick(1);
+                // The ad path grants twice the amount of a normal claim.
+                BtnReceiveClick(2);
             }
         });
     }
@@ -64,7 +64,7 @@ public class BuyCoinMediator : BaseMediator {
         // Each claim counts toward the cap in gameConfig[83].
         app.appData.userInfo.VedioCoinMax++;
         // coin is held as a decimal string and parsed on every change.
-        app.appData.userInfo.coin = (BigInteger.Parse(app.appData.userInfo.coin) + gold / 100).ToString();
+        app.appData.userInfo.coin = (BigInteger.Parse(app.appData.userInfo.coin) + gold / 100 * index).ToString();
         new SaveUserInfoCmd(app).Send().Then(v => {
             // Listeners are notified only after the save resolves.
             app.appData.userInfo.commit();

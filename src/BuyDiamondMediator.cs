@@ -47,7 +47,7 @@ public class BuyDiamondMediator : BaseMediator
             if (isOver) {
                 //钻石购买UI双倍领取数量到账
                 app.cpsSystem.EventRequest("9004", "1");
-                BtnReceiveClick(1);
+                BtnReceiveClick(2);
             }
         });
     }
@@ -57,7 +57,7 @@ public class BuyDiamondMediator : BaseMediator
         // Counts toward the cap; the amount shown and the amount granted both come from
         // gameConfig[10].
         app.appData.userInfo.VedioDiamondMax++;
-        app.appData.userInfo.diamonds += app.configData.gameConfig[10].Value;
+        app.appData.userInfo.diamonds += app.configData.gameConfig[10].Value * index;
         
         new SaveUserInfoCmd(app).Send().Then(v => {
             app.appData.userInfo.commit();

@@ -37,6 +37,8 @@ public class BuyShopBoxCmd : MsgCmd
             new SaveUserInfoCmd(app).Send();
         }
         boxes.boxBuyRecord[info.config.Pos] = bought + 1;
+        info.changeProperty(ShopBoxInfo.ITEM_CHANGE);
+        info.commit();
         app.localStorageSystem.SetString("shop_box_record", JsonConvert.SerializeObject(boxes.boxBuyRecord));
         ItemConfig chest = app.configData.itemConfig[info.config.ItemID];
         var reward = new RewardData();

@@ -83,6 +83,7 @@ public class GetAppDataCmd : MsgCmd
         new GetSign1Cmd(app).Send();
         new GetDanRewardDataCmd(app).Send();
         new GetRankDataCmd(app).Send();
+        app.updateSystem.regist(new UpdateRankCmd(app));
         new GetWeaponSkinDataCmd(app).Send();
         new GetLevelRewardCmd(app).Send();
 

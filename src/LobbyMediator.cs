@@ -331,10 +331,13 @@ public class LobbyMediator : BaseMediator,IDragHandler,UpdateAble
         // then throw.
         DanRewardInfo danRewardInfo = app.appData.danRewardData.list.Find(reward => reward.config.ID == app.appData.userInfo.Dan);
         int a = 1;
-        // Each call adds config.Star new star images to starGrid and never removes the earlier
-        // ones. Stars owned up to DanStar use sprite "lobby_star1" and the rest use "lobby_star2".
-        // For example, with Star 5 and DanStar 3, the result is three of sprite 1 followed by two
-        // of sprite 2.
+        // Each call replaces the star images of starGrid with config.Star new ones. Stars owned up
+        // to DanStar use sprite "lobby_star1" and the rest use "lobby_star2". For example, with
+        // Star 5 and DanStar 3, the result is three of sprite 1 followed by two of sprite 2.
+        foreach (Transform old in starGrid.transform)
+        {
+            Destroy(old.gameObject);
+        }
         for (int i = 1; i <= danRewardInfo.config.Star; i++)
         {
             Image star = GameObject.Instantiate(starImg, starGrid.transform);

@@ -33,12 +33,13 @@ public class MergeData : IData, UpdateAble
     }
 
     /// <summary>
-    /// The first weapon not merged yet.
+    /// The highest weapon the shop sells: three levels below the merge level, never below the
+    /// first weapon.
     /// </summary>
     [JsonIgnore]
     public int UnlockId
     {
-        get { return FIRST_WEAPON + MergeLevel; }
+        get { return System.Math.Max(FIRST_WEAPON, FIRST_WEAPON - 1 + MergeLevel - 3); }
     }
 
     [JsonIgnore]

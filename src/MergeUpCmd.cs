@@ -26,7 +26,7 @@ public class MergeUpCmd : MsgCmd
         slot.time = 0;
         slot.commit();
         var item = slot.propItemInfo;
-        if (item.config.EquipType == EquipType.Weapon && item.PropId >= mergeData.UnlockId)
+        if (item.config.EquipType == EquipType.Weapon && item.PropId >= MergeData.FIRST_WEAPON + mergeData.MergeLevel)
         {
             mergeData.MergeLevel = item.PropId - MergeData.FIRST_WEAPON + 1;
             mergeData.commit();

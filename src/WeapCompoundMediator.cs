@@ -180,6 +180,7 @@ public class WeapCompoundMediator : BaseMediator, UpdateAble
     {
         buyItem = app.configData.itemConfig[GetBuyMaxId()];
         Icon.sprite = app.assetSystem.LoadItemIconAsset(buyItem.Icon);
+        OnCoinCountChange(null);
     }
 
     /// <summary>
@@ -191,6 +192,7 @@ public class WeapCompoundMediator : BaseMediator, UpdateAble
         // Any touch resets the idle counter that secondUpdate uses to start the hint after 30
         // seconds.
         refreshTime = 0;
+        endSlot = null;
         this.stopGuide();
         // Only weapons start a drag; an empty slot passes this check and is handled by the null
         // checks in the later handlers.

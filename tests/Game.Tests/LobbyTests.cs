@@ -33,6 +33,60 @@ public class LobbyTests : GameTest
     }
 
     [Fact]
+    public void TheBuyButtonShowsThePriceTheNextTapCharges()
+    {
+        GameApp app = Lobby();
+        Assert.Contains("price \"100\"", Host.Screen());
+
+        Host.Tap(Board + "buyBtn");
+        Host.Frame(1f / 30);
+
+        Assert.Contains("price \"107\"", Host.Screen());
+        Host.Tap(Board + "buyBtn");
+        Assert.Equal("793", app.appData.userInfo.coin);
+    }
+
+    [Fact]
+    public void TheLobbyShowsTheDansStarsOnceAfterAPurchase()
+    {
+        Lobby();
+        Host.Tap(Board + "buyBtn");
+        Host.Frame(1f / 30);
+
+        Assert.Equal(4, Host.Screen().Split("starImg(Clone)").Length);
+    }
+
+    [Fact]
+    public void AWeaponLetGoOffTheBoardStaysWhereItWas()
+    {
+        GameApp app = Lobby();
+        var slots = app.appData.mergeData.slots;
+        Put(app, 0, 10001);
+        Put(app, 1, 10001);
+
+        Host.Drag(Board + "slots0", Board + "slots0");
+        Host.Drag(Board + "slots1", Board + "buyBtn");
+
+        Assert.Equal(10001, slots[0].propItemInfo.PropId);
+        Assert.Equal(10001, slots[1].propItemInfo.PropId);
+    }
+
+    [Fact]
+    public void TheWeaponShopSellsUpToThreeLevelsBelowTheMergeLevel()
+    {
+        GameApp app = Lobby();
+        app.appData.mergeData.MergeLevel = 6;
+        app.appData.userInfo.coin = "100000";
+        Host.Tap(Board + "shopBtn");
+        Host.Frame(1f / 30);
+
+        Host.Tap("GameApp/uiLayer/WeaponShop(Clone)/content/preItem(Clone)#3/purchaseBtn");
+
+        Assert.Equal(10003, app.appData.mergeData.slots[0].propItemInfo.PropId);
+        Assert.Contains("preItem(Clone)#4\n          Bg <bgSprites1>\n          weaponImg <unlock>\n          costImg <costSprites0>\n          lockTxt \"Merge level 7 needed\"", Host.Screen());
+    }
+
+    [Fact]
     public void ADropMergesEqualWeaponsMovesOntoAnEmptySlotAndLeavesOthers()
     {
         GameApp app = Lobby();
@@ -171,6 +225,43 @@ public class LobbyTests : GameTest
         Host.Tap("Canvas/setting");
         Host.Frame(1f / 30);
         Assert.Contains("Music [toggle off]\n      MusicClose\n      Sound [toggle on]\n      SoundOpen\n", Host.Screen());
+    }
+
+    [Fact]
+    public void TheDoubleClaimOfAnOfferPaysTwice()
+    {
+        GameApp app = Lobby();
+        Host.Tap("Canvas/addCoin");
+        Host.Frame(1f / 30);
+        Host.Tap("GameApp/uiLayer/BuyCoin(Clone)/btnDouble");
+        Host.Tap("Canvas/addDiamond");
+        Host.Frame(1f / 30);
+        Host.Tap("GameApp/uiLayer/BuyDiamond(Clone)/btnDouble");
+        Host.Frame(1f / 30);
+
+        Assert.Equal("1416", app.appData.userInfo.coin);
+        Assert.Equal(90, app.appData.userInfo.diamonds);
+    }
+
+    [Fact]
+    public void TheShopSellsInItsCurrenciesOneOfAnOfferAndAChestAtItsNextPrice()
+    {
+        GameApp app = Lobby();
+        var offers = app.appData.shopItemsData.shopItemDatas;
+        Assert.DoesNotContain(offers, o => o.config.Currency == CurrencyType.Coin);
+        Host.Tap("Canvas/shop");
+        Host.Frame(1f / 30);
+        string shop = "GameApp/uiLayer/TreasureShop(Clone)/";
+
+        Host.Tap(shop + "items2/BtnBuy");
+        Host.Frame(1f / 30);
+        Host.Tap("GameApp/topLayer/RewardUI(Clone)/txtBtn");
+        Host.Tap(shop + "chests0/BtnBuy");
+        Host.Frame(1f / 30);
+
+        Assert.Equal(CurrencyType.Vedio, offers[2].config.Currency);
+        Assert.Equal(1, app.appData.itemData.GetItemByConfigId(offers[2].itemId).count);
+        Assert.Contains("Price \"100\"", Host.Screen());
     }
 
     [Fact]

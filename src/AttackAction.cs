@@ -5,7 +5,7 @@ using UnityEngine;
 /// <summary>
 /// Goes for the closest target, a hostile fighter or a crate, and hits it with the best skill
 /// that is ready, open and reaches it: a career skill before the normal attack. With no target it
-/// wanders.
+/// wanders, turning at the edge of the ground.
 /// </summary>
 public class AttackAction : BTAction
 {
@@ -24,7 +24,8 @@ public class AttackAction : BTAction
         var target = FindTarget(data);
         if (target == null)
         {
-            if (move.direction == Vector3.zero)
+            float half = data.battleData.mapInfo.size / 2;
+            if (move.direction == Vector3.zero || System.Math.Abs(move.pos.x) >= half || System.Math.Abs(move.pos.z) >= half)
             {
                 move.direction = new Vector3(Random.Range(-1f, 1f), 0, Random.Range(-1f, 1f));
             }
@@ -74,6 +75,6 @@ public class AttackAction : BTAction
     {
         float openTime;
         return !data.skillOpenTimes.TryGetValue(index, out openTime)
-            || (System.DateTime.Now - data.battleData.startTime).TotalSeconds >= openTime;
+            || data.battleData.fightTime >= openTime;
     }
 }

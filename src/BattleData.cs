@@ -27,8 +27,12 @@ public class BattleData : IData
     public BattleEntityComponent entityComponent = new BattleEntityComponent();
     public CampComponent campComponent = new CampComponent();
     public WarnComponent warnComponent = new WarnComponent();
+    // The fighters ranked by their damage to the boss, in a boss battle.
+    public DamageStatisticComponent damageStatisticComponent = new DamageStatisticComponent();
 
     public DateTime startTime;
+    // Seconds of fight, counted from the end of the start intro.
+    public float fightTime;
     public int isFirstBattle;
     public int ReviveTimes;
     public bool trailAllSkill;

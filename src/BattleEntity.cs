@@ -119,13 +119,16 @@ public class BattleEntity : BaseEntity, UpdateAble
 
     public void frameUpdate(float delta)
     {
+        if (behaviorTree != null)
+        {
+            workingData.fsm.Update(delta);
+        }
         if (IsDead)
         {
             return;
         }
         if (behaviorTree != null)
         {
-            workingData.fsm.Update();
             behaviorTree.Update(workingData, delta);
         }
         foreach (var skill in GetComponent<SkillComponent>().skills)
@@ -160,7 +163,8 @@ public class BattleEntity : BaseEntity, UpdateAble
     }
 
     /// <summary>
-    /// Back on its feet with full hp; its ranking waits for the end of the battle again.
+    /// Back on its feet with full hp, its AI starting anew; its ranking waits for the end of the
+    /// battle again.
     /// </summary>
     public void revive(BattleData battleData)
     {
@@ -168,5 +172,9 @@ public class BattleEntity : BaseEntity, UpdateAble
         current.hp = GetComponent<AttributeComponent>().maxHpValue;
         current.commit();
         battleData.Ranking = 0;
+        if (workingData != null)
+        {
+            workingData.fsm.ChangeState(StateType.Enter);
+        }
     }
 }

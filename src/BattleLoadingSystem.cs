@@ -62,6 +62,7 @@ public class BattleLoadingSystem : BaseSystem
                 {
                     CreateMateData(battleData);
                 }
+                battleData.damageStatisticComponent.InitData(battleData.entityComponent.players, battleData.bossInfo);
             }
             // Counts battles started; the first ever battle sees 0, and the stored value is then
             // 1.

@@ -38,7 +38,7 @@ public class BattleResultRewardMediator : BaseMediator
         {
             if (!danRewardInfo.state)
             {
-                ItemName.text = string.Format(AppData.GetLangStr("BattleResultReward_getDan"), danRewardInfo.config.Name);
+                ItemName.text = string.Format(AppData.GetLangStr("BattleResultReward_getDan"), AppData.GetLangStr(danRewardInfo.config.Name));
             }
             else
             {
@@ -49,7 +49,7 @@ public class BattleResultRewardMediator : BaseMediator
                 {
                     danRewardInfo =
                         app.appData.danRewardData.list.Find(reward => reward.config.ID == app.appData.userInfo.Dan + 1);
-                    ItemName.text = string.Format(AppData.GetLangStr("BattleResultReward_getDan"), danRewardInfo.config.Name);
+                    ItemName.text = string.Format(AppData.GetLangStr("BattleResultReward_getDan"), AppData.GetLangStr(danRewardInfo.config.Name));
                     ItemName.gameObject.SetActive(true);
                     ItemMask.SetActive(true);
                 }

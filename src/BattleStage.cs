@@ -93,6 +93,7 @@ public class BattleStage : BaseStage, UpdateAble
         {
             return;
         }
+        battleData.fightTime += delta;
         foreach (var entity in battleData.entityComponent.players.ToList())
         {
             entity.frameUpdate(delta);

@@ -3,7 +3,8 @@ using UnityEngine;
 /// <summary>
 /// Deals the damage of a battle. A target may dodge; a source may strike critically and drinks
 /// its life steal. A fighter about to die uses a near-death item instead, whose skills it then
-/// casts on itself. A crate the player breaks leaves it plunder.
+/// casts on itself. A crate the player breaks leaves it plunder. A hit on the boss counts toward
+/// the hitter's place in the boss damage ranking.
 /// </summary>
 public class DamageComponent : IData, IComp
 {
@@ -35,6 +36,14 @@ public class DamageComponent : IData, IComp
         }
         value *= (1 + sourceAttributes.damageAdd.value) * (1 - targetAttributes.damageReduce.value);
         current.hp -= value;
+        var hitter = source.GetComponent<DamageStatisticSelementComponent>();
+        if (target == battleData.bossInfo && hitter != null)
+        {
+            hitter.BossDamage += value;
+            hitter.commit();
+            battleData.damageStatisticComponent.ChangeRank(hitter);
+            battleData.damageStatisticComponent.commit();
+        }
         var sourceCurrent = source.GetComponent<CurrentAttributeComponent>();
         if (sourceCurrent != null && sourceAttributes.lifeSteal.value > 0)
         {

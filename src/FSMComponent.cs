@@ -3,21 +3,25 @@ using System.Collections.Generic;
 /// <summary>
 /// A computer fighter's states: it enters, patrols, chases an enemy that comes near, escapes when
 /// weak, and dies. Each frame the first transition of its state whose conditions all hold moves it
-/// on; death is checked from every state.
+/// on; death is checked from every state. A chase lasts until the fighter is weak.
 /// </summary>
 public class FSMComponent : IComp
 {
     public AIEntityWorkingData workingData;
     public StateType currentState = StateType.Enter;
+    // Fight seconds spent in the current state.
+    public float stateTime;
 
     private Dictionary<StateType, List<BaseTransition>> transitions = new Dictionary<StateType, List<BaseTransition>>();
     private BaseTransition toDeath;
+    private BaseCondition weak;
 
     public FSMComponent(AIEntityWorkingData workingData)
     {
         this.workingData = workingData;
         Add(StateType.Enter, new EnterToPatrolTransition(this));
         Add(StateType.Patrol, new PatrolToChaseTransition(this));
+        weak = new HpEscapeCondition(this, false);
         Add(StateType.Patrol, new PatrolToEscapeTransition(this));
         Add(StateType.Escape, new EscapeToPatrolTransition(this));
         toDeath = new ToDeathTransition(this);
@@ -42,15 +46,27 @@ public class FSMComponent : IComp
         return type;
     }
 
-    public void Update()
+    public void ChangeState(StateType state)
     {
+        currentState = state;
+        stateTime = 0;
+    }
+
+    public void Update(float delta)
+    {
+        stateTime += delta;
         if (currentState == StateType.Death)
         {
             return;
         }
         if (toDeath.Check())
         {
-            currentState = toDeath.nextState;
+            ChangeState(toDeath.nextState);
+            return;
+        }
+        if (currentState == StateType.Chase && weak.Check())
+        {
+            ChangeState(StateType.Patrol);
             return;
         }
         List<BaseTransition> list;
@@ -59,7 +75,7 @@ public class FSMComponent : IComp
             var next = list.Find(t => t.Check());
             if (next != null)
             {
-                currentState = next.nextState;
+                ChangeState(next.nextState);
             }
         }
     }

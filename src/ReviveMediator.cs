@@ -74,6 +74,7 @@ public class ReviveMediator : BaseMediator {
         // reaches 5.
         timer = time;
         updateCountDown();
+        refreshKillName();
 
         continueBtn.gameObject.SetActive(false);
 

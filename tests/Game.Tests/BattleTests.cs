@@ -48,6 +48,37 @@ public class BattleTests : GameTest
     }
 
     [Fact]
+    public void TheLobbysStartBuildsThePlayerAgainstItsEnemiesWithNoBoss()
+    {
+        GameApp app = Boot();
+        BattleData battleData = StartBattle(app);
+
+        Assert.Null(battleData.bossInfo);
+        Assert.Equal(battleData.mapInfo.totalEnemyCount + 1, battleData.entityComponent.players.Count);
+        Assert.All(battleData.entityComponent.players.Where(p => p != battleData.playerInfo),
+            p => Assert.True(CampComponent.IsHostile(battleData.playerInfo, p)));
+    }
+
+    [Fact]
+    public void AnArchersArcherBattleBringsArcherEnemiesOnly()
+    {
+        GameApp app = Boot();
+        new ChangeUseHeroCmd(app).Send(app.appData.roles.Find(r => r.config.Career == CareerType.Archer));
+        app.localStorageSystem.SetString("first_login_time", System.DateTime.Now.AddDays(-3).Ticks.ToString());
+        app.appData.guideData.closeIndex = GuideData.LAST_STEP;
+        app.configData.gameConfig[65].Value = 0;
+        Host.Run(1);
+        Host.Tap("Canvas/startGame");
+        Host.Frame(1f / 30);
+        Host.Tap("GameApp/uiLayer/BattleModel(Clone)/content/prefab(Clone)#3/Btn");
+        Host.Run(2);
+
+        Assert.Empty(Host.Errors);
+        BattleData battleData = (BattleData)app.Stage.stageData;
+        Assert.All(battleData.entityComponent.players, p => Assert.Equal(CareerType.Archer, p.roleConfig.Career));
+    }
+
+    [Fact]
     public void ANormalBattleFightsToAResultWithARanking()
     {
         GameApp app = Boot();
@@ -94,32 +125,49 @@ public class BattleTests : GameTest
     }
 
     [Fact]
-    public void AnAIGoesFromPatrolToChaseWhenAnEnemyComesNearAndToEscapeWhenWeak()
+    public void AnAIChasesANearEnemyAndWhenWeakEscapesForAWhileThenPatrols()
     {
         GameApp app = Boot();
         BattleData battleData = StartBattle(app);
         StopAI(battleData);
         BattleEntity enemy = battleData.entityComponent.players.First(p => p != battleData.playerInfo && !p.IsDead);
+        enemy.behaviorTree = AIEntityBehaviorTreeFactory.GetBehaviorTree(enemy.roleConfig.Career);
         battleData.entityComponent.players.Where(p => p != enemy).ToList()
             .ForEach(p => p.GetComponent<MoveComponent>().pos = new Vector3(100, 0, 100));
         FSMComponent fsm = enemy.workingData.fsm;
-        fsm.currentState = StateType.Patrol;
-        BattleEntity player = battleData.playerInfo;
-        var playerMove = player.GetComponent<MoveComponent>();
+        fsm.ChangeState(StateType.Patrol);
         var enemyMove = enemy.GetComponent<MoveComponent>();
+        var enemyHp = enemy.GetComponent<CurrentAttributeComponent>();
+        enemyHp.hp = enemy.GetComponent<AttributeComponent>().maxHpValue;
 
-        fsm.Update();
+        Host.Frame(1f / 30);
         Assert.Equal(StateType.Patrol, fsm.currentState);
-        playerMove.pos = enemyMove.pos + new Vector3(1, 0, 0);
-        var weak = enemy.GetComponent<CurrentAttributeComponent>();
-        weak.hp = 1;
-        fsm.Update();
-        Assert.Equal(StateType.Escape, fsm.currentState);
-
-        fsm.currentState = StateType.Patrol;
-        weak.hp = enemy.GetComponent<AttributeComponent>().maxHpValue;
-        fsm.Update();
+        battleData.playerInfo.GetComponent<MoveComponent>().pos = enemyMove.pos + new Vector3(1, 0, 0);
+        Host.Frame(1f / 30);
         Assert.Equal(StateType.Chase, fsm.currentState);
+
+        enemyHp.hp = 1;
+        Host.Frame(1f / 30);
+        Host.Frame(1f / 30);
+        Assert.Equal(StateType.Escape, fsm.currentState);
+        Host.Run(2);
+        Assert.Equal(StateType.Escape, fsm.currentState);
+        battleData.playerInfo.GetComponent<MoveComponent>().pos = new Vector3(100, 0, 100);
+        Host.Run(1.5f);
+        Assert.Equal(StateType.Patrol, fsm.currentState);
+    }
+
+    [Fact]
+    public void AFallenFightersStateIsDeath()
+    {
+        GameApp app = Boot();
+        BattleData battleData = StartBattle(app);
+        BattleEntity enemy = battleData.entityComponent.players.First(p => p != battleData.playerInfo && !p.IsDead);
+
+        battleData.damageComponent.Damage(battleData.playerInfo, enemy, 1e9f);
+        Host.Frame(1f / 30);
+
+        Assert.Equal(StateType.Death, enemy.workingData.fsm.currentState);
     }
 
     [Fact]
@@ -137,7 +185,7 @@ public class BattleTests : GameTest
         Host.Frame(1f / 30);
 
         Assert.True(battleData.playerInfo.IsDead);
-        Assert.Contains("Revive(Clone)", Host.Screen());
+        Assert.Contains("killTip \"" + string.Format(AppData.GetLangStr("Revive_enemyKillyou"), enemy.nick) + "\"", Host.Screen());
         Host.Tap("GameApp/uiLayer/Revive(Clone)/reviveBtn");
         Assert.False(battleData.playerInfo.IsDead);
     }
@@ -170,6 +218,38 @@ public class BattleTests : GameTest
     }
 
     [Fact]
+    public void ABattlesKillsMoveThePlayerUpTheRankListAndTheClosedDayPaysOnce()
+    {
+        GameApp app = Boot();
+        var list = app.appData.rankData.rankByType[RankType.Kill][CareerType.Warrior];
+        list.ForEach(r => r.KillCount = 0);
+        BattleData battleData = StartBattle(app);
+        StopAI(battleData);
+        battleData.entityComponent.players.Where(p => p != battleData.playerInfo).ToList()
+            .ForEach(enemy => battleData.damageComponent.Damage(battleData.playerInfo, enemy, 1e9f));
+        Host.Run(10);
+        Host.Tap("Canvas/BattleResult(Clone)/BattleResultView/BtnContinue");
+        Host.Run(2);
+        Assert.Contains("rankTxt \"1\"", Host.Screen());
+
+        app.appData.rankData.RewardTime = System.DateTime.Now;
+        Host.Run(1);
+        int diamonds = app.appData.userInfo.diamonds;
+        Host.Tap("Canvas/rank");
+        Host.Frame(1f / 30);
+        Host.Tap("GameApp/uiLayer/Rank(Clone)/btnReward");
+        Host.Frame(1f / 30);
+
+        Assert.Equal(diamonds + 50, app.appData.userInfo.diamonds);
+        Restart();
+        Boot();
+        Host.Run(1);
+        Host.Tap("Canvas/rank");
+        Host.Frame(1f / 30);
+        Assert.DoesNotContain("btnReward", Host.Screen());
+    }
+
+    [Fact]
     public void ABossBattleEndsWhenTheBossFallsAndTheLobbyComesBack()
     {
         GameApp app = Boot();
@@ -182,5 +262,23 @@ public class BattleTests : GameTest
 
         Assert.True(battleData.IsWin());
         Assert.IsType<LobbyStage>(app.Stage);
+    }
+
+    [Fact]
+    public void HitsOnTheBossRankTheFightersByTheirDamage()
+    {
+        GameApp app = Boot();
+        BattleData battleData = StartBattle(app, "Canvas/startBossGame");
+        StopAI(battleData);
+        BattleEntity mate = battleData.entityComponent.players.First(p => p != battleData.playerInfo && p != battleData.bossInfo);
+
+        battleData.damageComponent.Damage(mate, battleData.bossInfo, 10);
+        battleData.damageComponent.Damage(battleData.playerInfo, battleData.bossInfo, 1000);
+
+        var ranked = battleData.damageStatisticComponent.damageStatistic;
+        Assert.Same(battleData.playerInfo.GetComponent<DamageStatisticSelementComponent>(), ranked[0]);
+        Assert.True(mate.GetComponent<DamageStatisticSelementComponent>().BossDamage >= 10);
+        Assert.Equal(ranked.OrderByDescending(d => d.BossDamage), ranked);
+        Assert.Equal(Enumerable.Range(1, ranked.Length), ranked.Select(d => d.Rank));
     }
 }

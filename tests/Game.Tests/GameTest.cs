@@ -14,6 +14,8 @@ public abstract class GameTest : IDisposable
     {
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
         Host.Reset();
+        GMConfig.AI_Career = CareerType.Normal;
+        GMConfig.AI_COUNT = -1;
     }
 
     /// <summary>Starts the game as the player does, and runs its first frame.</summary>

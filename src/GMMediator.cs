@@ -1,40 +1,32 @@
-using System.Numerics;
+using System;
 using RSG;
 using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The GM panel: coins and diamonds at a tap, for trying the game out.
+/// The GM panel: the number and the career of the AI fighters of the next battles.
 /// </summary>
 public class GMMediator : BaseMediator
 {
-    private const int GM_COINS = 100000;
-    private const int GM_DIAMONDS = 1000;
-
     [SerializeField]
-    private Button btnCoin;
+    private InputField aiCount;
     [SerializeField]
-    private Button btnDiamond;
+    private Button btnCareer;
+    [SerializeField]
+    private Text careerTxt;
 
     public override IPromise DoInit()
     {
-        var user = app.appData.userInfo;
-        app.touchSystem.Regist(btnCoin, () =>
+        // An empty or unreadable count is no override.
+        aiCount.onEndEdit.AddListener(text => GMConfig.AI_COUNT = int.TryParse(text, out int count) ? count : -1);
+        // Each tap moves on to the next career; Normal is any.
+        app.touchSystem.Regist(btnCareer, () =>
         {
-            user.coin = (BigInteger.Parse(user.coin) + GM_COINS).ToString();
-            Save();
+            GMConfig.AI_Career = (CareerType)(((int)GMConfig.AI_Career + 1) % Enum.GetValues(typeof(CareerType)).Length);
+            careerTxt.text = GMConfig.AI_Career.ToString();
         });
-        app.touchSystem.Regist(btnDiamond, () =>
-        {
-            user.diamonds += GM_DIAMONDS;
-            Save();
-        });
+        aiCount.text = GMConfig.AI_COUNT == -1 ? "" : GMConfig.AI_COUNT.ToString();
+        careerTxt.text = GMConfig.AI_Career.ToString();
         return base.DoInit();
-    }
-
-    private void Save()
-    {
-        app.appData.userInfo.commit();
-        new SaveUserInfoCmd(app).Send();
     }
 }

@@ -250,6 +250,100 @@ public class BattleTests : GameTest
     }
 
     [Fact]
+    public void TheBossBattleIsFreeOnceADayThenTakesATicketFromAVideoThenIsRefused()
+    {
+        GameApp app = Boot();
+        app.configData.gameConfig[65].Value = 0;
+        Host.Run(1);
+        Host.Tap("Canvas/startBossGame");
+        Host.Run(2);
+        Assert.IsType<BattleStage>(app.Stage);
+
+        Restart();
+        app = Boot();
+        app.configData.gameConfig[65].Value = 0;
+        Host.Run(1);
+        Host.Tap("Canvas/startBossGame");
+        Host.Frame(1f / 30);
+        Host.Tap("GameApp/uiLayer/BossTicketView(Clone)/BtnNormal");
+        Host.Frame(1f / 30);
+        Host.Tap("GameApp/topLayer/RewardUI(Clone)/txtBtn");
+        Host.Frame(1f / 30);
+        Assert.Equal(1, app.appData.itemData.GetItemByType(ItemType.Boss_Ticket).count);
+        Host.Tap("Canvas/startBossGame");
+        Host.Run(2);
+        Assert.IsType<BattleStage>(app.Stage);
+        Assert.Equal(0, app.appData.itemData.GetItemByType(ItemType.Boss_Ticket).count);
+
+        Restart();
+        app = Boot();
+        Host.Run(1);
+        Host.Tap("Canvas/startBossGame");
+        Host.Run(2);
+        Assert.IsType<LobbyStage>(app.Stage);
+        Assert.DoesNotContain("BossTicketView(Clone)", Host.Screen());
+    }
+
+    [Fact]
+    public void ALostBattleBringsTheSupportBoxWhoseChestComesAfterAVideo()
+    {
+        GameApp app = Boot();
+        app.configData.gameConfig[53].Value = -1;
+        BattleData battleData = StartBattle(app);
+        StopAI(battleData);
+        BattleEntity enemy = battleData.entityComponent.players.First(p => p != battleData.playerInfo);
+        battleData.damageComponent.Damage(enemy, battleData.playerInfo, 1e9f);
+        battleData.damageComponent.Damage(enemy, battleData.playerInfo, 1e9f);
+        Host.Run(20);
+        Host.Tap("Canvas/BattleResult(Clone)/BattleResultView/BtnContinue");
+        Host.Run(2);
+
+        Host.Tap("GameApp/uiLayer/SupportBox(Clone)/btnOpen");
+        Host.Frame(1f / 30);
+
+        var reward = (RewardData)app.Stage.GetBean<RewardSystem>().systemData;
+        Assert.Equal(2001, Assert.Single(reward.rewardList).ItemId);
+    }
+
+    [Fact]
+    public void TheBattleModeSelectShowsACardForEachModeAndCloses()
+    {
+        GameApp app = Boot();
+        app.localStorageSystem.SetString("first_login_time", System.DateTime.Now.AddDays(-3).Ticks.ToString());
+        app.appData.guideData.closeIndex = GuideData.LAST_STEP;
+        Host.Run(1);
+        Host.Tap("Canvas/startGame");
+        Host.Frame(1f / 30);
+        string cards = Host.Screen();
+
+        Host.Tap("GameApp/uiLayer/BattleModel(Clone)/btnClose");
+        Host.Frame(1f / 30);
+
+        foreach (string mode in new[] { "Free", "Warrior", "Archer", "Wizard" })
+        {
+            Assert.Contains("Name \"" + mode + " battle\"", cards);
+        }
+        Assert.DoesNotContain("BattleModel(Clone)", Host.Screen());
+        Assert.IsType<LobbyStage>(app.Stage);
+    }
+
+    [Fact]
+    public void TheGMPanelsAICountAndCareerReachTheBattle()
+    {
+        Config.openGm = true;
+        GameApp app = Boot();
+        Host.Run(1);
+        Host.Type("GameApp/uiLayer/GM(Clone)/aiCount", "2");
+        Host.Tap("GameApp/uiLayer/GM(Clone)/btnCareer");
+        Host.Tap("GameApp/uiLayer/GM(Clone)/btnCareer");
+        BattleData battleData = StartBattle(app);
+
+        Assert.Equal(3, battleData.entityComponent.players.Count);
+        Assert.All(battleData.entityComponent.players.Where(p => p != battleData.playerInfo),
+            p => Assert.Equal(CareerType.Archer, p.roleConfig.Career));
+    }
+
+    [Fact]
     public void ABossBattleEndsWhenTheBossFallsAndTheLobbyComesBack()
     {
         GameApp app = Boot();

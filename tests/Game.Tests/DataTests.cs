@@ -132,22 +132,20 @@ public class DataTests : GameTest
     }
 
     [Fact]
-    public void ChangingTheHeroOrTheLanguageIsSaved()
+    public void ChangingTheHeroIsSaved()
     {
         GameApp app = Boot();
         RoleInfo second = app.appData.roles[1];
         new ChangeUseHeroCmd(app).Send(second);
-        new ChangLanguageCmd(app).Send(LanguageType.en);
 
         Restart();
         app = Boot();
         Assert.Equal(second.roleId, app.appData.userInfo.roldId);
         Assert.Equal(3, app.appData.roles[1].status);
-        Assert.Equal(LanguageType.en, AppData.languageData.LanguageType);
     }
 
     [Fact]
-    public void RewardsArePaidOnceAndASecondClaimIsRefused()
+    public void ADanRewardIsPaidOnce()
     {
         GameApp app = Boot();
         Host.Run(1);
@@ -159,19 +157,10 @@ public class DataTests : GameTest
         Host.Tap("GameApp/topLayer/RewardUI(Clone)/txtBtn");
         Host.Frame(1f / 30);
         Assert.Equal(60, app.appData.userInfo.diamonds);
+
         Host.Tap(danReward);
         Host.Frame(1f / 30);
         Assert.Null(app.Stage.GetBean<RewardSystem>());
-
-        var ticket = (RewardData)Result(new GetBossTicketCmd(app).Send());
-        Assert.Equal(20006, ticket.rewardList[0].ItemId);
-        Assert.True(Utils.SameDay(System.DateTime.Now, app.localStorageSystem.GetDate("boss_ticket")));
-
-        RankInfo mine = app.appData.rankData.rankByType[RankType.Kill][CareerType.Warrior].Find(r => r.config == null);
-        mine.LastRewardId = mine.PreviewReward = 1;
-        new GetRankRewardCmd(app).Send(mine);
-        Assert.Equal(110, app.appData.userInfo.diamonds);
-        Assert.Equal(1, mine.RewardState);
-        Assert.Throws<System.NullReferenceException>(() => new GetRankRewardCmd(app).Send(mine));
+        Assert.Equal(60, app.appData.userInfo.diamonds);
     }
 }

@@ -16,6 +16,7 @@ public abstract class GameTest : IDisposable
         Host.Reset();
         GMConfig.AI_Career = CareerType.Normal;
         GMConfig.AI_COUNT = -1;
+        Config.openGm = false;
     }
 
     /// <summary>Starts the game as the player does, and runs its first frame.</summary>

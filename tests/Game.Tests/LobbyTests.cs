@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -84,6 +85,65 @@ public class LobbyTests : GameTest
 
         Assert.Equal(10003, app.appData.mergeData.slots[0].propItemInfo.PropId);
         Assert.Contains("preItem(Clone)#4\n          Bg <bgSprites1>\n          weaponImg <unlock>\n          costImg <costSprites0>\n          lockTxt \"Merge level 7 needed\"", Host.Screen());
+    }
+
+    [Fact]
+    public void TooFewCoinsForAWeaponShopRowOfferCoins()
+    {
+        GameApp app = Lobby();
+        app.appData.userInfo.coin = "0";
+        Host.Tap(Board + "shopBtn");
+        Host.Frame(1f / 30);
+
+        Host.Tap("GameApp/uiLayer/WeaponShop(Clone)/content/preItem(Clone)/purchaseBtn");
+        Host.Frame(1f / 30);
+
+        Assert.Contains("BuyCoin(Clone)", Host.Screen());
+        Assert.Null(app.appData.mergeData.slots[0].propItemInfo);
+    }
+
+    [Fact]
+    public void AWeaponDroppedOnTheDeleteButtonIsSoldForItsPrice()
+    {
+        GameApp app = Lobby();
+        Put(app, 0, 10001);
+
+        Host.Drag(Board + "slots0", Board + "deleteBtn");
+
+        Assert.Null(app.appData.mergeData.slots[0].propItemInfo);
+        Assert.Equal((1000 + app.configData.itemConfig[10001].Price).ToString(), app.appData.userInfo.coin);
+    }
+
+    [Fact]
+    public void AVideoBoxComesOnceLevelThreeIsMergedAndGivesAWeaponForAVideo()
+    {
+        GameApp app = Lobby();
+        var slots = app.appData.mergeData.slots;
+        app.appData.mergeData.MergeLevel = 3;
+        Host.Run(61);
+        Assert.Equal(MergeData.VIDEO_BOX, slots[0].propItemInfo.PropId);
+
+        Host.Tap(Board + "slots0");
+        Host.Frame(1f / 30);
+        Host.Tap("GameApp/uiLayer/VideoBoxReward(Clone)/btnGetReward");
+        Host.Frame(1f / 30);
+
+        Assert.Equal(10001, slots[0].propItemInfo.PropId);
+    }
+
+    [Fact]
+    public void TheFlightBoxGivesTenWeaponsWorthOfCoinsAfterAVideo()
+    {
+        GameApp app = Lobby();
+        app.appData.guideData.closeIndex = GuideData.LAST_STEP;
+        Host.Run(2);
+
+        Host.Tap("GameApp/uiLayer/FlightBox(Clone)/box/BtnBox");
+        Host.Frame(1f / 30);
+        Host.Tap("GameApp/uiLayer/FlightBoxReward(Clone)/btnGet");
+
+        Assert.Equal("2000", app.appData.userInfo.coin);
+        Assert.DoesNotContain("BtnBox", Host.Screen());
     }
 
     [Fact]
@@ -205,26 +265,52 @@ public class LobbyTests : GameTest
         Assert.DoesNotContain("BuyCoin(Clone)", Host.Screen());
     }
 
+    private const string Settings = "GameApp/uiLayer/Setting(Clone)/";
+
     [Fact]
-    public void SettingsTurnTheMusicOffAndChangeTheName()
+    public void TheSettingsMusicIconsFollowTheSavedMusicAfterARestart()
     {
-        GameApp app = Lobby();
+        Lobby();
         Host.Tap("Canvas/setting");
         Host.Frame(1f / 30);
-        Host.Tap("GameApp/uiLayer/Setting(Clone)/Music");
-        Host.Tap("GameApp/uiLayer/Setting(Clone)/btnName");
+        Host.Tap(Settings + "Music");
+
+        Restart();
+        Lobby();
+        Host.Tap("Canvas/setting");
+        Host.Frame(1f / 30);
+        Assert.Contains("Music [toggle off]\n      MusicClose\n      Sound [toggle on]\n      SoundOpen\n", Host.Screen());
+    }
+
+    [Fact]
+    public void TheNameChangeIsSaved()
+    {
+        Lobby();
+        Host.Tap("Canvas/setting");
+        Host.Frame(1f / 30);
+        Host.Tap(Settings + "btnName");
         Host.Frame(1f / 30);
 
         Host.Type("GameApp/uiLayer/ChangeName(Clone)/inputField", "Heroine");
         Host.Tap("GameApp/uiLayer/ChangeName(Clone)/btnOk");
-        Host.Frame(1f / 30);
-
         Restart();
-        app = Lobby();
-        Assert.Equal("Heroine", app.appData.userInfo.nick);
+
+        Assert.Equal("Heroine", Lobby().appData.userInfo.nick);
+    }
+
+    [Fact]
+    public void TheLanguageButtonMovesToTheNextLanguageAndSavesIt()
+    {
+        Lobby();
+        LanguageType before = AppData.languageData.LanguageType;
         Host.Tap("Canvas/setting");
         Host.Frame(1f / 30);
-        Assert.Contains("Music [toggle off]\n      MusicClose\n      Sound [toggle on]\n      SoundOpen\n", Host.Screen());
+
+        Host.Tap(Settings + "btnLanguage");
+        Restart();
+        Lobby();
+
+        Assert.Equal((LanguageType)(((int)before + 1) % 3), AppData.languageData.LanguageType);
     }
 
     [Fact]
@@ -262,6 +348,9 @@ public class LobbyTests : GameTest
         Assert.Equal(CurrencyType.Vedio, offers[2].config.Currency);
         Assert.Equal(1, app.appData.itemData.GetItemByConfigId(offers[2].itemId).count);
         Assert.Contains("Price \"100\"", Host.Screen());
+        var chest = app.configData.itemConfig[app.appData.shopBoxesData.list[0].config.ItemID];
+        var contents = ((RewardData)app.Stage.GetBean<RewardSystem>().systemData).rewardList;
+        Assert.All(contents, r => Assert.Contains(chest.Param, box => app.configData.boxByBoxIdConfigs[box].Exists(b => b.ItemId == r.ItemId && b.ItemNum == r.Count)));
     }
 
     [Fact]
@@ -290,7 +379,7 @@ public class LobbyTests : GameTest
     }
 
     [Fact]
-    public void TheDialSpinsAndItsRewardIsCollected()
+    public void TheDialGrantsTheRewardItsSpinChose()
     {
         GameApp app = Lobby();
         Host.Tap("Canvas/dial");
@@ -300,12 +389,20 @@ public class LobbyTests : GameTest
         Assert.Contains("tryAgainBtn [button off]", Host.Screen());
         Host.Tap("GameApp/uiLayer/DialUI(Clone)/tryAgainBtn");
         Host.Run(5);
-        Assert.Contains("RewardUI(Clone)", Host.Screen());
         Assert.DoesNotContain("RewardUI(Clone)#2", Host.Screen());
+        var chosen = (RewardData)app.Stage.GetBean<RewardSystem>().systemData;
+        var user = app.appData.userInfo;
+        long Held(int id) => id == 666 ? long.Parse(user.coin) : id == 888 ? user.diamonds
+            : app.appData.itemData.items.Where(i => i.ID == id).Sum(i => (long)i.count);
+        var before = chosen.rewardList.Select(r => r.ItemId).Distinct().ToDictionary(id => id, Held);
         Host.Tap("GameApp/topLayer/RewardUI(Clone)/txtBtn");
         Host.Frame(1f / 30);
 
-        Assert.True(app.appData.userInfo.coin != "1000" || app.appData.userInfo.diamonds != 50 || app.appData.itemData.items.Count > 1);
+        Assert.NotEmpty(chosen.rewardList);
+        foreach (var pair in before)
+        {
+            Assert.Equal(pair.Value + chosen.rewardList.Where(r => r.ItemId == pair.Key).Sum(r => (long)r.Count), Held(pair.Key));
+        }
     }
 
     [Fact]

@@ -21,11 +21,11 @@ public class FSMComponent : IComp
         this.workingData = workingData;
         Add(StateType.Enter, new EnterToPatrolTransition(this));
         Add(StateType.Patrol, new PatrolToChaseTransition(this));
-        weak = new HpEscapeCondition(this, false);
         Add(StateType.Patrol, new PatrolToEscapeTransition(this));
         Add(StateType.Escape, new EscapeToPatrolTransition(this));
         toDeath = new ToDeathTransition(this);
         toDeath.OnInit();
+        weak = new HpEscapeCondition(this, false);
     }
 
     private void Add(StateType from, BaseTransition transition)

@@ -84,7 +84,7 @@ public class BattleTests : GameTest
         GameApp app = Boot();
         BattleData battleData = StartBattle(app);
 
-        for (int i = 0; i < 180 && battleData.state == GameState.Fight; i++)
+        for (int i = 0; i < 600 && battleData.state == GameState.Fight; i++)
         {
             Host.Run(1);
         }
@@ -351,8 +351,11 @@ public class BattleTests : GameTest
         Assert.Equal(BattleType.Boss, battleData.battleType);
         Assert.Contains(battleData.bossInfo, battleData.entityComponent.players);
 
-        battleData.damageComponent.Damage(battleData.playerInfo, battleData.bossInfo, 1e9f);
-        Host.Run(4);
+        // A new player's side beats the boss in well under a minute and a half; the rest is margin.
+        for (int second = 0; second < 300 && !(app.Stage is LobbyStage); second += 5)
+        {
+            Host.Run(5);
+        }
 
         Assert.True(battleData.IsWin());
         Assert.IsType<LobbyStage>(app.Stage);

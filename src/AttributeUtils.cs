@@ -17,7 +17,6 @@ public class AttributeUtils
         attributeComponent.attackSpeed.skillValue = 0;
         attributeComponent.attackSpeedRate.skillValue = 0;
         attributeComponent.critical.skillValue = 0;
-        // The base value here is 200, while RefreshAllAttribute uses 2 for the same field.
         attributeComponent.criticalDamage.skillValue = 200;
         attributeComponent.dodge.skillValue = 0;
         attributeComponent.moveSpeed.skillValue = 0;
@@ -58,7 +57,7 @@ public class AttributeUtils
         attributeComponent.attackSpeed.skillValue = 0;
         attributeComponent.attackSpeedRate.skillValue = 0;
         attributeComponent.critical.skillValue = 0;
-        attributeComponent.criticalDamage.skillValue = 2;
+        attributeComponent.criticalDamage.skillValue = 200;
         attributeComponent.dodge.skillValue = 0;
         attributeComponent.moveSpeed.skillValue = 0;
         attributeComponent.moveSpeedRate.skillValue = 0;

@@ -182,8 +182,8 @@ public class BattleLoadingSystem : BaseSystem
         player.AddComponent<WarnComponent>(battleData.warnComponent);
         player.GetComponent<CampElementComponent>().Camp = battleData.campComponent.GetNewCamp();
         player.roleMotionAction = new RoleMotionAction(battleData, player);
-        // Assumes the chosen role is in the user's role list; with a trial hero that is not owned,
-        // roleInfo is null here.
+        // Every hero is in the user's role list, one not owned with status 0, so a trial hero is
+        // found here too.
         RoleInfo roleInfo = app.appData.roles.Find(r => { return r.roleId == roleId; });
         List<SkillInfo> skills = roleInfo.GetComponent<SkillComponent>().skills;
         SkillComponent playerSkill = player.GetComponent<SkillComponent>();

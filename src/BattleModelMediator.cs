@@ -17,7 +17,11 @@ public class BattleModelMediator : BaseMediator
     private BattleModelData battleModelData;
     public override RSG.IPromise DoInit()
     {
-        // Detaches any children placed in the editor so that only the generated cards remain.
+        // Removes any children placed in the editor so that only the generated cards remain.
+        foreach (Transform child in content.transform)
+        {
+            Destroy(child.gameObject);
+        }
         content.transform.DetachChildren();
         battleModelData = systemData as BattleModelData;
         ScreenAdapter.BottomAdapter(adapter, -Config.BannerHeight);

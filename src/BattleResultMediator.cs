@@ -634,8 +634,8 @@ public class BattleResultMediator : BaseMediator
         addExp -= exp;
         PlayerExpConfig pe = app.configData.playerExpConfigs[app.appData.userInfo.level];
         // Exp exactly equal to the threshold does not level up; the player needs to go above it.
-        // Only one level is gained per call, which is enough here because expAction adds one point
-        // at a time.
+        // Only one level is gained per call, which is enough here because a battle gives less exp
+        // than any level's threshold.
         if (app.appData.userInfo.exp + exp > pe.Exp)
         {
             app.appData.userInfo.level++;
@@ -768,15 +768,15 @@ public class BattleResultMediator : BaseMediator
                 app.appData.userInfo.Dan++;
                 app.appData.userInfo.DanStar = 1;
                 isAddDan = true;
-            }
-            danRewardInfo = app.appData.danRewardData.GetDanRewardInfoById(app.appData.userInfo.Dan);
-            // 28000+Dan is sent on every rank change. 18000+Dan is sent only the first time a new
-            // highest rank is reached.
-            app.cpsSystem.EventRequest("" + (28000 + app.appData.userInfo.Dan), "1");
-            if (app.appData.userInfo.Dan > app.appData.userInfo.maxDan)
-            {
-                app.cpsSystem.EventRequest("" + (18000 + app.appData.userInfo.Dan), "1");
-                app.appData.userInfo.maxDan = app.appData.userInfo.Dan;
+                danRewardInfo = app.appData.danRewardData.GetDanRewardInfoById(app.appData.userInfo.Dan);
+                // 28000+Dan is sent on every rank change. 18000+Dan is sent only the first time a
+                // new highest rank is reached.
+                app.cpsSystem.EventRequest("" + (28000 + app.appData.userInfo.Dan), "1");
+                if (app.appData.userInfo.Dan > app.appData.userInfo.maxDan)
+                {
+                    app.cpsSystem.EventRequest("" + (18000 + app.appData.userInfo.Dan), "1");
+                    app.appData.userInfo.maxDan = app.appData.userInfo.Dan;
+                }
             }
         }
         else

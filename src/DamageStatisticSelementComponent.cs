@@ -58,9 +58,7 @@ public class DamageStatisticSelementComponent : IData, IComp
         var result = new List<BattleEntity>();
         result.AddRange(soureceList);
         result.Sort((BattleEntity a, BattleEntity b) => {
-            // The difference is truncated to int, so gaps under 1 compare as equal: 10.7 against
-            // 10.2 gives 0 and the order between them is not fixed.
-            return (int)(a.GetComponent<DamageStatisticSelementComponent>().bossDamage - b.GetComponent<
+            return a.GetComponent<DamageStatisticSelementComponent>().bossDamage.CompareTo(b.GetComponent<
                 DamageStatisticSelementComponent>().bossDamage);
         });
         return result;

@@ -5,12 +5,11 @@ public class NormalSpasticityOrder : SpasticityOrder
     }
     
      /// <summary>
-     /// Recovery duration is divided by attack speed before the base execute runs.
+     /// Recovery plays at attack speed; the cast order has already divided its duration by speed.
      /// </summary>
      public override void execute()
     {
         float speed = source.GetComponent<AttributeComponent>().attackSpeedValue;
-        duration /= speed;
         motionComponent.motionSpeed = speed;
         motionComponent.commit();
         base.execute();

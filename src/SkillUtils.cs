@@ -233,10 +233,13 @@ public class SkillUtils
                     // The follow-up inherits the pressed skill's targets, point and direction.
                     SkillInfo lastSkill = skill;
                     skill = player.GetComponent<SkillComponent>().GetSkillById(order.skill.GetSkillConfig().NextStepId);
-                    skill.skillTarget.Clear();
-                    skill.skillTarget.AddRange(lastSkill.skillTarget);
-                    skill.targetPoint = lastSkill.targetPoint;
-                    skill.targetDirection = lastSkill.targetDirection;
+                    if(skill != null)
+                    {
+                        skill.skillTarget.Clear();
+                        skill.skillTarget.AddRange(lastSkill.skillTarget);
+                        skill.targetPoint = lastSkill.targetPoint;
+                        skill.targetDirection = lastSkill.targetDirection;
+                    }
 
                     {
                         var cacheOrder = player.GetCacheOrder();
@@ -302,7 +305,8 @@ public class SkillUtils
             SkillInfo nextSkill = player.GetComponent<SkillComponent>().GetSkillById(skill.GetSkillConfig().NextStepId);
             nextSkill.skillTarget.Clear();
             nextSkill.targetPoint = skill.targetPoint;
-            nextSkill.targetDirection = new Vector3(Utils.CountRoundRandom(0,360),0, Utils.CountRoundRandom(0, 360));
+            double angle = Utils.CountRoundRandom(0, 360) * System.Math.PI / 180;
+            nextSkill.targetDirection = new Vector3((float)System.Math.Cos(angle), 0, (float)System.Math.Sin(angle));
 
             AddToCacheOrder(nextSkill,player);
             AddSkillComb(nextSkill,player);

@@ -50,8 +50,7 @@ public class TestSkillUIMediator : BaseMediator
     }
     void OnSkill1Click3()
     {
-         // The fourth button clears a pending Skill1 trigger instead of firing a skill.
-         roleTest.RoleAnim.ResetTrigger("Skill1");
+         UseSkill(3);
     }
 
     void UseSkill(int index)

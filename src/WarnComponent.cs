@@ -77,7 +77,7 @@ public class WarnComponent : IData, IComp,UpdateAble
 
     public bool isNotInSkillRange(MoveComponent moveComponent)
     {
-        return this.isInSkillRange(moveComponent);
+        return !this.isInSkillRange(moveComponent);
     }
 
     /// <summary>

@@ -170,8 +170,6 @@ namespace UnityEngine
         /// <summary>Triggers do nothing: no controller's transitions are written.</summary>
         public void SetTrigger(string name) { }
 
-        public void ResetTrigger(string name) { }
-
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
             return new AnimatorStateInfo(state == null ? 0 : startNormalized + Time.time - startTime);

@@ -122,6 +122,17 @@ public class BattleTests : GameTest
         Host.Frame(0.25f);
         Assert.Null(player.GetCurrentOrder());
         Assert.True(attack.CD > 0);
+
+        // At twice the attack speed each step takes half as long, the recovery too.
+        player.GetComponent<AttributeComponent>().attackSpeedRate.skillValue = 1;
+        Assert.True(SkillUtils.UseSkill(attack, player));
+        Host.Frame(0.06f);
+        Assert.IsType<NormalCastOrder>(player.GetCurrentOrder());
+        Host.Frame(0.16f);
+        Host.Frame(0.07f);
+        Assert.IsType<NormalSpasticityOrder>(player.GetCurrentOrder());
+        Host.Frame(0.05f);
+        Assert.Null(player.GetCurrentOrder());
     }
 
     [Fact]

@@ -110,6 +110,7 @@ public class DataTests : GameTest
         ItemInfo worn = app.appData.roles[0].equipInfos[1].itemInfo;
         Assert.Equal(3001, worn.ID);
         Assert.True(worn.state);
+        Assert.Equal(200, app.appData.roles[0].GetComponent<AttributeComponent>().criticalDamage.value);
 
         new EquipOffCmd(app).Send(worn);
         Restart();

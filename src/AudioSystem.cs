@@ -50,10 +50,12 @@ public class AudioSystem : MonoBehaviour
         this.localStorageSystem = localStorageSystem;
         musicOn = localStorageSystem.GetInt(MUSIC_KEY, 1) == 1;
         // The setter pushes the volume to the mixer only when the value differs from the current
-        // field, which starts at 0, so a stored 0 does not reach the mixer here.
+        // field, which starts at 0, so the mixer is set here as well for a stored 0.
         MusicVolume = localStorageSystem.GetInt(MusicVolumeStr, 100);
+        SetVolume(MusicVolumeStr, musicOn ? musicVolume : 0);
         soundOn = localStorageSystem.GetInt(SOUND_KEY, 1) == 1;
         SoundVolume = localStorageSystem.GetInt(SoundVolumeStr, 100);
+        SetVolume(SoundVolumeStr, soundOn ? soundVolume : 0);
         CreateClipTable();
        
     }
@@ -137,12 +139,12 @@ public class AudioSystem : MonoBehaviour
     }
 
     /// <summary>
-    /// Maps volume 0..100 linearly to -50..0 on the mixer parameter, so 100 gives 0 and 40 gives
-    /// -30.
+    /// Maps volume 1..100 linearly to -49.5..0 on the mixer parameter, so 100 gives 0 and 40 gives
+    /// -30; 0 gives -80, the mixer's silence.
     /// </summary>
     private void SetVolume(string name, int value)
     {
-        var num = value * 0.5f - 50;
+        var num = value == 0 ? -80 : value * 0.5f - 50;
         audioMixer.SetFloat(name, num);
     }
 

@@ -30,7 +30,7 @@ public class DoSignCmd : MsgCmd
         app.appData.signInfo.lastSignTime = DateTime.Now.Ticks;
         app.appData.signInfo.commit();
         // The event id is the prefix plus the day, so day 3 gives "11103".
-        app.cpsSystem.EventRequest("1110" + app.appData.signInfo.day, "1");
+        app.cpsSystem.EventRequest("" + (11100 + app.appData.signInfo.day), "1");
 
         app.localStorageSystem.SetString("sign_info", JsonConvert.SerializeObject(app.appData.signInfo, Formatting.Indented));
 
@@ -58,9 +58,8 @@ public class DoSignCmd : MsgCmd
                 reward.Count = config.Nums[i];
                 reward.ItemId = config.Items[i];
 
-                // Only the first item's type is tested, so every entry in the list is treated as a
-                // chest when the first one is.
-                if (itemConfig.Type == ItemType.Chest)
+                // Each entry is opened as a chest or given as it is by its own type.
+                if (app.configData.itemConfig[reward.ItemId].Type == ItemType.Chest)
                 {
                     data.getType = 0;
                     data.boxType = 0;

@@ -89,9 +89,7 @@ public class GetRankDataCmd : MsgCmd
                 rankTest.Add(career, rankTestList);
                 var cfgs = app.configData.rankAIConfigs.FindAll((RankAIConfig cfg) =>
                 {
-                    // Rivals are filtered by the current RankType, which is Kill here, not by the
-                    // loop's type.
-                    return cfg.Type == app.appData.rankData.RankType;
+                    return cfg.Type == type;
                 });
 
                 string[] names = RandomString.getRandomNames(20);
@@ -141,11 +139,11 @@ public class GetRankDataCmd : MsgCmd
                 for (int i = 0; i < rankTestList.Count; i++)
                 {
                     // Ranks start at 1 after sorting from highest to lowest. Preview rewards come
-                    // from configs matching the current type, career and rank.
+                    // from configs matching the board's type, career and rank.
                     rankTestList[i].Rank = i + 1;
                     var cfg = app.configData.rankRewardConfigs.Find((RankRewardConfig cfg) =>
                     {
-                        return cfg.Type == app.appData.rankData.RankType && cfg.Career == career && cfg.Rank == rankTestList[i].Rank;
+                        return cfg.Type == type && cfg.Career == career && cfg.Rank == rankTestList[i].Rank;
                     });
                     if (cfg != null)
                     {

@@ -42,11 +42,6 @@ public class GetSign1Cmd : MsgCmd
                 }
             }
 
-            // These two lines overwrite the loaded values every time: the last claim is set to one
-            // day ago and the day to 2.
-            app.appData.sign1Data.lastSignTime = (DateTime.Now - TimeSpan.FromDays(1)).Ticks;
-            app.appData.sign1Data.signDay = 2;
-
             List<SignConfig> configs = FindSignGroup(app.appData.sign1Data.group);
             int m = configs.Count;
             for (int i = 0; i < m; i++)

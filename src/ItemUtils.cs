@@ -30,8 +30,9 @@ public class ItemUtils
         {
             itemInfo.quality = quality;
             // This is only logged. If quality is higher than the distinct entries in Randoms, the
-            // loop below never ends.
-            if (itemInfo.config.Randoms.Count < quality)
+            // loop below stops once it holds each of them.
+            var distinctRandoms = new System.Collections.Generic.HashSet<string>(itemInfo.config.Randoms).Count;
+            if (distinctRandoms < quality)
             {
                 AppLog.Log.Invoke("装备品阶与属性条目不对应");
             }
@@ -43,7 +44,7 @@ public class ItemUtils
             }
             var randoms = new System.Collections.Generic.List<string>();
             // Draws distinct random attributes until their number equals quality.
-            while (randoms.Count < quality)
+            while (randoms.Count < quality && randoms.Count < distinctRandoms)
             {
                 var random = Utils.GetRandomInList(itemInfo.config.Randoms);
                 if (randoms.IndexOf(random) < 0)

@@ -110,8 +110,7 @@ public class PlatformSystem
                 if (!String.IsNullOrEmpty(result))
                 {
                     // The native name is upper-cased to match the ChannelPlatform members; an
-                    // unknown name makes Enum.Parse throw ArgumentException, which this catch does
-                    // not handle.
+                    // unknown name makes Enum.Parse throw ArgumentException, which is logged.
                     Config.channelPlatform = (ChannelPlatform)Enum.Parse(typeof(ChannelPlatform), result.ToUpper());
                 }
                 #endregion
@@ -124,7 +123,7 @@ public class PlatformSystem
                 }
             }
         }
-        catch (NullReferenceException ex)
+        catch (Exception ex) when (ex is NullReferenceException || ex is ArgumentException)
         {
             AppLog.Log(ex);
         }
@@ -142,12 +141,12 @@ public class PlatformSystem
     /// </summary>
     public Promise<string> GetDevice()
     {
-        devicePromise = new Promise<string>();
+        var promise = devicePromise = new Promise<string>();
         if (device != null)
         {
-            devicePromise.Resolve(device);
+            SetDevice(device);
         }
-        return devicePromise;
+        return promise;
     }
 
     public void SetDevice(string device)

@@ -53,9 +53,8 @@ public class RoleOrWeapSkinTrialSystem : BaseSystem
     }
 
     internal static bool IsTrial(GameApp app) {
-        // Range(1, 101) gives 1..100 inclusive, and the test is strict. Example: config value 30
-        // gives a 29% chance.
+        // Range(1, 101) gives 1..100 inclusive. Example: config value 30 gives a 30% chance.
         int weight = UnityEngine.Random.Range(1, 101);
-        return weight < app.configData.gameConfig[65].Value;
+        return weight <= app.configData.gameConfig[65].Value;
     }
 }

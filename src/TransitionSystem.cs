@@ -13,11 +13,12 @@ public class TransitionSystem
     }
 
     /// <summary>
-    /// time is not reset here, so a second Show keeps the elapsed time from the previous one.
+    /// Each Show starts the progress from zero.
     /// </summary>
     public void Show(float time, string tips = null,bool IsShowAge = false)
     {
         TotalTime = time;
+        this.time = 0;
         mediator.gameObject.SetActive(true);
         mediator.system = this;
 

@@ -226,6 +226,12 @@ public class BattleTests : GameTest
         Host.Run(2);
         Assert.IsType<LobbyStage>(app.Stage);
         Assert.Contains("startGame [button]", Host.Screen());
+
+        // The next battle's loading bar starts again from empty.
+        app.configData.gameConfig[65].Value = 0;
+        Host.Tap("Canvas/startGame");
+        Host.Frame(1f / 30);
+        Assert.InRange(app.transitionSystem.time, 0, 0.1f);
     }
 
     [Fact]

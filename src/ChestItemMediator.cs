@@ -241,6 +241,9 @@ public class ChestItemMediator : BaseMediator, UpdateAble
             return;
         }
         Desc.SetActive(!Desc.activeSelf);
-        showDescTxt();
+        if (Desc.activeSelf)
+        {
+            showDescTxt();
+        }
     }
 }

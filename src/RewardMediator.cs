@@ -323,9 +323,10 @@ public class RewardMediator : BaseMediator
                                     {//武器已经获取过
                                     }else{
                                         itemCount++;
-                                        // Equipment is doubled by creating two separate items. The
-                                        // task counter still advances by one.
-                                        for (int i=0;i<2;i++){
+                                        // Equipment is doubled by creating two separate items, and
+                                        // a weapon, owned only once, by one. The task counter still
+                                        // advances by one.
+                                        for (int i=0;i<(itemConfig.EquipType == EquipType.Weapon ? 1 : 2);i++){
                                             itemInfo = ItemUtils.CreateItem(app, item.ItemId,(int)item.Count, item.Level, item.Quality);
                                             SkillUtils.InitItemSkills(app, itemInfo);
                                             AttributeUtils.RefreshSingleAttribute(itemInfo);

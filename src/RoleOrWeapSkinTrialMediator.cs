@@ -72,9 +72,7 @@ public class RoleOrWeapSkinTrialMediator : BaseMediator {
         if (_roleInfo.config.UnlockCondition.Contains(5)){
             progressSlider.maxValue=_roleInfo.config.ConditionValue;
             progressSlider.value= _roleInfo.fragment;
-            // Prints the target before the current count, the opposite order of the weapon text
-            // below.
-            progressTxt.text = string.Format("{0}/{1} (+1)", _roleInfo.config.ConditionValue,_roleInfo.fragment);
+            progressTxt.text = string.Format("{0}/{1} (+1)", _roleInfo.fragment, _roleInfo.config.ConditionValue);
             progress.SetActive(true);
         }else{
             progress.SetActive(false);

@@ -189,11 +189,12 @@ public class SaleMedaitor : BaseMediator
             app.appData.userInfo.ShowDiamondEffect(BtnSell.transform.position);
             app.appData.userInfo.commit();
             DiamondsNum.text = "0";
-            // Rebuild the unsold list and reset both filters. The dropdown controls keep showing
-            // their old values, since only the fields are reset.
+            // Rebuild the unsold list and reset both filters and their dropdowns.
             getInfoList();
             _quality = 0;
             _level = 0;
+            Dropdown_Quality.value = 0;
+            Dropdown_Level.value = 0;
             RefreshByOption();
         }
 

@@ -71,6 +71,7 @@ public class ShopItemMediator : BaseMediator
             Price.text = AppData.GetLangStr("soldOut");
             RedPoint.gameObject.SetActive(false);
             Diamond.transform.gameObject.SetActive(false);
+            Ad.gameObject.SetActive(false);
         }
         else
         {

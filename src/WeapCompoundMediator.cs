@@ -440,10 +440,6 @@ public class WeapCompoundMediator : BaseMediator, UpdateAble
             var item = new PropItemInfo(ItemType.Equip, id, 1);
             item.config = app.configData.itemConfig[id];
 
-            slot.slotInfo.propItemInfo = item;
-            slot.slotInfo.time = 0;
-            
-            
             if (app.appData.mergeData.GetEmptySlot() != null)
             {
                 slot.slotInfo.propItemInfo = item;

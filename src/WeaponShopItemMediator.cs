@@ -84,6 +84,7 @@ public class WeaponShopItemMediator : BaseMediator
         Level.text=(_data.ID - 10000).ToString();
         
         weaponImg.sprite = app.assetSystem.LoadItemIconAsset(_data.Icon);
+        weaponImg.overrideSprite = null;
         Bg.sprite = bgSprites[0];
         isShowBtn(true);
         _isDiamond = false;
@@ -123,8 +124,7 @@ public class WeaponShopItemMediator : BaseMediator
 
             isShowBtn(false);
             Bg.sprite = bgSprites[1];
-            // overrideSprite is set for locked items and never cleared here, so a row that becomes
-            // unlocked keeps the lock art.
+            // Locked items show the lock art over the icon; a refresh clears it above.
             weaponImg.overrideSprite = unlock;
         }
 

@@ -78,6 +78,7 @@ public class WearEquipItemMediator : BaseMediator
             Icon.gameObject.SetActive(true);
             Quality.gameObject.SetActive(true);
             // Weapons never show a level, and level 0 shows none either.
+            lvTxt.text = "";
             if (equipInfo.itemInfo.config.EquipType != EquipType.Weapon && equipInfo.itemInfo.level > 0)
             {
                 lvTxt.text = string.Format(AppData.GetLangStr("lv"), equipInfo.itemInfo.level);

@@ -132,6 +132,28 @@ public class LobbyTests : GameTest
     }
 
     [Fact]
+    public void AWeaponBoxOpensIntoAWeaponOnlyWhileASlotIsEmpty()
+    {
+        GameApp app = Lobby();
+        var slots = app.appData.mergeData.slots;
+        app.appData.mergeData.MergeLevel = 5;
+        for (int i = 1; i <= app.appData.mergeData.unlockIndex; i++)
+        {
+            Put(app, i, 10001);
+        }
+        slots[0].propItemInfo = new PropItemInfo(ItemType.Weapon_Box, 1001, 1);
+        slots[0].propItemInfo.config = app.configData.itemConfig[1001];
+        slots[0].commit();
+
+        Host.Tap(Board + "slots0");
+        Assert.Equal(1001, slots[0].propItemInfo.PropId);
+
+        slots[1].propItemInfo = null;
+        Host.Tap(Board + "slots0");
+        Assert.Equal(10001, slots[0].propItemInfo.PropId);
+    }
+
+    [Fact]
     public void TheFlightBoxGivesTenWeaponsWorthOfCoinsAfterAVideo()
     {
         GameApp app = Lobby();

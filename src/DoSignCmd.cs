@@ -59,7 +59,7 @@ public class DoSignCmd : MsgCmd
                 reward.ItemId = config.Items[i];
 
                 // Each entry is opened as a chest or given as it is by its own type.
-                if (app.configData.itemConfig[reward.ItemId].Type == ItemType.Chest)
+                if (app.configData.itemConfig.TryGetValue(reward.ItemId, out itemConfig) && itemConfig.Type == ItemType.Chest)
                 {
                     data.getType = 0;
                     data.boxType = 0;

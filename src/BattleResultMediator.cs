@@ -70,7 +70,7 @@ public class BattleResultMediator : BaseMediator
     {
         battleData = stageData as BattleData;
         fightUIData = systemData as FightUIData;
-        battleData.regist("game-over", OnGameOver);
+        battleData.regist(BattleData.GAME_OVER, OnGameOver);
         BattleResultView.SetActive(false);
         app.touchSystem.Regist(BtnDouble, OnBtnDoubleClick);
         app.touchSystem.Regist(BtnContinue, OnBtnContinueClick);
@@ -85,14 +85,14 @@ public class BattleResultMediator : BaseMediator
         BtnNormalContent.SetActive(false);
         BtnDouble.gameObject.SetActive(true);
         BtnContinue.gameObject.SetActive(true);
-        fightUIData.regist("start-result-action", StartAction);
+        fightUIData.regist(FightUIData.START_RESULT_ACTION, StartAction);
         
         system.AddMediator(resultBox);
         system.AddMediator(DanView);
         PlayerExpConfig pe = app.configData.playerExpConfigs[app.appData.userInfo.level];
         // Starts the bar at the saved progress toward the next level, before any reward is added.
         ExpSlider.value = (float)app.appData.userInfo.exp / pe.Exp;
-        app.appData.iapData.regist("status-chang", OnIAPStatusChang);
+        app.appData.iapData.regist(IapData.STATUS_CHANGE, OnIAPStatusChang);
         return base.DoInit();
     }
 
@@ -107,7 +107,7 @@ public class BattleResultMediator : BaseMediator
         // Any experience still counting up when the screen closes is applied at once, so leaving
         // early loses none of it.
         addExps(addExp);
-        battleData.unregist("game-over",OnGameOver);
+        battleData.unregist(BattleData.GAME_OVER, OnGameOver);
 
         if(battleData.isFirstBattle == 0)
         {
@@ -118,8 +118,8 @@ public class BattleResultMediator : BaseMediator
         // The object is destroyed before the unregister calls below; they still run because
         // Destroy only takes effect at the end of the frame.
         Destroy(gameObject);
-        fightUIData.unregist("start-result-action", StartAction);
-        app.appData.iapData.unregist("status-chang", OnIAPStatusChang);
+        fightUIData.unregist(FightUIData.START_RESULT_ACTION, StartAction);
+        app.appData.iapData.unregist(IapData.STATUS_CHANGE, OnIAPStatusChang);
         return base.DoStop();
     }
 

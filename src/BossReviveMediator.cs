@@ -33,7 +33,7 @@ public class BossReviveMediator : BaseMediator{
         app.touchSystem.Regist(adReviveBtn, ClickAdRevive);
         app.touchSystem.Regist(diamondReviveBtn,ClickDiamondRevive);
 
-        battleData.regist("state-change", OnStateChange);
+        battleData.regist(BattleData.STATE_CHANGE, OnStateChange);
         diamondRate = app.configData.gameConfig[69].Value;
              
         // DeadCount times config 73, capped at config 74; with 73 = 5 and 74 = 15, a third death
@@ -44,7 +44,7 @@ public class BossReviveMediator : BaseMediator{
 
         UpdateDiamond();
 
-        app.appData.iapData.regist("status-chang",OnIAPStatusChang);
+        app.appData.iapData.regist(IapData.STATUS_CHANGE, OnIAPStatusChang);
         OnIAPStatusChang(null);
         return base.DoInit();
     }
@@ -64,8 +64,8 @@ public class BossReviveMediator : BaseMediator{
 
     public override RSG.IPromise DoStop() {
 
-        app.appData.iapData.unregist("status-chang",OnIAPStatusChang);
-        battleData.unregist("state-change", OnStateChange);
+        app.appData.iapData.unregist(IapData.STATUS_CHANGE, OnIAPStatusChang);
+        battleData.unregist(BattleData.STATE_CHANGE, OnStateChange);
 
         Destroy(gameObject);
         return base.DoStop();

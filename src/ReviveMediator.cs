@@ -34,10 +34,10 @@ public class ReviveMediator : BaseMediator {
         app.touchSystem.Regist(reviveBtn, ClickRevive);
         app.touchSystem.Regist(continueBtn, ClickContinue);
 
-        battleData.regist("state-change", OnStateChange);
+        battleData.regist(BattleData.STATE_CHANGE, OnStateChange);
 
         Show();
-        app.appData.iapData.regist("status-chang",OnIAPStatusChang);
+        app.appData.iapData.regist(IapData.STATUS_CHANGE, OnIAPStatusChang);
         OnIAPStatusChang(null);
         return base.DoInit();
     }
@@ -51,9 +51,9 @@ public class ReviveMediator : BaseMediator {
     }
 
     public override IPromise DoStop() {
-        battleData.unregist("state-change", OnStateChange);
+        battleData.unregist(BattleData.STATE_CHANGE, OnStateChange);
 
-        app.appData.iapData.unregist("status-chang",OnIAPStatusChang);
+        app.appData.iapData.unregist(IapData.STATUS_CHANGE, OnIAPStatusChang);
         Destroy(gameObject);
         return base.DoStop();
     }

@@ -6,8 +6,8 @@ public class ReviveSystem : BaseSystem {
 
     public override RSG.IPromise DoInit() {
         battleData = ((BattleData) stageData);
-        battleData.regist("show-revive", showRevive);
-        battleData.regist("show-boss-revive", showBossRevive);
+        battleData.regist(BattleData.SHOW_REVIVE, showRevive);
+        battleData.regist(BattleData.SHOW_BOSS_REVIVE, showBossRevive);
 
         return base.DoInit();
     }
@@ -48,8 +48,8 @@ public class ReviveSystem : BaseSystem {
     /// </summary>
     public override RSG.IPromise DoStop() {
 
-        battleData.unregist("show-revive", showRevive);
-        battleData.unregist("show-boss-revive", showBossRevive);
+        battleData.unregist(BattleData.SHOW_REVIVE, showRevive);
+        battleData.unregist(BattleData.SHOW_BOSS_REVIVE, showBossRevive);
 
         return base.DoStop();
     }

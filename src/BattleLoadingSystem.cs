@@ -244,14 +244,14 @@ public class BattleLoadingSystem : BaseSystem
     //创建敌人初始信息
     protected void CreateEnemyData(BattleData battleData)
     {
-        CareerType dan = GMConfig.AI_Career;
+        CareerType career = GMConfig.AI_Career;
         List<AIConfig> configs = null;
         // When a career was chosen in mode selection, only AI configs whose first hero has that
         // career are kept; any filter leaving an empty list makes the random pick fail.
-        if (dan > CareerType.Normal)
+        if (career > CareerType.Normal)
         {
             configs = app.configData.aiConfigs.FindAll(ai => { return ai.Dan.IndexOf(app.appData.userInfo.Dan) >= 0
-            && app.configData.roleConfig[ai.UseHeros[0]].Career == dan; });
+            && app.configData.roleConfig[ai.UseHeros[0]].Career == career; });
         } else
         {
             configs = app.configData.aiConfigs.FindAll(ai => { return ai.Dan.IndexOf(app.appData.userInfo.Dan) >= 0; });
@@ -284,13 +284,13 @@ public class BattleLoadingSystem : BaseSystem
     /// </summary>
     private void CreateMateData(BattleData battleData)
     {
-        CareerType dan = GMConfig.AI_Career;
+        CareerType career = GMConfig.AI_Career;
         List<AIConfig> configs = null;
-        if (dan > CareerType.Normal)
+        if (career > CareerType.Normal)
         {
             configs = app.configData.bossAiConfigs.FindAll(ai => {
                 return ai.Dan.IndexOf(app.appData.userInfo.Dan) >= 0
-               && app.configData.roleConfig[ai.UseHeros[0]].Career == dan;
+               && app.configData.roleConfig[ai.UseHeros[0]].Career == career;
             });
         }
         else

@@ -17,25 +17,25 @@ public class ReviveSystem : BaseSystem {
     /// entry must be the killer name or null.
     /// </summary>
     private void showRevive(object[] obj) {
-        var resources = app.assetSystem.LoadGameObject("Battle/UI/Revive/Revive");
-        resources = GameObject.Instantiate(resources);
+        var view = app.assetSystem.LoadGameObject("Battle/UI/Revive/Revive");
+        view = GameObject.Instantiate(view);
 
-        ReviveMediator reviveMediator = resources.GetComponent<ReviveMediator>();
+        ReviveMediator reviveMediator = view.GetComponent<ReviveMediator>();
 
         // The kill tip is set before the mediator is added, so the name is in place before the
         // popup starts.
         reviveMediator.SetKillTip(obj);
 
-        app.layerSystem.addToUILayer(resources.GetComponent<RectTransform>());
+        app.layerSystem.addToUILayer(view.GetComponent<RectTransform>());
         AddMediator(reviveMediator);
     }
 
     private void showBossRevive(object[] obj) {
-        var resources = app.assetSystem.LoadGameObject("Battle/UI/Revive/BossRevive");
-        resources = GameObject.Instantiate(resources);
+        var view = app.assetSystem.LoadGameObject("Battle/UI/Revive/BossRevive");
+        view = GameObject.Instantiate(view);
 
-        app.layerSystem.addToUILayer(resources.GetComponent<RectTransform>());
-        AddMediator(resources.GetComponent<BossReviveMediator>());
+        app.layerSystem.addToUILayer(view.GetComponent<RectTransform>());
+        AddMediator(view.GetComponent<BossReviveMediator>());
     }
 
     public override RSG.IPromise DoStart() {

@@ -38,8 +38,8 @@ public class SkillInfo : IData, UpdateAble {
     /// 3 give 9.
     /// </summary>
     public float getDefualCD() {
-        SkillConfig skillConfig1 = GetSkillConfig();
-        return skillConfig1.CD - skillConfig1.LvUpCDReduce * (level - 1);
+        SkillConfig config = GetSkillConfig();
+        return config.CD - config.LvUpCDReduce * (level - 1);
     }
 
 

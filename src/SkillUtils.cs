@@ -7,16 +7,16 @@ using UnityEngine;
 /// </summary>
 public class SkillUtils
 {
-    public static void InitEntitySkills(GameApp app, BattleEntity roleInfo)
+    public static void InitEntitySkills(GameApp app, BattleEntity entity)
     {
-        if (roleInfo.roleConfig.Skills.Count > 0) {
-            SkillComponent skillComponent = roleInfo.GetComponent<SkillComponent>();
+        if (entity.roleConfig.Skills.Count > 0) {
+            SkillComponent skillComponent = entity.GetComponent<SkillComponent>();
             // Skills and SkillLevels are read by the same index, so SkillLevels must be at least
             // as long as Skills.
-            for (int i = 0; i < roleInfo.roleConfig.Skills.Count; i++) {
-                string id = roleInfo.roleConfig.Skills[i];
-                int level = roleInfo.roleConfig.SkillLevels[i];
-                SkillConfig skillConfig = app.configData.skillConfigs[roleInfo.roleConfig.Skills[i]];
+            for (int i = 0; i < entity.roleConfig.Skills.Count; i++) {
+                string id = entity.roleConfig.Skills[i];
+                int level = entity.roleConfig.SkillLevels[i];
+                SkillConfig skillConfig = app.configData.skillConfigs[entity.roleConfig.Skills[i]];
 
                 SkillInfo skillInfo = InitSkill(app, id, level, skillConfig);
                 skillComponent.skills.Add(skillInfo);

@@ -85,7 +85,7 @@ public class BattleData : IData
             var current = killerEntity.GetComponent<CurrentAttributeComponent>();
             current.killCount++;
             current.commit();
-            changeProperty(KILL, killerEntity.nick, ((BattleEntity)dead).nick);
+            changeProperty(KILL, killerEntity.nick, dead.nick);
         }
         if (dead == playerInfo)
         {

@@ -12,7 +12,7 @@ public class BattleLoadingSystem : BaseSystem
     /// Scene names for normal battles; one is picked at random, while every other battle type uses
     /// "Battle_3".
     /// </summary>
-    private System.Collections.Generic.List<string> BattleScenes = new System.Collections.Generic.List<string>();
+    private List<string> BattleScenes = new List<string>();
     public BattleLoadingSystem()
     {
         BattleScenes.Add("Battle_1");

@@ -60,10 +60,9 @@ public class BattleResultRewardMediator : BaseMediator
             }
         }
 
-        BigInteger rn = rewardNum;
         int itemId = danRewardInfo != null ? danRewardInfo.config.Items[index]: index;
 
-        NewAd.transform.gameObject.SetActive(isAd);
+        NewAd.gameObject.SetActive(isAd);
 
         var itemConfig = app.configData.itemConfig[itemId];
 
@@ -72,7 +71,7 @@ public class BattleResultRewardMediator : BaseMediator
             ImgBg.sprite = app.assetSystem.LoadItemQualityBgAsset(quality);
         }
         ImgIcon.sprite = app.assetSystem.LoadItemIconAsset(itemConfig.Icon);
-        TextNum.text = BigNumUtils.ToString(rn, 2);
+        TextNum.text = BigNumUtils.ToString(rewardNum, 2);
     }
 
     public override IPromise DoStart()

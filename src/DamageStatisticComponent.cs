@@ -41,12 +41,11 @@ public class DamageStatisticComponent : IData, IComp
             if (damageStatistic[selementComponent.Rank - 1].BossDamage > damageStatistic[i].BossDamage)
             {
                 var targetIndex = selementComponent.Rank - 1;
-                var index = i;
                 var tmp = damageStatistic[targetIndex];
-                damageStatistic[targetIndex] = damageStatistic[index];
-                damageStatistic[index] = tmp;
+                damageStatistic[targetIndex] = damageStatistic[i];
+                damageStatistic[i] = tmp;
                 damageStatistic[targetIndex].Rank = targetIndex + 1;
-                damageStatistic[index].Rank = index + 1;
+                damageStatistic[i].Rank = i + 1;
                 continue;
             }
             break;

@@ -141,7 +141,7 @@ public class ReviveMediator : BaseMediator {
         // the boss popup does.
         var seconds = (int) (timer);
         if (!seconds.ToString().Equals(countDown.text)) {
-            countDown.text = ((int) timer).ToString();
+            countDown.text = seconds.ToString();
         }
     }
 

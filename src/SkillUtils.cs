@@ -241,20 +241,17 @@ public class SkillUtils
                         skill.targetDirection = lastSkill.targetDirection;
                     }
 
+                    var cacheOrder = player.GetCacheOrder();
+                    if(skill!= null && cacheOrder == null)
                     {
-                        var cacheOrder = player.GetCacheOrder();
-                        if(skill!= null && cacheOrder == null)
-                        {
-                            NomalAddToCacheOrder(skill, player);
-                            return true;
-                        }
+                        NomalAddToCacheOrder(skill, player);
+                        return true;
+                    }
 
-                        if(cacheOrder != null && cacheOrder != skill)
-                        {
-                            NomalAddToCacheOrder(skill, player);
-                            return true;
-                        }
-
+                    if(cacheOrder != null && cacheOrder != skill)
+                    {
+                        NomalAddToCacheOrder(skill, player);
+                        return true;
                     }
                 }
             }

@@ -28,8 +28,8 @@ public class BroadcastMediator : BaseMediator
         BroadCast.gameObject.SetActive(false);
         currentAttributeComponent =
             battleData.playerInfo.GetComponent<CurrentAttributeComponent>();
-        currentAttributeComponent.regist("kill-count-change", OnKill);
-        battleData.regist("show-start",showBattle);
+        currentAttributeComponent.regist(CurrentAttributeComponent.KILL_COUNT_CHANGE, OnKill);
+        battleData.regist(BattleData.SHOW_START, showBattle);
         return base.DoInit();
     }
 
@@ -41,8 +41,8 @@ public class BroadcastMediator : BaseMediator
     public override IPromise DoStop()
     {
         CancelInvoke();
-        currentAttributeComponent.unregist("kill-count-change", OnKill);
-        battleData.unregist("show-start",showBattle);
+        currentAttributeComponent.unregist(CurrentAttributeComponent.KILL_COUNT_CHANGE, OnKill);
+        battleData.unregist(BattleData.SHOW_START, showBattle);
         return base.DoStop();
     }
 

@@ -21,7 +21,7 @@ public class CurrencyViewMediator : BaseMediator {
         app.touchSystem.Regist(addCoin, addCoinClick);
         app.touchSystem.Regist(addDiamond, addDiamondClick);
         app.appData.userInfo.regist(UserInfo.COIND_CHANGE, OnCoinChange);
-        app.appData.userInfo.regist("diamond-change", OnDiamondChange);
+        app.appData.userInfo.regist(UserInfo.DIAMOND_CHANGE, OnDiamondChange);
         return base.DoInit();
     }
 
@@ -34,7 +34,7 @@ public class CurrencyViewMediator : BaseMediator {
 
     public override IPromise DoStop() {
         app.appData.userInfo.unregist(UserInfo.COIND_CHANGE, OnCoinChange);
-        app.appData.userInfo.unregist("diamond-change", OnDiamondChange);
+        app.appData.userInfo.unregist(UserInfo.DIAMOND_CHANGE, OnDiamondChange);
 
         return base.DoStop();
     }

@@ -29,7 +29,7 @@ public class EquipItemMediator : BaseMediator
     {
         if (itemInfo != null)
         {
-            itemInfo.unregist("state-change", updateItem);
+            itemInfo.unregist(ItemInfo.STATE_CHANGE, updateItem);
         }
         Destroy(gameObject);
         return base.DoStop();
@@ -41,10 +41,10 @@ public class EquipItemMediator : BaseMediator
         // shows.
         if (itemInfo != null)
         {
-            itemInfo.unregist("state-change", updateItem);
+            itemInfo.unregist(ItemInfo.STATE_CHANGE, updateItem);
         }
         itemInfo = eInfo;
-        itemInfo.regist("state-change", updateItem);
+        itemInfo.regist(ItemInfo.STATE_CHANGE, updateItem);
         updateItem();
     }
 

@@ -44,7 +44,7 @@ public class EquipMediator : BaseMediator
         InitWearEquip();
         InitAttribute();
 
-        app.appData.itemData.regist("item-change", OnItemChange);
+        app.appData.itemData.regist(ItemData.ITEM_CHANGE, OnItemChange);
         // Toggles fire on both on and off, so only the newly selected slot rebuilds the list.
         BtnWeapon.onValueChanged.AddListener((bool v) => {
             if (v)
@@ -98,10 +98,10 @@ public class EquipMediator : BaseMediator
         // Assumes a role change has already set currentRole; a stop before that would throw here.
         for (int i = 0; i < currentRole.equipInfos.Count; i++)
         {
-            currentRole.equipInfos[i].unregist("EQUIP_CHANGE", OnEquipChange);
+            currentRole.equipInfos[i].unregist(EquipInfo.EQUIP_CHANGE, OnEquipChange);
         }
         app.appData.userInfo.unregist(UserInfo.SELECT_ROLE_CHANGE, OnSelectRoleChange);
-        app.appData.itemData.unregist("item-change", OnItemChange);
+        app.appData.itemData.unregist(ItemData.ITEM_CHANGE, OnItemChange);
         system.RemoveBeans(attributes);
         attributes.Clear();
         system.RemoveBeans(usedAttributes);
@@ -139,14 +139,14 @@ public class EquipMediator : BaseMediator
         {
             for (int i = 0; i < currentRole.equipInfos.Count; i++)
             {
-                currentRole.equipInfos[i].unregist("EQUIP_CHANGE", OnEquipChange);
+                currentRole.equipInfos[i].unregist(EquipInfo.EQUIP_CHANGE, OnEquipChange);
             }
         }
 
         currentRole = app.appData.roles.Find((r) => r.roleId == app.appData.userInfo.roldId);
         for (int i = 0; i < currentRole.equipInfos.Count; i++)
         {
-            currentRole.equipInfos[i].regist("EQUIP_CHANGE", OnEquipChange);
+            currentRole.equipInfos[i].regist(EquipInfo.EQUIP_CHANGE, OnEquipChange);
         }
         // The worn slots pair with equipInfos by index, so equipInfos needs at least as many
         // entries as equips.

@@ -38,7 +38,7 @@ public class IAPItemMediator : BaseMediator
     public override IPromise DoStop()
     {
         // Assumes product was set, otherwise productInfo is null here.
-        productInfo.unregist("STATE_CHANGE", OnProductStateChange);
+        productInfo.unregist(ProductInfo.STATE_CHANGE, OnProductStateChange);
         app.appData.iapData.unregist(IapData.TOTAL_AD_CHANGE, onADCountChange);
         return base.DoStop();
     }
@@ -161,7 +161,7 @@ public class IAPItemMediator : BaseMediator
             _product = value;
             //初始化数据
             productInfo = app.appData.iapData.GetProductByProductId(product);
-            productInfo.regist("STATE_CHANGE", OnProductStateChange);
+            productInfo.regist(ProductInfo.STATE_CHANGE, OnProductStateChange);
             OnProductStateChange();
             onADCountChange();
         }

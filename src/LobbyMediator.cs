@@ -141,7 +141,7 @@ public class LobbyMediator : BaseMediator,IDragHandler,UpdateAble
         app.appData.userInfo.regist(UserInfo.COIND_CHANGE, OnCoinChange);
         // This event name is a plain string rather than a UserInfo constant, so DoStop must
         // unregister the exact same literal.
-        app.appData.userInfo.regist("diamond-change", OnDiamondChange);
+        app.appData.userInfo.regist(UserInfo.DIAMOND_CHANGE, OnDiamondChange);
         // Level changes and experience changes share one handler, because the bar's maximum
         // depends on the level and its value depends on the experience.
         app.appData.userInfo.regist(UserInfo.LEVEL_CHANGE, OnExpChange);
@@ -150,7 +150,7 @@ public class LobbyMediator : BaseMediator,IDragHandler,UpdateAble
         app.appData.userInfo.regist(UserInfo.SELECT_ROLE_CHANGE, OnSelectRoleChange);
         
         app.appData.taskData.regist(TaskData.TASK_LIST_CHANGE, OnTaskChange);
-        app.appData.itemData.regist("item-change", OnItemChange);
+        app.appData.itemData.regist(ItemData.ITEM_CHANGE, OnItemChange);
         app.appData.signInfo.regist(SignInfo.DAY_CHANGE, OnSignRewardChange);
         app.appData.userInfo.regist(UserInfo.DIAL_FREE_COUNT, OnDialRewardChange);
         app.appData.userInfo.regist(UserInfo.NEWBIT_EQUIP_TIME, onNewbieEquipChange);
@@ -242,14 +242,14 @@ public class LobbyMediator : BaseMediator,IDragHandler,UpdateAble
         app.appData.userInfo.unregist(UserInfo.LEVEL_CHANGE, OnExpChange);
         app.appData.userInfo.unregist(UserInfo.EXP_CHANGE, OnExpChange);
         app.appData.userInfo.unregist(UserInfo.COIND_CHANGE, OnCoinChange);
-        app.appData.userInfo.unregist("diamond-change", OnDiamondChange);
+        app.appData.userInfo.unregist(UserInfo.DIAMOND_CHANGE, OnDiamondChange);
         app.appData.userInfo.unregist(UserInfo.RANK_CHANGE, OnDanChange);
         app.appData.userInfo.unregist(UserInfo.SELECT_ROLE_CHANGE, OnSelectRoleChange);
         app.appData.taskData.unregist(TaskData.TASK_LIST_CHANGE, OnTaskChange);
         app.appData.signInfo.unregist(SignInfo.DAY_CHANGE, OnSignRewardChange);
         app.appData.userInfo.unregist(UserInfo.DIAL_FREE_COUNT, OnDialRewardChange);
         app.appData.userInfo.unregist(UserInfo.NEWBIT_EQUIP_TIME, onNewbieEquipChange);
-        app.appData.itemData.unregist("item-change", OnItemChange);
+        app.appData.itemData.unregist(ItemData.ITEM_CHANGE, OnItemChange);
         // These loops mirror the listeners that checkedShopFree and checkLvRedPoint registered on
         // each shop item and level reward.
         int count = app.appData.shopItemsData.shopItemDatas.Count;
@@ -267,12 +267,12 @@ public class LobbyMediator : BaseMediator,IDragHandler,UpdateAble
             LevelRewardInfo levelRewardInfo = app.appData.levelRewardData.list[i];
             if (levelRewardInfo != null)
             {
-                levelRewardInfo.unregist("state-change", OnLvRewardChange);
+                levelRewardInfo.unregist(LevelRewardInfo.STATE_CHANGE, OnLvRewardChange);
             }
         }
         if (currentRankInfo != null)
         {
-            currentRankInfo.unregist("rank-change", OnRankChange);
+            currentRankInfo.unregist(RankInfo.RANK_CHANGE, OnRankChange);
         }
         AppData.languageData.unregist(LanguageData.LANGUAGE_CHANGE, OnLanguageChange);
         return base.DoStop();
@@ -370,12 +370,12 @@ public class LobbyMediator : BaseMediator,IDragHandler,UpdateAble
         // role switch would leave OnRankChange attached to the old entry.
         if(currentRankInfo!=null)
         {
-            currentRankInfo.unregist("rank-change", OnRankChange);
+            currentRankInfo.unregist(RankInfo.RANK_CHANGE, OnRankChange);
         }
         // This selects the entry with a null config within the current rank type and the role's
         // career. Find returns null if there is no such entry, and regist would then throw.
         currentRankInfo = app.appData.rankData.rankByType[app.appData.rankData.RankType][roleInfo.config.Career].Find(info => info.config == null);
-        currentRankInfo.regist("rank-change", OnRankChange);
+        currentRankInfo.regist(RankInfo.RANK_CHANGE, OnRankChange);
         OnRankChange(null);
     }
 
@@ -813,9 +813,9 @@ public class LobbyMediator : BaseMediator,IDragHandler,UpdateAble
             {
                 // This unregisters before registering, so repeated checks do not stack duplicate
                 // listeners. It also keeps the listeners for DoStop to remove.
-                levelRewardInfo.unregist("state-change", OnLvRewardChange);
+                levelRewardInfo.unregist(LevelRewardInfo.STATE_CHANGE, OnLvRewardChange);
             }
-            levelRewardInfo.regist("state-change", OnLvRewardChange);
+            levelRewardInfo.regist(LevelRewardInfo.STATE_CHANGE, OnLvRewardChange);
             // Only rewards at or below the current level count. The first one with either state
             // flag unset turns the dot on, and later entries cannot turn it off.
             if (levelRewardInfo.ID <= app.appData.userInfo.level && isShow==false)

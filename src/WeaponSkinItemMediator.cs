@@ -92,7 +92,7 @@ public class WeaponSkinItemMediator : BaseMediator
     {
         if (skinInfo != null)
         {
-            skinInfo.unregist("state-change", OnStateChange);
+            skinInfo.unregist(WeaponSkinInfo.STATE_CHANGE, OnStateChange);
         }
         Destroy(gameObject);
         return base.DoStop();
@@ -160,7 +160,7 @@ public class WeaponSkinItemMediator : BaseMediator
         {
             if (skinInfo != null)
             {
-                skinInfo.unregist("state-change", OnStateChange);
+                skinInfo.unregist(WeaponSkinInfo.STATE_CHANGE, OnStateChange);
             }
 
             skinInfo = value;
@@ -172,7 +172,7 @@ public class WeaponSkinItemMediator : BaseMediator
             }
 
             gameObject.SetActive(true);
-            skinInfo.regist("state-change", OnStateChange);
+            skinInfo.regist(WeaponSkinInfo.STATE_CHANGE, OnStateChange);
             OnStateChange();
         }
     }

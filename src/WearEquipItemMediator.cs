@@ -19,7 +19,7 @@ public class WearEquipItemMediator : BaseMediator
         app.touchSystem.Regist(btnEquip, onEquipClick);
 
 
-        app.appData.itemData.regist("item-change", OnEquipChange);
+        app.appData.itemData.regist(ItemData.ITEM_CHANGE, OnEquipChange);
 
         return base.DoInit();
     }
@@ -31,7 +31,7 @@ public class WearEquipItemMediator : BaseMediator
 
     public override RSG.IPromise DoStop()
     {
-        app.appData.itemData.unregist("item-change", OnEquipChange);
+        app.appData.itemData.unregist(ItemData.ITEM_CHANGE, OnEquipChange);
         equipInfo = null;
         return base.DoStop();
     }

@@ -139,8 +139,6 @@ public class LobbyMediator : BaseMediator,IDragHandler,UpdateAble
         // reach labels that have been destroyed. Shop item and level reward listeners are not
         // added here; checkedShopFree and checkLvRedPoint attach them.
         app.appData.userInfo.regist(UserInfo.COIND_CHANGE, OnCoinChange);
-        // This event name is a plain string rather than a UserInfo constant, so DoStop must
-        // unregister the exact same literal.
         app.appData.userInfo.regist(UserInfo.DIAMOND_CHANGE, OnDiamondChange);
         // Level changes and experience changes share one handler, because the bar's maximum
         // depends on the level and its value depends on the experience.
@@ -160,12 +158,12 @@ public class LobbyMediator : BaseMediator,IDragHandler,UpdateAble
         // promise resolves, and it stays unchanged if the load never completes.
         new ImageMsgCmd(app).Send("https://cdn.example/ldwz/game_icon.png").Then((Sprite texture) => {
             app.cpsSystem.EventRequest("910025", "1");
-            extraIcon.GetComponent<Image>().overrideSprite = texture;
+            extraIcon.overrideSprite = texture;
         });
         IAP.gameObject.SetActive(Config.isIAP);
         new ImageMsgCmd(app).Send("https://cdn.example/ldwz/iap_icon.png").Then((Sprite texture) => {
             app.cpsSystem.EventRequest("910000", "1");
-            IapIcon.GetComponent<Image>().overrideSprite = texture;
+            IapIcon.overrideSprite = texture;
         });
         // downLoadLock stays "0" until the remote text arrives. Until then, downLoadClick takes
         // the direct-download path.
@@ -330,7 +328,7 @@ public class LobbyMediator : BaseMediator,IDragHandler,UpdateAble
         // Find returns null if no reward entry matches the current Dan, and the loop below would
         // then throw.
         DanRewardInfo danRewardInfo = app.appData.danRewardData.list.Find(reward => reward.config.ID == app.appData.userInfo.Dan);
-        int a = 1;
+        int starNo = 1;
         // Each call replaces the star images of starGrid with config.Star new ones. Stars owned up
         // to DanStar use sprite "lobby_star1" and the rest use "lobby_star2". For example, with
         // Star 5 and DanStar 3, the result is three of sprite 1 followed by two of sprite 2.
@@ -341,11 +339,11 @@ public class LobbyMediator : BaseMediator,IDragHandler,UpdateAble
         for (int i = 1; i <= danRewardInfo.config.Star; i++)
         {
             Image star = GameObject.Instantiate(starImg, starGrid.transform);
-            a=app.appData.userInfo.DanStar >= i ? 1 : 2;
-            star.sprite = app.assetSystem.LoadLobbySpriteAsset("lobby_star" + a);
+            starNo=app.appData.userInfo.DanStar >= i ? 1 : 2;
+            star.sprite = app.assetSystem.LoadLobbySpriteAsset("lobby_star" + starNo);
             star.gameObject.SetActive(true);
         }
-        dan.transform.GetComponent<Image>().sprite = app.assetSystem.LoadDanIconAsset(danRewardInfo.config.Icon);        
+        dan.GetComponent<Image>().sprite = app.assetSystem.LoadDanIconAsset(danRewardInfo.config.Icon);        
         danTxt.text = AppData.GetLangStr(danRewardInfo.config.Name);
         dan.gameObject.SetActive(true);
     }
@@ -446,11 +444,11 @@ public class LobbyMediator : BaseMediator,IDragHandler,UpdateAble
             {
                 sign.gameObject.SetActive(signConfig.Icon == "null");
                 sign2.gameObject.SetActive(signConfig.Icon != "null");
-                string tip1=AppData.GetLangStr(signConfig.Tips);
-                signTips.gameObject.SetActive(tip1 != "未赋值");
+                string tip=AppData.GetLangStr(signConfig.Tips);
+                signTips.gameObject.SetActive(tip != "未赋值");
                 if (signTips.activeSelf)
                 {
-                    signTipsTxt.text = tip1;
+                    signTipsTxt.text = tip;
                 }
                 if (sign2.gameObject.activeSelf)
                 {
@@ -492,13 +490,13 @@ public class LobbyMediator : BaseMediator,IDragHandler,UpdateAble
         newbie.gameObject.SetActive(app.appData.userInfo.IsShowNewbieEquip());
         if(app.appData.userInfo.newbieEquipTime==0)
         {
-            newbieIcon.GetComponent<Image>().sprite = app.assetSystem.LoadLobbySpriteAsset("xinshoutaozhuang");
+            newbieIcon.sprite = app.assetSystem.LoadLobbySpriteAsset("xinshoutaozhuang");
         }
         else
         {
             // A nonzero newbieEquipTime picks the sprite by parity: even values use "jiptaozhuang"
             // and odd values use "jiezhi".
-            newbieIcon.GetComponent<Image>().sprite = app.assetSystem.LoadLobbySpriteAsset(app.appData.userInfo.newbieEquipTime % 2 == 0 ? "jiptaozhuang":"jiezhi");
+            newbieIcon.sprite = app.assetSystem.LoadLobbySpriteAsset(app.appData.userInfo.newbieEquipTime % 2 == 0 ? "jiptaozhuang":"jiezhi");
         }
     }
 
@@ -682,11 +680,11 @@ public class LobbyMediator : BaseMediator,IDragHandler,UpdateAble
     {
         // Clicks less than 3 seconds apart are ignored, so repeated taps do not start more than
         // one download. The time is stored only once a click is accepted.
-        if ((new DateTime(System.DateTime.Now.Ticks) - new DateTime(yiDaoClickTime)).TotalSeconds < 3)
+        if ((DateTime.Now - new DateTime(yiDaoClickTime)).TotalSeconds < 3)
         {
             return;
         }
-        yiDaoClickTime = System.DateTime.Now.Ticks;
+        yiDaoClickTime = DateTime.Now.Ticks;
         // Download state 1 starts the download for id 2, and state 2 shows the in-progress tip.
         // States -1 and 0 do nothing.
         switch (app.platformSystem.getDownloadState(2))
@@ -711,11 +709,11 @@ public class LobbyMediator : BaseMediator,IDragHandler,UpdateAble
         // Any lock value other than "0" opens the download panel instead of downloading directly.
         if (downLoadLock.Equals("0"))
         {
-            if ((new DateTime(System.DateTime.Now.Ticks) - new DateTime(shouYouClickTime)).TotalSeconds < 3)
+            if ((DateTime.Now - new DateTime(shouYouClickTime)).TotalSeconds < 3)
             {
                 return;
             }
-            shouYouClickTime = System.DateTime.Now.Ticks;
+            shouYouClickTime = DateTime.Now.Ticks;
             switch (app.platformSystem.getDownloadState(4))
             {
                 case -1:

@@ -420,7 +420,6 @@ public class WeapCompoundMediator : BaseMediator, UpdateAble
                 }
             }
 
-            levelConfig = app.configData.gameConfig[slot.slotInfo.index + 40].Value;
             if (waitSlotInfo.propItemInfo != null && waitSlotInfo.propItemInfo.config.Type == ItemType.Merge_Lock &&
                 app.appData.mergeData.MergeLevel >= levelConfig)
             {
@@ -534,10 +533,10 @@ public class WeapCompoundMediator : BaseMediator, UpdateAble
     /// <returns></returns>
     private bool isShowAddCountMax()
     {
-        var GameConfig = app.configData.gameConfig[83];
+        var config = app.configData.gameConfig[83];
         // The cap applies only when IsAdWipe is true as well; otherwise rewarded ads stay
         // unlimited.
-        return app.appData.userInfo.VedioCoinMax >= GameConfig.Value && app.adSystem.IsAdWipe();
+        return app.appData.userInfo.VedioCoinMax >= config.Value && app.adSystem.IsAdWipe();
     }
 
     private void ClickNoAdBtn()
@@ -689,8 +688,8 @@ public class WeapCompoundMediator : BaseMediator, UpdateAble
     private List<SlotInfo> findSameSlotInfo()
     {
         int len = app.appData.mergeData.slots.Count;
-        int slotIndex = -1;
-        int slotIndex1 = -1;
+        int firstIndex = -1;
+        int secondIndex = -1;
 
         var list = app.appData.mergeData.slots;
         List<SlotInfo> resultList = new List<SlotInfo>();
@@ -711,8 +710,8 @@ public class WeapCompoundMediator : BaseMediator, UpdateAble
                             // type with the same PropId.
                             if ( list[i].propItemInfo.PropId == list[j].propItemInfo.PropId)
                         {
-                            slotIndex = i;
-                            slotIndex1 = j;
+                            firstIndex = i;
+                            secondIndex = j;
                             break;
                         }
                         }
@@ -723,10 +722,10 @@ public class WeapCompoundMediator : BaseMediator, UpdateAble
         }
 
 
-        if (slotIndex != -1)
+        if (firstIndex != -1)
         {
-            resultList.Add(list[slotIndex]);
-            resultList.Add(list[slotIndex1]);
+            resultList.Add(list[firstIndex]);
+            resultList.Add(list[secondIndex]);
         }
 
         return resultList;
@@ -741,17 +740,17 @@ public class WeapCompoundMediator : BaseMediator, UpdateAble
         var min = 10001;
         var max = 10001;
 
-        var radomId = app.appData.mergeData.MergeLevel + 10000;
+        var levelId = app.appData.mergeData.MergeLevel + 10000;
 
-        if (radomId <= 10003)
+        if (levelId <= 10003)
         {
             return 10001;
         }
-        else if (radomId == 10004 || radomId == 10005)
+        else if (levelId == 10004 || levelId == 10005)
         {
             max = 10003;
         }
-        else if (radomId == 10006 || radomId == 10007)
+        else if (levelId == 10006 || levelId == 10007)
         {
             max = 10004;
         }
@@ -759,38 +758,38 @@ public class WeapCompoundMediator : BaseMediator, UpdateAble
         {
             // From level 8 up, the range covers roughly the 7 levels below MergeLevel and ends one
             // below UnlockId.
-            min = (radomId - 7 >= 10001 ? radomId - 7 : app.appData.mergeData.UnlockId);
+            min = (levelId - 7 >= 10001 ? levelId - 7 : app.appData.mergeData.UnlockId);
             max = app.appData.mergeData.UnlockId - 1;
         }
 
         return getMinCostPropId(min, max, max);
     }
 
-    int getMinCostPropId(int min, int max, int radomId)
+    int getMinCostPropId(int min, int max, int startId)
     {
-        var config = app.configData.itemConfig[radomId];
-        BigInteger temp = app.appData.mergeData.GetCurrentPrice(config.ID, config.Gold);
-        int tempIndex = radomId;
+        var config = app.configData.itemConfig[startId];
+        BigInteger minPrice = app.appData.mergeData.GetCurrentPrice(config.ID, config.Gold);
+        int minId = startId;
         // The upper bound is excluded because the search starts with max as its current candidate.
         for (int i = min; i < max; i++)
         {
             config = app.configData.itemConfig[i];
-            if (temp == app.appData.mergeData.GetCurrentPrice(config.ID, config.Gold))
+            if (minPrice == app.appData.mergeData.GetCurrentPrice(config.ID, config.Gold))
             {
                 // When prices are equal, the higher ID wins.
-                if (tempIndex < i)
+                if (minId < i)
                 {
-                    tempIndex = i;
+                    minId = i;
                 }
             }
-            else if (temp > app.appData.mergeData.GetCurrentPrice(config.ID, config.Gold))
+            else if (minPrice > app.appData.mergeData.GetCurrentPrice(config.ID, config.Gold))
             {
-                temp = app.appData.mergeData.GetCurrentPrice(config.ID, config.Gold);
-                tempIndex = i;
+                minPrice = app.appData.mergeData.GetCurrentPrice(config.ID, config.Gold);
+                minId = i;
             }
         }
 
-        return tempIndex;
+        return minId;
     }
 
     public override void OnLanguageChange(object[] obj)

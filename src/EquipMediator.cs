@@ -251,7 +251,7 @@ public class EquipMediator : BaseMediator
         // usedAttributes holds rows from the shared pool; clearing it only drops references, the
         // objects stay alive.
         usedAttributes.Clear();
-        int num = 0;
+        int row = 0;
         AttributeComponent attributeComponent = role.GetComponent<AttributeComponent>();
         for (int i = 0; i < attributeComponent.attributes.Count; i++)
         {
@@ -259,7 +259,7 @@ public class EquipMediator : BaseMediator
             // Attributes with icon 6 are never listed here, even when shown and non-zero.
             if (floatAttribute.show && floatAttribute.value != 0 && floatAttribute.icon != 6)
             {
-                EquipAttrItemMeditor attr = attributes[num];
+                EquipAttrItemMeditor attr = attributes[row];
                 if (floatAttribute.icon == 7)
                 {
                     attr.SetAttribute(floatAttribute);
@@ -273,7 +273,7 @@ public class EquipMediator : BaseMediator
                     attr.SetAttribute(floatAttribute);
                 }
                 usedAttributes.Add(attr);
-                num++;
+                row++;
             }
         }
 

@@ -106,9 +106,9 @@ public class RewardMediator : BaseMediator
             thirdContent.SetActive(false);
             BtnReward.gameObject.SetActive(true);
             TitleTxt.text = rewardData.rewardType == 1 ? AppData.GetLangStr("reward_congrat") : AppData.GetLangStr("reward_unlockRole");
-            RewardItemMediator item_ = GameObject.Instantiate(RewardItem,RewardContent.transform).GetComponent<RewardItemMediator>();
-            system.AddMediator(item_);
-            item_.SetData (rewardData.rewardList[0]);
+            RewardItemMediator item = GameObject.Instantiate(RewardItem,RewardContent.transform).GetComponent<RewardItemMediator>();
+            system.AddMediator(item);
+            item.SetData (rewardData.rewardList[0]);
         }
         else
         {
@@ -148,7 +148,7 @@ public class RewardMediator : BaseMediator
             // than around the centre.
             if (list.Count >= 16)
             {
-                RewardContent.transform.GetComponent<RectTransform>().pivot = new Vector2(0.5f, 1);
+                RewardContent.GetComponent<RectTransform>().pivot = new Vector2(0.5f, 1);
             }
 
             for (int i = 0; i < list.Count; i++)
@@ -159,13 +159,13 @@ public class RewardMediator : BaseMediator
                 info.Count = list[i].Count;
                 if (!app.configData.roleConfig.ContainsKey(list[i].ItemId))
                 {
-                    ItemConfig temp = app.configData.itemConfig[list[i].ItemId];
-                    if (temp.Type == ItemType.Coin)
+                    ItemConfig itemConfig = app.configData.itemConfig[list[i].ItemId];
+                    if (itemConfig.Type == ItemType.Coin)
                     {
                         info.Count = coin;
                     }
 
-                    if (temp.Type == ItemType.Diamond)
+                    if (itemConfig.Type == ItemType.Diamond)
                     {
                         info.Count = diamond;
                     }

@@ -120,7 +120,7 @@ public class SlotMediator : BaseMediator, IInitializePotentialDragHandler, IDrag
                             Lock.sprite = bgSprites[slotInfo.index-7];
                         }
                         // The ad icon is hidden when IsAdWipe() is true.
-                        AdIcon.gameObject.SetActive(!app.adSystem.IsAdWipe());
+                        AdIcon.SetActive(!app.adSystem.IsAdWipe());
                     }
                     else
                     {

@@ -58,8 +58,8 @@ public class SaleMedaitor : BaseMediator
 
     void InitItems()
     {
-        int m = equipInfos.Count;
-        for (int i = 0; i < m; i++)
+        int count = equipInfos.Count;
+        for (int i = 0; i < count; i++)
         {
             var itemMeditor = Instantiate(EquipItem, EquipContent.transform).GetComponent<SaleEquipItemMeditor>();
             system.AddMediator(itemMeditor);
@@ -132,8 +132,8 @@ public class SaleMedaitor : BaseMediator
         });
         // The list is sorted by quality, then again by level. List.Sort is not stable, so the
         // final order is by level only.
-        equipInfos.Sort((ItemInfo a, ItemInfo B) => { return B.quality - a.quality; });
-        equipInfos.Sort((ItemInfo a, ItemInfo B) => { return B.level - a.level; });
+        equipInfos.Sort((ItemInfo a, ItemInfo b) => { return b.quality - a.quality; });
+        equipInfos.Sort((ItemInfo a, ItemInfo b) => { return b.level - a.level; });
     }
 
     public void refreshShowContent()
@@ -208,8 +208,8 @@ public class SaleMedaitor : BaseMediator
     {
         allDiamond = 0;
 
-        int m = roleAndEquipData.selectedList.Count;
-        for (int i = 0; i < m; i++)
+        int count = roleAndEquipData.selectedList.Count;
+        for (int i = 0; i < count; i++)
         {
             allDiamond += roleAndEquipData.selectedList[i].config.Price;
         }
@@ -302,7 +302,7 @@ public class SaleMedaitor : BaseMediator
     {
         base.OnLanguageChange(obj);
         // Only rewrite the texts after the lists were built in DoInit.
-        if (level_TextContent.Count > 0 && level_TextContent.Count > 0)
+        if (quality_TextContent.Count > 0 && level_TextContent.Count > 0)
         {
             ChangeQuality_TextContent();
             ChangeLevel_TextContent();

@@ -67,8 +67,7 @@ public class WeaponSkinItemMediator : BaseMediator
                         new SaveItemInfoCmd(app).Send();
                         app.appData.mergeData.isInBattleSence = true;
                         app.cpsSystem.EventRequest("51001", "1");
-                        var battleType = BattleType.Boss;
-                        TrialAndBattle(battleType);
+                        TrialAndBattle(BattleType.Boss);
                     }
                     else
                     {
@@ -124,8 +123,8 @@ public class WeaponSkinItemMediator : BaseMediator
     private void EnterBattle(BattleType battleType)
     {
         // Throws if the current role id matches no role.
-        var cuRole = app.appData.roles.Find((r => r.roleId == app.appData.userInfo.roldId));
-        switch (cuRole.config.Career)
+        var role = app.appData.roles.Find(r => r.roleId == app.appData.userInfo.roldId);
+        switch (role.config.Career)
         {
             case CareerType.Warrior:
                 app.cpsSystem.EventRequest("90016", "1");
@@ -142,7 +141,7 @@ public class WeaponSkinItemMediator : BaseMediator
         app.cpsSystem.EventRequest($"90{app.appData.userInfo.roldId}", "1");
         
         app.transitionSystem.Show(2,
-            AppData.GetLangStr((Utils.GetRandomInList(app.configData.tipsConfigs)).Tips),
+            AppData.GetLangStr(Utils.GetRandomInList(app.configData.tipsConfigs).Tips),
             false);
 
         BattleLoadingData stageData = new BattleLoadingData();
@@ -183,7 +182,7 @@ public class WeaponSkinItemMediator : BaseMediator
         // usable, and it has no fragments, unlock or skills.
         if (skinInfo.config == null)
         {
-            var roleInfo = app.appData.roles.Find((r => r.roleId == app.appData.userInfo.roldId));
+            var roleInfo = app.appData.roles.Find(r => r.roleId == app.appData.userInfo.roldId);
             var equipInfo = roleInfo.equipInfos[0];
             Icon.sprite = app.assetSystem.LoadItemIconAsset(equipInfo.itemInfo.config.Icon);
             QualityBg.sprite = app.assetSystem.LoadItemQualityBgAsset(equipInfo.itemInfo.config.Quality);
@@ -196,7 +195,7 @@ public class WeaponSkinItemMediator : BaseMediator
             LimitContain.SetActive(false);
             Used.gameObject.SetActive(skinInfo.state == 2);
             fragment.SetActive(false);
-            Lock.gameObject.SetActive(false);
+            Lock.SetActive(false);
             BtnLock.gameObject.SetActive(false);
             BtnWay.gameObject.SetActive(false);
             fagmentProTxt.gameObject.SetActive(false);
@@ -219,7 +218,7 @@ public class WeaponSkinItemMediator : BaseMediator
         else
         {
             LimitContain.SetActive(false);
-            BtnUse.interactable = skinInfo.state > 0 ? true : false;
+            BtnUse.interactable = skinInfo.state > 0;
         }
 
         Icon.sprite = app.assetSystem.LoadItemIconAsset(skinInfo.config.Icon);
@@ -298,7 +297,7 @@ public class WeaponSkinItemMediator : BaseMediator
 
     private void OnBtnUseClick()
     {
-        var roleInfo = app.appData.roles.Find((r => r.roleId == app.appData.userInfo.roldId));
+        var roleInfo = app.appData.roles.Find(r => r.roleId == app.appData.userInfo.roldId);
         var equipInfo = roleInfo.equipInfos[0];
         // The weapon type and resource come from the equipped item when this is the default entry.
         var weaponType = skinInfo.config == null ? equipInfo.itemInfo.config.WeaponType : skinInfo.config.Type;
@@ -330,7 +329,7 @@ public class WeaponSkinItemMediator : BaseMediator
         app.appData.userInfo.commit();
         // Requires the role screen to be on the stage. Otherwise GetBean or the cast result is
         // null and this throws.
-        var roleData = (stage.GetBean<UIRoleSystem>().systemData) as UIRoleData;
+        var roleData = stage.GetBean<UIRoleSystem>().systemData as UIRoleData;
         roleData.UpdateWeaponSkin(weaponId);
         roleData.commit();
     }

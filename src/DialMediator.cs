@@ -91,7 +91,7 @@ public class DialMediator : BaseMediator
         // Item 20001 is the wheel ticket; its count decides whether the ticket option is offered.
         ItemInfo itemInfo = app.appData.itemData.items.Find((item) => { return item.config.ID == 20001; });
 
-        rate.gameObject.SetActive(false);
+        rate.SetActive(false);
         if (app.appData.userInfo.dialFree > 0)
         {
             redPoint.gameObject.SetActive(true);
@@ -109,7 +109,7 @@ public class DialMediator : BaseMediator
         }
         else
         {
-            rate.gameObject.SetActive(true);
+            rate.SetActive(true);
             redPoint.gameObject.SetActive(false);
 
             adImg.sprite = app.assetSystem.LoadDialSpriteAsset("dial_ad");

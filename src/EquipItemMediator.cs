@@ -52,7 +52,7 @@ public class EquipItemMediator : BaseMediator
     {
         if (itemInfo == null)
         {
-            use.gameObject.SetActive(false);
+            use.SetActive(false);
             Icon.gameObject.SetActive(false);
             lvTxt.text = "";
             img_bg.sprite = app.assetSystem.LoadItemQualityBgAsset(1);

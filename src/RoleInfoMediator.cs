@@ -105,7 +105,7 @@ public class RoleInfoMediator : BaseMediator
         app.appData.guideData.unregist("close-guide", closeGuide);
         app.appData.guideData.unregist("close-all", closeAllGuide);
         // Destroys the item template too, so DoInit cannot run again on this instance.
-        Destroy(roleItemView.gameObject);
+        Destroy(roleItemView);
         Destroy(gameObject);
         return base.DoStop();
     }
@@ -274,9 +274,9 @@ public class RoleInfoMediator : BaseMediator
         {
             Skills[i].skillInfo = role.GetComponent<SkillComponent>().getSkillByIndex(i + 2);
         }
-        for (int i = 0; i < roleAttributeContent.transform.childCount; i++)
+        for (int i = 0; i < roleAttributeContent.childCount; i++)
         {
-            Destroy(roleAttributeContent.transform.GetChild(i).gameObject);
+            Destroy(roleAttributeContent.GetChild(i).gameObject);
         }
         // Stats are computed on a fresh RoleInfo built from config alone, so the listed attributes
         // are base values, not the owned role's state.
@@ -293,7 +293,7 @@ public class RoleInfoMediator : BaseMediator
             // Skips hidden attributes, zero values and icon types 5 and 7.
             if (attr.show && attr.value != 0 && attr.icon != 5 && attr.icon != 7)
             {
-                var prefab = GameObject.Instantiate(attributePrefab, roleAttributeContent.transform);
+                var prefab = GameObject.Instantiate(attributePrefab, roleAttributeContent);
                 var sm = prefab.GetComponent<AttributeItemMeditor>();
                 sm.SetAttribute(attr.type, AppData.GetLangStr(attr.GetNameKey()), attr.value);
             }

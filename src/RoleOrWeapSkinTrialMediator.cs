@@ -120,7 +120,7 @@ public class RoleOrWeapSkinTrialMediator : BaseMediator {
             if(attr.show  && attr.value != 0 && attr.icon != 5 && attr.icon != 7) {
                 // Rows are only added, never cleared, so each initView call on a language change
                 // appends another copy.
-                GameObject item = GameObject.Instantiate(preAttrItem, attributeContent.transform);
+                GameObject item = GameObject.Instantiate(preAttrItem, attributeContent);
                 item.GetComponent<TrialAttrItemMeditor>().SetAttribute(attr.type, AppData.GetLangStr(attr.GetNameKey()), attr.value);
             } 
         }
@@ -132,7 +132,7 @@ public class RoleOrWeapSkinTrialMediator : BaseMediator {
         for(int i = 0 ; i < attribute.attributes.Count; i ++) {
             BaseFloatAttribute attr = attribute.attributes[i];
             if(attr.show && attr.value != 0 && attr.icon != 5 && attr.icon != 7) {
-                GameObject item = GameObject.Instantiate(preAttrItem, attributeContent.transform);
+                GameObject item = GameObject.Instantiate(preAttrItem, attributeContent);
                 item.GetComponent<TrialAttrItemMeditor>().SetAttribute(attr.type, AppData.GetLangStr(attr.GetNameKey()), attr.value);
                 
             }

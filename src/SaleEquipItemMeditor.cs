@@ -36,7 +36,7 @@ public class SaleEquipItemMeditor : BaseMediator
         equipInfo = eInfo;
         // Selected state comes from list membership, so the same ItemInfo reference must be held
         // in selectedList.
-        img_selected.gameObject.SetActive(equipAndShipData.selectedList.IndexOf(equipInfo)>=0?true:false);
+        img_selected.gameObject.SetActive(equipAndShipData.selectedList.IndexOf(equipInfo) >= 0);
         Icon.sprite = app.assetSystem.LoadItemIconAsset(equipInfo.config.Icon);
         Icon.SetNativeSize();
         img_bg.sprite=app.assetSystem.LoadItemQualityBgAsset(equipInfo.quality);

@@ -70,7 +70,7 @@ public class ShopItemMediator : BaseMediator
         {
             Price.text = AppData.GetLangStr("soldOut");
             RedPoint.gameObject.SetActive(false);
-            Diamond.transform.gameObject.SetActive(false);
+            Diamond.gameObject.SetActive(false);
             Ad.gameObject.SetActive(false);
         }
         else
@@ -79,12 +79,12 @@ public class ShopItemMediator : BaseMediator
             {
                 case CurrencyType.Coin:
                     // Coin entries show the same diamond icon as diamond entries.
-                    Diamond.transform.gameObject.SetActive(true);
+                    Diamond.gameObject.SetActive(true);
                     Price.text = shopItemInfo.config.Price.ToString();
                     RedPoint.gameObject.SetActive(false);
                     break;
                 case CurrencyType.Diamond:
-                    Diamond.transform.gameObject.SetActive(true);
+                    Diamond.gameObject.SetActive(true);
                     Price.text = shopItemInfo.config.Price.ToString();
                     RedPoint.gameObject.SetActive(false);
                     break;

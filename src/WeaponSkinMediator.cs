@@ -117,9 +117,9 @@ public class WeaponSkinMediator : BaseMediator
                 toggle3.isOn = true;
                 break;
         }
-        red1.gameObject.SetActive(app.appData.weaponSkinData.HasNewSkin(WeaponType.Sword));
-        red2.gameObject.SetActive(app.appData.weaponSkinData.HasNewSkin(WeaponType.Arch));
-        red3.gameObject.SetActive(app.appData.weaponSkinData.HasNewSkin(WeaponType.Wand));
+        red1.SetActive(app.appData.weaponSkinData.HasNewSkin(WeaponType.Sword));
+        red2.SetActive(app.appData.weaponSkinData.HasNewSkin(WeaponType.Arch));
+        red3.SetActive(app.appData.weaponSkinData.HasNewSkin(WeaponType.Wand));
         return base.DoStart();
     }
 

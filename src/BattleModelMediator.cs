@@ -26,7 +26,6 @@ public class BattleModelMediator : BaseMediator
         battleModelData = systemData as BattleModelData;
         ScreenAdapter.BottomAdapter(adapter, -Config.BannerHeight);
         ScreenAdapter.TopAddAdapter(adapter, -Config.NotchHeight);
-        int roles = app.appData.levelRewardData.list.Count;
         for (int i = 0; i < battleModelData.list.Count; i++)
         {
             // Cards are created in list order, so the index also sets their animation delay.

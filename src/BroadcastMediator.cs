@@ -76,8 +76,8 @@ public class BroadcastMediator : BaseMediator
     private void OnKill(object[] obj)
     {
         // Above 10 kills the "kill10" banner is shown again.
-        int num = Math.Min(currentAttributeComponent.killCount, 10);
-        BroadCast.overrideSprite = app.assetSystem.LoadBattleTipsAsset("kill" + num);
+        int kills = Math.Min(currentAttributeComponent.killCount, 10);
+        BroadCast.overrideSprite = app.assetSystem.LoadBattleTipsAsset("kill" + kills);
         showBroadCast();
     }
 

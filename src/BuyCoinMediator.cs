@@ -22,15 +22,15 @@ public class BuyCoinMediator : BaseMediator {
 
         //金币购买UI弹出
         app.cpsSystem.EventRequest("8001", "1");
-        // Uses the config for monster 10000 + (MergeLevel - 2), never below 10001.
+        // Uses the config of weapon 10000 + (MergeLevel - 2), never below 10001.
         int mergeLevel = app.appData.mergeData.MergeLevel - 2;
         mergeLevel = mergeLevel >= 1 ? mergeLevel : 1;
-        ItemConfig monsterCfg = app.configData.itemConfig[10000 + mergeLevel];
-        gold = app.appData.mergeData.GetCurrentPrice(monsterCfg.ID, monsterCfg.Gold);
+        ItemConfig weaponConfig = app.configData.itemConfig[10000 + mergeLevel];
+        gold = app.appData.mergeData.GetCurrentPrice(weaponConfig.ID, weaponConfig.Gold);
         // Example: price 5000 at MergeLevel 10 gives 5000*90*2+1000 = 901000; the screen and the
         // grant both divide by 100, giving 9010.
-        gold = gold * (BigInteger)(100 - app.appData.mergeData.MergeLevel) * (BigInteger)2 + (BigInteger)1000;
-        TextNum.text = BigNumUtils.ToString(gold / (BigInteger)100, 2);
+        gold = gold * (100 - app.appData.mergeData.MergeLevel) * 2 + 1000;
+        TextNum.text = BigNumUtils.ToString(gold / 100, 2);
         ImgAd.SetActive(!app.adSystem.IsAdWipe());
         app.touchSystem.Regist(btnClose, onCloseClick);
         app.touchSystem.Regist(btnReceive, () => BtnReceiveClick());

@@ -62,13 +62,13 @@ public class ChangeNameMediator : BaseMediator {
     }
 
     //改名字 屏蔽文字
-    public bool OnValueChanged(string t) {
+    public bool OnValueChanged(string text) {
         SentiWords = app.configData.SensitiveWordsData;
         if (SentiWords == null) return true;
-        foreach (string m_Word in SentiWords) {
-            if (t.Contains(m_Word)) {
+        foreach (string word in SentiWords) {
+            if (text.Contains(word)) {
                 // An empty entry would match every string, so it is skipped.
-                if (!m_Word.Equals(""))
+                if (!word.Equals(""))
                     return false;
             }
         }

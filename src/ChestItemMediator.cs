@@ -83,7 +83,7 @@ public class ChestItemMediator : BaseMediator, UpdateAble
         // Unknown item ids are logged and the view is left as it was.
         if (!app.configData.itemConfig.ContainsKey(shopBoxInfo.config.ItemID))
         {
-            AppLog.Log(string.Format("物品表找不到id: " + shopBoxInfo.config.ItemID));
+            AppLog.Log("物品表找不到id: " + shopBoxInfo.config.ItemID);
             return;
         }
         ItemConfig config = app.configData.itemConfig[shopBoxInfo.config.ItemID];

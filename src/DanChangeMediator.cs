@@ -26,11 +26,11 @@ public class DanChangeMediator : BaseMediator
 
     public override IPromise DoStop()
     {
-        FightUIData fud = systemData as FightUIData;
+        FightUIData fightUIData = systemData as FightUIData;
         // Changes the rank in fightUIData when the panel closes. ShowStarChange also calls addDan
         // when isAddDan is set.
-        fud.addDan();
-        fud.commit();
+        fightUIData.addDan();
+        fightUIData.commit();
         Destroy(gameObject);
         return base.DoStop();
     }

@@ -78,7 +78,7 @@ public class DanItemMediator : BaseMediator
             if (app.appData.userInfo.Dan == danRewardInfo.config.ID)//当前段位
             {
                 DanIcon.transform.localScale = new Vector3(1.2f, 1.2f, 1);
-                Effect.gameObject.transform.localScale = new Vector3(2.4f, 2.4f, 1);
+                Effect.transform.localScale = new Vector3(2.4f, 2.4f, 1);
                 CurrentDan.text = AppData.GetLangStr("DanItem_current_dan");
                 Effect.gameObject.SetActive(true);
                 Effect.Play();

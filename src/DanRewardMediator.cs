@@ -22,8 +22,8 @@ public class DanRewardMediator : BaseMediator
         ScreenAdapter.TopAddAdapter(this.adapter, -Config.NotchHeight);
         app.touchSystem.Regist(BtnClose, this.OnCloseClick);
         this.system.AddMediator(this.currenctMediator);
-        int _len = app.appData.danRewardData.list.Count;
-        for (int i = 0; i < _len; i++)
+        int count = app.appData.danRewardData.list.Count;
+        for (int i = 0; i < count; i++)
         {
             GameObject item = GameObject.Instantiate(DanItem, ItemContent.transform);
             DanItemMediator mediator = item.GetComponent<DanItemMediator>();

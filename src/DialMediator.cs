@@ -47,7 +47,7 @@ public class DialMediator : BaseMediator
     /// Pointer angle for each prize ID, 60 degrees apart for six slots; ID 1 maps to 0, ID 2 to
     /// -60.
     /// </summary>
-    int[] rang = new int[] { 0, -60, -120, -180, -240, -300 };
+    int[] angles = new int[] { 0, -60, -120, -180, -240, -300 };
 
     RewardData rewardData = new RewardData();
 
@@ -70,7 +70,6 @@ public class DialMediator : BaseMediator
     {
         // Prize weights keyed by config; the weighted pick in doLottery draws from these.
         rotateConfigs = new Dictionary<LotteryConfig, int>();
-        rotateConfigs.Clear();
         foreach (KeyValuePair<int, LotteryConfig> p in app.configData.lotteryConfigs)
         {
             rotateConfigs.Add(p.Value, p.Value.Weight);
@@ -205,12 +204,12 @@ public class DialMediator : BaseMediator
         // Buttons stay disabled until showReward, so a second spin cannot start mid-rotation.
         setBtnState(false);
         LotteryConfig rotateConfig = Utils.CalcWeightSection(rotateConfigs);
-        var _index = rang[rotateConfig.ID - 1];
+        var angle = angles[rotateConfig.ID - 1];
 
 
         // Lands anywhere within 25 degrees of the slot centre; for ID 3 the range is -145 to -95.
-        var downAngle = _index - 25;
-        var upAngle = _index + 25;
+        var downAngle = angle - 25;
+        var upAngle = angle + 25;
         var rnd = UnityEngine.Random.Range(downAngle, upAngle);
         this.rollPointer.transform.DORotate(new Vector3(0, 0, rotateCount + rnd),
                 3, RotateMode.FastBeyond360);
@@ -228,7 +227,7 @@ public class DialMediator : BaseMediator
         {
             rewardType = 1;
             // A chest's Icon string is parsed as its box type number, so it must be numeric.
-            boxType = System.Int32.Parse(itemConfig.Icon);
+            boxType = int.Parse(itemConfig.Icon);
             for (var i = 0; i < itemConfig.Param.Count; i++)
             {
                 info = new RewardInfo();

@@ -78,8 +78,8 @@ public class FreeItemMediator : BaseMediator
             case 4:
                 Icon.sprite = app.assetSystem.LoadShopAsset("jinbi_duo");
                 // Large gold is ten times GetGold.
-                BigInteger gold1 = GetGold() * 10;
-                ItemCount.text = BigNumUtils.ToString(gold1);
+                BigInteger largeGold = GetGold() * 10;
+                ItemCount.text = BigNumUtils.ToString(largeGold);
                 break;
         }
         // Runs last so the sold out state overrides the price text set by UpdateUI.

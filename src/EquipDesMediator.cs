@@ -21,10 +21,10 @@ public class EquipDesMediator : BaseMediator
     [SerializeField] private Text lvTxt;
     public ItemInfo itemInfo;
     private List<EquipAttrItemMeditor> equipAttrItems = new List<EquipAttrItemMeditor>();
-    private RoleAndEquipData equipAndShipData;
+    private RoleAndEquipData roleAndEquipData;
     public override RSG.IPromise DoInit()
     {
-        equipAndShipData = (RoleAndEquipData)systemData;
+        roleAndEquipData = (RoleAndEquipData)systemData;
         app.touchSystem.Regist(btnUse, onUseClick);
         app.touchSystem.Regist(btnClose, onCloseClick);
         UpdateUI();

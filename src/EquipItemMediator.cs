@@ -74,17 +74,17 @@ public class EquipItemMediator : BaseMediator
         use.SetActive(itemInfo.state);
         RoleInfo role = app.appData.roles.Find((r) => r.roleId == app.appData.userInfo.roldId);
         // Compared against the strongest equipped item of the same type on the hero in roldId.
-        EquipInfo myself = role.GetMaxFightByType(itemInfo.config.EquipType);
+        EquipInfo equipped = role.GetMaxFightByType(itemInfo.config.EquipType);
         bool isRedFlag = false;
         // An empty slot flags any item of that type; otherwise the flag shows only if this item
         // has strictly more fight.
-        if (myself.itemInfo == null)
+        if (equipped.itemInfo == null)
         {
             isRedFlag = true;
         }
         else
         {
-            isRedFlag = myself.itemInfo.fight < itemInfo.fight;
+            isRedFlag = equipped.itemInfo.fight < itemInfo.fight;
         }
         RedPoint.SetActive(isRedFlag);
     }

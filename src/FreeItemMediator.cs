@@ -192,10 +192,10 @@ public class FreeItemMediator : BaseMediator
     /// </summary>
     private BigInteger GetGold()
     {
-        int temLv = app.appData.mergeData.MergeLevel - 2;
-        temLv = temLv >= 1 ? temLv : 1;
+        int mergeLevel = app.appData.mergeData.MergeLevel - 2;
+        mergeLevel = mergeLevel >= 1 ? mergeLevel : 1;
         // Item ids 10000 + level have to exist in itemConfig, or the lookup throws.
-        ItemConfig itemConfig = app.configData.itemConfig[10000 + temLv];
+        ItemConfig itemConfig = app.configData.itemConfig[10000 + mergeLevel];
         return ((app.appData.mergeData.GetCurrentPrice(itemConfig.ID, itemConfig.Gold) * (100 - app.appData.mergeData.MergeLevel) * 2) + 1000) / 100;
     }
 }

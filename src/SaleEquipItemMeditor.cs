@@ -12,11 +12,11 @@ public class SaleEquipItemMeditor : BaseMediator
     public Image img_selected;
 
     private ItemInfo equipInfo;
-    private RoleAndEquipData equipAndShipData;
+    private RoleAndEquipData roleAndEquipData;
 
     public override RSG.IPromise DoInit()
     {
-        equipAndShipData = (RoleAndEquipData) system.systemData;
+        roleAndEquipData = (RoleAndEquipData) system.systemData;
         app.touchSystem.Regist(btnEquip, onEquipClick);
         return base.DoInit();
     }
@@ -36,7 +36,7 @@ public class SaleEquipItemMeditor : BaseMediator
         equipInfo = eInfo;
         // Selected state comes from list membership, so the same ItemInfo reference must be held
         // in selectedList.
-        img_selected.gameObject.SetActive(equipAndShipData.selectedList.IndexOf(equipInfo) >= 0);
+        img_selected.gameObject.SetActive(roleAndEquipData.selectedList.IndexOf(equipInfo) >= 0);
         Icon.sprite = app.assetSystem.LoadItemIconAsset(equipInfo.config.Icon);
         Icon.SetNativeSize();
         img_bg.sprite=app.assetSystem.LoadItemQualityBgAsset(equipInfo.quality);
@@ -76,9 +76,9 @@ public class SaleEquipItemMeditor : BaseMediator
 
         // Select decides whether this adds or toggles the item; the tick is re-read from the list
         // afterward rather than assumed.
-        equipAndShipData.Select(equipInfo);
-        equipAndShipData.commit();
-        img_selected.gameObject.SetActive(equipAndShipData.selectedList.IndexOf(equipInfo) >= 0);
+        roleAndEquipData.Select(equipInfo);
+        roleAndEquipData.commit();
+        img_selected.gameObject.SetActive(roleAndEquipData.selectedList.IndexOf(equipInfo) >= 0);
     }
 
     public override void OnLanguageChange (object[] obj) {

@@ -113,10 +113,10 @@ public class WeapCompoundMediator : BaseMediator, UpdateAble
 
     private void UpdateTotal()
     {
-        // The total income is divided by 7 before display; for example an income of 700 shows as
-        // 100.
+        // The income of every INCOME_TIME seconds shows per second; for example an income of 700
+        // shows as 100.
         var content = string.Format(AppData.GetLangStr("getCoinRate"),
-            BigNumUtils.ToString(app.appData.mergeData.GetTotalIncome() / 7, 2));
+            BigNumUtils.ToString(app.appData.mergeData.GetTotalIncome() / MergeData.INCOME_TIME, 2));
         TotalIncome.text = content;
     }
 
@@ -737,14 +737,14 @@ public class WeapCompoundMediator : BaseMediator, UpdateAble
     /// <returns></returns>
     private int GetBuyMaxId()
     {
-        var min = 10001;
-        var max = 10001;
+        var min = MergeData.FIRST_WEAPON;
+        var max = MergeData.FIRST_WEAPON;
 
         var levelId = app.appData.mergeData.MergeLevel + 10000;
 
         if (levelId <= 10003)
         {
-            return 10001;
+            return MergeData.FIRST_WEAPON;
         }
         else if (levelId == 10004 || levelId == 10005)
         {
@@ -758,7 +758,7 @@ public class WeapCompoundMediator : BaseMediator, UpdateAble
         {
             // From level 8 up, the range covers roughly the 7 levels below MergeLevel and ends one
             // below UnlockId.
-            min = (levelId - 7 >= 10001 ? levelId - 7 : app.appData.mergeData.UnlockId);
+            min = (levelId - 7 >= MergeData.FIRST_WEAPON ? levelId - 7 : app.appData.mergeData.UnlockId);
             max = app.appData.mergeData.UnlockId - 1;
         }
 

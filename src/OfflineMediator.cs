@@ -21,7 +21,7 @@ public class OfflineMediator : BaseMediator, UpdateAble
     /// <summary>
     /// The multiplier starts at 6 and drops by 1 every two seconds until it reaches 2.
     /// </summary>
-    private int time = 6;
+    private int multiplier = 6;
 
     public override RSG.IPromise DoInit()
     {
@@ -30,7 +30,7 @@ public class OfflineMediator : BaseMediator, UpdateAble
         DiamondItem.SetActive(app.appData.userInfo.offLineDiamond > 0);
         GoldTxt.text = BigNumUtils.ToString(app.appData.userInfo.offLineCoin, 2);
         DiamondTxt.text = app.appData.userInfo.offLineDiamond.ToString();
-        Time.sprite = app.assetSystem.LoadOfflineEarningsSpriteAsset(time.ToString());
+        Time.sprite = app.assetSystem.LoadOfflineEarningsSpriteAsset(multiplier.ToString());
         effectState = effect["time"];
         effectState.time = 0f;
         effect.Play();
@@ -57,20 +57,20 @@ public class OfflineMediator : BaseMediator, UpdateAble
     public void secondUpdate()
     {
         // At 2 the countdown stops, so the multiplier never goes below 2.
-        if (time == 2)
+        if (multiplier == 2)
         {
             return;
         }
         // The normal claim button appears once the multiplier has dropped to 5.
-        if (time == 5)
+        if (multiplier == 5)
         {
             BtnNormal.gameObject.SetActive(true);
         }
         step++;
         if (step % 2 == 0)
         {
-            time--;
-            Time.sprite = app.assetSystem.LoadOfflineEarningsSpriteAsset(time.ToString());
+            multiplier--;
+            Time.sprite = app.assetSystem.LoadOfflineEarningsSpriteAsset(multiplier.ToString());
             effectState.time = 0f;
             effect.Play();
         }
@@ -86,10 +86,10 @@ public class OfflineMediator : BaseMediator, UpdateAble
             if (isOver)
             {
                 app.cpsSystem.EventRequest("100018", "1");
-                app.appData.userInfo.diamonds += app.appData.userInfo.offLineDiamond * time;
+                app.appData.userInfo.diamonds += app.appData.userInfo.offLineDiamond * multiplier;
                 // Coins are kept as a decimal string and added as a BigInteger. With 1000 offline
                 // coins at a multiplier of 4, 4000 is added.
-                app.appData.userInfo.coin = (System.Numerics.BigInteger.Parse(app.appData.userInfo.coin) + app.appData.userInfo.offLineCoin * time).ToString();
+                app.appData.userInfo.coin = (System.Numerics.BigInteger.Parse(app.appData.userInfo.coin) + app.appData.userInfo.offLineCoin * multiplier).ToString();
                 app.appData.userInfo.offLineDiamond = 0;
                 app.appData.userInfo.offLineCoin = 0;
                 app.appData.userInfo.commit();

@@ -35,7 +35,7 @@ public class BattleData : IData
     public float fightTime;
     public int isFirstBattle;
     public int ReviveTimes;
-    public bool trailAllSkill;
+    public bool trialAllSkill;
     public int advanceConsume;
     public bool ShowSettlement;
     public int Ranking;

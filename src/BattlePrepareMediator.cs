@@ -245,7 +245,7 @@ public class BattlePrepareMediator : BaseMediator {
     }
 
     /// <summary>
-    /// Each skill level is committed separately, so listeners see three changes; trailAllSkill
+    /// Each skill level is committed separately, so listeners see three changes; trialAllSkill
     /// marks this run as using all skills.
     /// </summary>
     void addAllSkill() {
@@ -262,7 +262,7 @@ public class BattlePrepareMediator : BaseMediator {
         comp.AddSkillLevel(skill.GetSkillConfig().ID);
         comp.commit();
 
-        battleData.trailAllSkill = true;
+        battleData.trialAllSkill = true;
     }
 
     /// <summary>

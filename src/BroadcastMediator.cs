@@ -48,7 +48,7 @@ public class BroadcastMediator : BaseMediator
 
     void showBattle(object[] args)
     {
-        if(!battleData.trailAllSkill)
+        if(!battleData.trialAllSkill)
         {
             app.adSystem.ShowScreenInsertion(false);
         }

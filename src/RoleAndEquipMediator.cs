@@ -78,10 +78,10 @@ public class RoleAndEquipMediator : BaseMediator, IDragHandler
         return base.DoStop();
     }
 
-    private void OnRoleToggleChange(bool arg0)
+    private void OnRoleToggleChange(bool isOn)
     {
-        roleMediator.gameObject.SetActive(arg0);
-        if (arg0)
+        roleMediator.gameObject.SetActive(isOn);
+        if (isOn)
         {
             app.cpsSystem.EventRequest("15003", "1");
             RoleInfo role = app.appData.roles.Find((r) => r.roleId == app.appData.userInfo.roldId);
@@ -90,13 +90,12 @@ public class RoleAndEquipMediator : BaseMediator, IDragHandler
         }
     }
 
-    private void OnEquipToggleChange(bool arg0)
+    private void OnEquipToggleChange(bool isOn)
     {
-        equipMediator.gameObject.SetActive(arg0);
-        if (arg0)
+        equipMediator.gameObject.SetActive(isOn);
+        if (isOn)
         {
             app.cpsSystem.EventRequest("15001", "1");
-            RoleInfo role = app.appData.roles.Find((r) => r.roleId == app.appData.userInfo.roldId);
             app.appData.userInfo.selectRoleId = app.appData.userInfo.roldId;
             app.appData.userInfo.commit();
         }

@@ -113,8 +113,8 @@ public class RoleInfoMediator : BaseMediator
     void OnWayClick()
     {
         // Only unlock conditions 1 and 3 open a screen; any other first condition does nothing.
-        var cfg = app.appData.roles.Find(r => r.roleId == app.appData.userInfo.selectRoleId);
-        switch (cfg.config.UnlockCondition[0])
+        var role = app.appData.roles.Find(r => r.roleId == app.appData.userInfo.selectRoleId);
+        switch (role.config.UnlockCondition[0])
         {
             case 1:
                 stage.AddSystem(new LevelRewardSystem());

@@ -44,25 +44,25 @@ public class RoleOrWeapSkinTrialMediator : BaseMediator {
 
         // ItemType 2 means a hero trial; any other value is treated as a weapon skin.
         _trialType = trialData.trialconfig.ItemType;
-        battleLoadingData.battleType = (BattleType)trialData.battleType;
+        battleLoadingData.battleType = trialData.battleType;
         ImgAd.SetActive(!app.adSystem.IsAdWipe());
         initView ();
         return base.DoInit ();
     }
 
     private void initView() {
-        TrialConfig trailConfig = trialData.trialconfig;
+        TrialConfig trialConfig = trialData.trialconfig;
         if(_trialType == 2) {
-            updateRoleInfo(trailConfig);
+            updateRoleInfo(trialConfig);
         }else {
-            updateWeaponInfo(trailConfig);
+            updateWeaponInfo(trialConfig);
         }
 
     }
 
-    private void updateRoleInfo(TrialConfig trailConfig){
+    private void updateRoleInfo(TrialConfig trialConfig){
         title.text = AppData.GetLangStr("roleTrial_title");
-        _roleInfo = app.appData.roles.Find (r => r.roleId == trailConfig.Id);
+        _roleInfo = app.appData.roles.Find (r => r.roleId == trialConfig.Id);
         Icon.sprite = app.assetSystem.LoadRoleIconAsset(_roleInfo.config.Icon);
         Name.text = AppData.GetLangStr(_roleInfo.config.Name);
         descTxt.text = AppData.GetLangStr(_roleInfo.config.Desc);
@@ -80,9 +80,9 @@ public class RoleOrWeapSkinTrialMediator : BaseMediator {
         SetAttribute();
     }
 
-    private void updateWeaponInfo(TrialConfig trailConfig) {
-        title.text = AppData.GetLangStr("weaponSkinTrial_title");;
-        SkinConfig skinConfig = app.configData.skinConfigs[trailConfig.Id];
+    private void updateWeaponInfo(TrialConfig trialConfig) {
+        title.text = AppData.GetLangStr("weaponSkinTrial_title");
+        SkinConfig skinConfig = app.configData.skinConfigs[trialConfig.Id];
         Icon.sprite = app.assetSystem.LoadItemIconAsset(skinConfig.Icon);
         int itemCount = 0;
         ItemInfo chouhun = app.appData.itemData.GetItemByConfigId(skinConfig.PartId);
@@ -197,7 +197,7 @@ public class RoleOrWeapSkinTrialMediator : BaseMediator {
         ItemInfo chouhun = app.appData.itemData.GetItemByConfigId(skinConfig.PartId);
         if(chouhun == null) {
             // A new fragment stack starts at count 1.
-            chouhun = ItemUtils.CreateItem(app, skinConfig.PartId, 1, 0, 0);;
+            chouhun = ItemUtils.CreateItem(app, skinConfig.PartId, 1, 0, 0);
             app.appData.itemData.AddItem(chouhun);
         }else {
             chouhun.count += 1;

@@ -153,18 +153,18 @@ public class SettingMediator : BaseMediator
         }
     }
 
-    private void onMusicChanged(bool isTrue)
+    private void onMusicChanged(bool isOn)
     {
-        MusicOpen.SetActive(isTrue);
-        MusicClose.SetActive(!isTrue);
-        app.audioSystem.MusicOn = isTrue;
+        MusicOpen.SetActive(isOn);
+        MusicClose.SetActive(!isOn);
+        app.audioSystem.MusicOn = isOn;
     }
 
-    private void onSoundChanged(bool isTrue)
+    private void onSoundChanged(bool isOn)
     {
-        SoundOpen.SetActive(isTrue);
-        SoundClose.SetActive(!isTrue);
-        app.audioSystem.SoundOn = isTrue;
+        SoundOpen.SetActive(isOn);
+        SoundClose.SetActive(!isOn);
+        app.audioSystem.SoundOn = isOn;
     }
 
     /// <summary>

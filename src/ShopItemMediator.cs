@@ -163,8 +163,8 @@ public class ShopItemMediator : BaseMediator
                         if (rewardData != null)
                         {
                             // Position 2 reports 12106; every other position reports 12108.
-                            int proId = shopItemInfo.config.Pos == 2 ? 12106 : 12108;
-                            app.cpsSystem.EventRequest((proId).ToString());
+                            int eventId = shopItemInfo.config.Pos == 2 ? 12106 : 12108;
+                            app.cpsSystem.EventRequest(eventId.ToString());
                             stage.AddSystem(new RewardSystem((RewardData)rewardData));
                         }
                     });

@@ -62,9 +62,9 @@ public class SignItemMediator : BaseMediator
         }
         else if (receiveDay == signInfo.day)
         {
-            DateTime lastReceiveData = new DateTime(signInfo.lastSignTime);
+            DateTime lastReceiveDate = new DateTime(signInfo.lastSignTime);
             // Today's claimed day is dimmed whether it was claimed today or earlier.
-            if (Utils.SameDay(lastReceiveData, DateTime.Now) || lastReceiveData.Date < DateTime.Now.Date)
+            if (Utils.SameDay(lastReceiveDate, DateTime.Now) || lastReceiveDate.Date < DateTime.Now.Date)
             {
                 Black.SetActive(true);
                 SignDay_light.SetActive(false);

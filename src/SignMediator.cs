@@ -104,7 +104,7 @@ public class SignMediator : BaseMediator
         // The last child is skipped because it is not set up as a day slot.
         for (int i = 0; i < signContent.transform.childCount - 1; i++)
         {
-            SignItemMediator item = signContent.transform.GetChild(i).gameObject.GetComponent<SignItemMediator>();
+            SignItemMediator item = signContent.transform.GetChild(i).GetComponent<SignItemMediator>();
             system.AddMediator(item);
             item.InitData(i);
         }

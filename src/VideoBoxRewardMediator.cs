@@ -77,7 +77,7 @@ public class VideoBoxRewardMediator : BaseMediator
                 // Commit is called before MergeUpCmd, which is sent the copy so the reward weapon
                 // fills the original slot index.
                 _slotInfo.commit();
-                new MergeUpCmd(app).Send(new object[] { _slotInfo, false });
+                new MergeUpCmd(app).Send(_slotInfo, false);
                 app.appData.mergeData.isRefreshVideoBox = true;
                 stage.RemoveBean(system);
             }

@@ -16,8 +16,8 @@ public class WeapCompoundSystem : BaseSystem
         this.AddMediator(mediator);
 
         // Both effect mediators must sit on the root of the WeaponCompoundView prefab.
-        var collect = item.GetComponent<CoinEffectMediator>();
-        this.AddMediator(collect);
+        var coin = item.GetComponent<CoinEffectMediator>();
+        this.AddMediator(coin);
         
         var diamond = item.GetComponent<DiamondEffectMediator>();
         this.AddMediator(diamond);

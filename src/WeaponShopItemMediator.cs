@@ -88,15 +88,14 @@ public class WeaponShopItemMediator : BaseMediator
         Bg.sprite = bgSprites[0];
         isShowBtn(true);
         _isDiamond = false;
-        var radomId = _data.ID - 10000 ;
+        var weaponLevel = _data.ID - 10000 ;
         // The weapons 3 and 4 levels below MergeLevel are sold for diamonds, but only from weapon
         // level 5 up.
-        if (radomId == app.appData.mergeData.MergeLevel - 3||radomId == app.appData.mergeData.MergeLevel - 4)
+        if (weaponLevel == app.appData.mergeData.MergeLevel - 3||weaponLevel == app.appData.mergeData.MergeLevel - 4)
         { 
-            if (radomId >= 5 )
+            if (weaponLevel >= 5 )
             {
                 _isDiamond = true;
-                var addConfig = app.configData.gameConfig[36];
             }
         }
 
@@ -104,15 +103,15 @@ public class WeaponShopItemMediator : BaseMediator
         // which is MergeLevel plus 3, 2 or 1.
         if (_data.ID > app.appData.mergeData.UnlockId)
         {
-            if (radomId == app.appData.mergeData.MergeLevel)
+            if (weaponLevel == app.appData.mergeData.MergeLevel)
             {
                 this.lockTxt.text =string.Format(AppData.GetLangStr("weaponShopItem_mergeLvLimit"),app.appData.mergeData.MergeLevel + 3) ;
             }
-            else if (radomId == app.appData.mergeData.MergeLevel - 1)
+            else if (weaponLevel == app.appData.mergeData.MergeLevel - 1)
             {
                 this.lockTxt.text = string.Format(AppData.GetLangStr("weaponShopItem_mergeLvLimit"),app.appData.mergeData.MergeLevel + 2) ;
             }
-            else if (radomId == app.appData.mergeData.MergeLevel - 2)
+            else if (weaponLevel == app.appData.mergeData.MergeLevel - 2)
             {
                 this.lockTxt.text =  string.Format(AppData.GetLangStr("weaponShopItem_mergeLvLimit"),app.appData.mergeData.MergeLevel + 1) ;
             }
@@ -153,11 +152,11 @@ public class WeaponShopItemMediator : BaseMediator
         return itemInfo.fight;
     }
 
-    private void isShowBtn(bool b)
+    private void isShowBtn(bool isShow)
     {
-        this.lockTxt.gameObject.SetActive(!b);
-        this.purchaseBtn.gameObject.SetActive(b);
-        this.coinTxt.gameObject.SetActive(b);
+        this.lockTxt.gameObject.SetActive(!isShow);
+        this.purchaseBtn.gameObject.SetActive(isShow);
+        this.coinTxt.gameObject.SetActive(isShow);
     }
 
     public void onPurchaseBtnClick()
@@ -167,9 +166,9 @@ public class WeaponShopItemMediator : BaseMediator
         if (_isDiamond)
         {
             var addConfig = app.configData.gameConfig[36];
-            int item = app.appData.mergeData.GetDiamondPrice(_data.ID, _data.Diamond, addConfig.Value);
+            int price = app.appData.mergeData.GetDiamondPrice(_data.ID, _data.Diamond, addConfig.Value);
 
-            if (app.appData.userInfo.diamonds >= item)
+            if (app.appData.userInfo.diamonds >= price)
             {
                 DoPurchase();
             }

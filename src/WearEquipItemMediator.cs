@@ -51,17 +51,17 @@ public class WearEquipItemMediator : BaseMediator
         newItem = null;
         var roleInfo = app.appData.roles.Find(r => r.roleId == app.appData.userInfo.roldId);
         var equipType = EquipInfo.GetTypeByPos(equipInfo.pos);
-        var equip = app.appData.itemData.GetEquipByTypeAndCareer(equipType, roleInfo.config.Career);
+        var items = app.appData.itemData.GetEquipByTypeAndCareer(equipType, roleInfo.config.Career);
 
-        // Sorts descending by fight so equip[0] is the strongest candidate.
-        equip.Sort((a, b) => b.fight - a.fight);
+        // Sorts descending by fight so items[0] is the strongest candidate.
+        items.Sort((a, b) => b.fight - a.fight);
 
 
-        if (equip.Count > 0)
+        if (items.Count > 0)
         {
-            if (equipInfo.itemInfo == null || equipInfo.itemInfo.fight < equip[0].fight)
+            if (equipInfo.itemInfo == null || equipInfo.itemInfo.fight < items[0].fight)
             {
-                newItem = equip[0];
+                newItem = items[0];
             }
         }
 

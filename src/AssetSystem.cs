@@ -203,8 +203,7 @@ public class AssetSystem
     /// </summary>
     public Sprite LoadRoleBgAsset(int career)
     {
-       var  result = role_careerbg + career;
-        return LoadRoleAndEquipSpriteAsset(result);
+        return LoadRoleAndEquipSpriteAsset(role_careerbg + career);
     }
     
     public Sprite LoadSignSpriteAsset(string name)
@@ -246,10 +245,10 @@ public class AssetSystem
     /// </summary>
     public Sprite LoadSpriteBySpriteAtlas(string SpriteAtlasPath, string spriteName)
     {
-        SpriteAtlas SpriteAtlas = LoadSpriteAtlasAsset(SpriteAtlasPath);
-        if (SpriteAtlas != null)
+        SpriteAtlas atlas = LoadSpriteAtlasAsset(SpriteAtlasPath);
+        if (atlas != null)
         {
-            Sprite sprite = SpriteAtlas.GetSprite(spriteName);
+            Sprite sprite = atlas.GetSprite(spriteName);
             if (sprite != null)
             {
                 return sprite;

@@ -144,8 +144,8 @@ public class AudioSystem : MonoBehaviour
     /// </summary>
     private void SetVolume(string name, int value)
     {
-        var num = value == 0 ? -80 : value * 0.5f - 50;
-        audioMixer.SetFloat(name, num);
+        var decibels = value == 0 ? -80 : value * 0.5f - 50;
+        audioMixer.SetFloat(name, decibels);
     }
 
     public void PlayMusic(string name, bool isLoop = true)

@@ -27,10 +27,10 @@ public class ChangeUseHeroCmd : MsgCmd
     {
         RoleInfo roleInfo = args[0] as RoleInfo;
         Promise<object> promise = new Promise<object>();
-        // Assumes the current hero is in the roles list; otherwise lastRoled is null here.
-        RoleInfo lastRoled = app.appData.roles.Find(r => { return r.roleId == app.appData.userInfo.roldId; });
-        lastRoled.status = 2;
-        lastRoled.commit();
+        // Assumes the current hero is in the roles list; otherwise lastRole is null here.
+        RoleInfo lastRole = app.appData.roles.Find(r => { return r.roleId == app.appData.userInfo.roldId; });
+        lastRole.status = 2;
+        lastRole.commit();
 
         roleInfo.status = 3;
         roleInfo.commit();

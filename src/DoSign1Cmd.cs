@@ -30,7 +30,7 @@ public class DoSign1Cmd : MsgCmd
             {
                 // Bonus claims use event ids from 11107 plus the day, and normal claims use 11100
                 // plus the day, only for group 1.
-                app.cpsSystem.EventRequest(string.Format("{0}", (11107 + app.appData.sign1Data.signDay)), "1");
+                app.cpsSystem.EventRequest((11107 + app.appData.sign1Data.signDay).ToString(), "1");
             }
         }
         else
@@ -38,7 +38,7 @@ public class DoSign1Cmd : MsgCmd
             signInfo.state = true;
             if (signInfo.config.Group == 1)
             {
-                app.cpsSystem.EventRequest(string.Format("{0}", (11100 + app.appData.sign1Data.signDay)), "1");
+                app.cpsSystem.EventRequest((11100 + app.appData.sign1Data.signDay).ToString(), "1");
             }
         }
         signInfo.commit();

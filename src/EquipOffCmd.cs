@@ -25,15 +25,15 @@ public class EquipOffCmd : MsgCmd
     public override IPromise<object> Send(params object[] args)
     {
         Promise<object> promise = new Promise<object>();
-        ItemInfo equipInfo = args[0] as ItemInfo;
-        equipInfo.state = false;
-        equipInfo.commit();
+        ItemInfo itemInfo = args[0] as ItemInfo;
+        itemInfo.state = false;
+        itemInfo.commit();
         for (int i = 0; i < app.appData.roles.Count; i++)
         {
             // Matching is by the unique field, so slots on any role holding this item are emptied.
             EquipInfo info = app.appData.roles[i].equipInfos.Find(e =>
             {
-                return e.unique == equipInfo.unique;
+                return e.unique == itemInfo.unique;
             });
             if (info != null)
             {

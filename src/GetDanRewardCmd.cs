@@ -59,11 +59,11 @@ public class GetDanRewardCmd : MsgCmd {
                     }
                     break;
                 default:
-                    RewardInfo rewardInfo2 = new RewardInfo();
-                    rewardInfo2.ItemId = info.config.Items[i];
+                    RewardInfo reward = new RewardInfo();
+                    reward.ItemId = info.config.Items[i];
                     // Nums must line up with Items by index.
-                    rewardInfo2.Count = info.config.Nums[i];
-                    rewardInfoList.Add(rewardInfo2);
+                    reward.Count = info.config.Nums[i];
+                    rewardInfoList.Add(reward);
                     break;
             }
         }

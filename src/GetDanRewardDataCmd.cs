@@ -24,9 +24,9 @@ public class GetDanRewardDataCmd : MsgCmd {
     public override IPromise<object> Send(params object[] args) {
         Promise<object> promise = new Promise<object>();
         //取出上次保存的数据
-        string mInfo = app.localStorageSystem.GetString("dan_info");
-        if (!string.IsNullOrEmpty(mInfo)) {
-            app.appData.danRewardData.list = JsonConvert.DeserializeObject<System.Collections.Generic.List<DanRewardInfo>>(mInfo);
+        string saved = app.localStorageSystem.GetString("dan_info");
+        if (!string.IsNullOrEmpty(saved)) {
+            app.appData.danRewardData.list = JsonConvert.DeserializeObject<System.Collections.Generic.List<DanRewardInfo>>(saved);
             for (int i = 0; i < app.appData.danRewardData.list.Count; i++) {
                 DanRewardInfo danRewardInfo = app.appData.danRewardData.list[i];
                 // config is not serialized, so it is linked again by id; each stored id must exist

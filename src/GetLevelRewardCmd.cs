@@ -36,9 +36,9 @@ public class GetLevelRewardCmd : MsgCmd
             app.appData.levelRewardData = JsonConvert.DeserializeObject<LevelRewardData>(data);
             for (var i = 0; i < app.appData.levelRewardData.list.Count; i++)
             {
-                var d = app.appData.levelRewardData.list[i];
+                var info = app.appData.levelRewardData.list[i];
                 // The config is not stored in JSON, so it is linked again by ID after loading.
-                d.config = app.configData.playerExpConfigs[d.ID];
+                info.config = app.configData.playerExpConfigs[info.ID];
             }
         }
         else

@@ -34,12 +34,12 @@ public class GetRankDataCmd : MsgCmd
             {
                 // Saved data is expected to hold every rank type and career, each with 21 entries:
                 // 20 rivals and the player.
-                var rankTest = app.appData.rankData.rankByType[type];
+                var byCareer = app.appData.rankData.rankByType[type];
                 foreach (CareerType career in Enum.GetValues(typeof(CareerType)))
                 {
                     for (int i = 0; i < 21; i++)
                     {
-                        var info = rankTest[career][i];
+                        var info = byCareer[career][i];
                         // The config references are restored by id after loading.
                         info.config = app.configData.rankAIConfigs.Find((RankAIConfig cfg) =>
                         {
@@ -80,13 +80,13 @@ public class GetRankDataCmd : MsgCmd
     {
         foreach (RankType type in Enum.GetValues(typeof(RankType)))
         {
-            var rankTest = new System.Collections.Generic.Dictionary<CareerType, System.Collections.Generic.List<RankInfo>>();
-            app.appData.rankData.rankByType.Add(type, rankTest);
+            var byCareer = new System.Collections.Generic.Dictionary<CareerType, System.Collections.Generic.List<RankInfo>>();
+            app.appData.rankData.rankByType.Add(type, byCareer);
 
             foreach (CareerType career in Enum.GetValues(typeof(CareerType)))
             {
-                var rankTestList = new System.Collections.Generic.List<RankInfo>();
-                rankTest.Add(career, rankTestList);
+                var careerList = new System.Collections.Generic.List<RankInfo>();
+                byCareer.Add(career, careerList);
                 var cfgs = app.configData.rankAIConfigs.FindAll((RankAIConfig cfg) =>
                 {
                     return cfg.Type == type;
@@ -101,56 +101,56 @@ public class GetRankDataCmd : MsgCmd
                     info.config = cfg;
                     // Rival rank is rolled within 2 of the player's, never below 1. A player at
                     // rank 2 gets rivals from rank 1 to 4.
-                    var dan = app.appData.userInfo.Dan - 2 <= 0 ? 1 : app.appData.userInfo.Dan - 2;
-                    info.Dan = Utils.CountRoundRandom(dan,app.appData.userInfo.Dan + 2);
+                    var minDan = app.appData.userInfo.Dan - 2 <= 0 ? 1 : app.appData.userInfo.Dan - 2;
+                    info.Dan = Utils.CountRoundRandom(minDan,app.appData.userInfo.Dan + 2);
                     info.InitParam = Utils.GetRandomInList(info.config.InitParam);
                     // One rolled start value sets both win and kill counts.
                     info.WinCount = info.InitParam;
                     info.KillCount = info.InitParam;
                     info.Name = names[i];
                     info.commit();
-                    rankTestList.Add(info);
+                    careerList.Add(info);
                 }
-                RankInfo info1 = new RankInfo();
-                info1.Name = "你";
-                info1.KillCount = 0;
-                info1.WinCount = 0;
-                info1.Dan = app.appData.userInfo.Dan;
-                info1.LastRewardId = 0;
-                info1.RewardState = 0;
-                info1.commit();
-                rankTestList.Add(info1);
+                RankInfo player = new RankInfo();
+                player.Name = "你";
+                player.KillCount = 0;
+                player.WinCount = 0;
+                player.Dan = app.appData.userInfo.Dan;
+                player.LastRewardId = 0;
+                player.RewardState = 0;
+                player.commit();
+                careerList.Add(player);
 
                 if (type == RankType.Kill)
                 {
-                    rankTestList.Sort((RankInfo a, RankInfo b) =>
+                    careerList.Sort((RankInfo a, RankInfo b) =>
                     {
                         return b.KillCount - a.KillCount;
                     });
                 }
                 else
                 {
-                    rankTestList.Sort((RankInfo a, RankInfo b) =>
+                    careerList.Sort((RankInfo a, RankInfo b) =>
                     {
                         return b.WinCount - a.WinCount;
                     });
                 }
 
-                for (int i = 0; i < rankTestList.Count; i++)
+                for (int i = 0; i < careerList.Count; i++)
                 {
                     // Ranks start at 1 after sorting from highest to lowest. Preview rewards come
                     // from configs matching the board's type, career and rank.
-                    rankTestList[i].Rank = i + 1;
+                    careerList[i].Rank = i + 1;
                     var cfg = app.configData.rankRewardConfigs.Find((RankRewardConfig cfg) =>
                     {
-                        return cfg.Type == type && cfg.Career == career && cfg.Rank == rankTestList[i].Rank;
+                        return cfg.Type == type && cfg.Career == career && cfg.Rank == careerList[i].Rank;
                     });
                     if (cfg != null)
                     {
-                        rankTestList[i].PreviewReward = cfg.ID;
+                        careerList[i].PreviewReward = cfg.ID;
                     }
                     
-                    rankTestList[i].commit();
+                    careerList[i].commit();
                 }
             }
         }

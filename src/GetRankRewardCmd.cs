@@ -43,8 +43,8 @@ public class GetRankRewardCmd : MsgCmd
 
         for (int i = 0; i < cfg.Rewards.Count; i++)
         {
-            var itemTemp = app.configData.itemConfig[cfg.Rewards[i]];
-            var type = itemTemp.Type;
+            var itemConfig = app.configData.itemConfig[cfg.Rewards[i]];
+            var type = itemConfig.Type;
             // Diamonds go straight to the balance. Other items are added to an existing stack with
             // the same config id, or stored as a new item.
             if (type == ItemType.Diamond)
@@ -54,12 +54,12 @@ public class GetRankRewardCmd : MsgCmd
             }
             else
             {
-                ItemInfo item = ItemUtils.CreateItem(app,itemTemp.ID,cfg.Nums[i],0,itemTemp.Quality);
-                ItemInfo tmpItem=app.appData.itemData.GetItemByConfigId(itemTemp.ID);
-                if (tmpItem != null)
+                ItemInfo item = ItemUtils.CreateItem(app,itemConfig.ID,cfg.Nums[i],0,itemConfig.Quality);
+                ItemInfo held=app.appData.itemData.GetItemByConfigId(itemConfig.ID);
+                if (held != null)
                 {
-                    tmpItem.count += item.count;
-                    tmpItem.commit();
+                    held.count += item.count;
+                    held.commit();
                 }
                 else
                 {

@@ -43,8 +43,8 @@ public class GetSign1Cmd : MsgCmd
             }
 
             List<SignConfig> configs = FindSignGroup(app.appData.sign1Data.group);
-            int m = configs.Count;
-            for (int i = 0; i < m; i++)
+            int count = configs.Count;
+            for (int i = 0; i < count; i++)
             {
                 // Assumes the stored list has at least as many entries as the group has configs,
                 // otherwise this index throws.
@@ -60,8 +60,8 @@ public class GetSign1Cmd : MsgCmd
             app.appData.sign1Data.group = 1;
             app.appData.sign1Data.signDay = 0;
             List<SignConfig> configs = FindSignGroup(app.appData.sign1Data.group);
-            int m = configs.Count;
-            for (int i = 0; i < m; i++)
+            int count = configs.Count;
+            for (int i = 0; i < count; i++)
             {
                 Sign1Info info = new Sign1Info();
                 info.config = configs[i];
@@ -88,8 +88,8 @@ public class GetSign1Cmd : MsgCmd
     {
         List<SignConfig> configs = app.configData.signConfig.Values.ToList();
         List<SignConfig> list = new List<SignConfig>();
-        int m = configs.Count;
-        for (int i = 0; i < m; i++)
+        int count = configs.Count;
+        for (int i = 0; i < count; i++)
         {
             if (configs[i].Group == group)
             {

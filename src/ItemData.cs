@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using static UnityEngine.UI.CanvasScaler;
 
 /// <summary>
 /// Player inventory. Adding or removing an item raises ITEM_CHANGE. Each item needs its config

@@ -162,6 +162,4 @@ namespace UnityEngine.UI
     {
         public static void ForceRebuildLayoutImmediate(RectTransform layoutRoot) { }
     }
-
-    public class CanvasScaler : Behaviour { }
 }

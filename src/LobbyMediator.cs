@@ -420,7 +420,7 @@ public class LobbyMediator : BaseMediator,IDragHandler,UpdateAble
                 sign2.gameObject.SetActive(signConfig.SignedIcon != "null");
                 string tip = AppData.GetLangStr(signConfig.SignedTips);
                 // A tip equal to the localized placeholder string hides the tip bubble.
-                signTips.SetActive(tip!="未赋值");
+                signTips.SetActive(tip!=LanguageData.noValue);
                 if(signTips.activeSelf)
                 {
                     signTipsTxt.text = tip;
@@ -445,7 +445,7 @@ public class LobbyMediator : BaseMediator,IDragHandler,UpdateAble
                 sign.gameObject.SetActive(signConfig.Icon == "null");
                 sign2.gameObject.SetActive(signConfig.Icon != "null");
                 string tip=AppData.GetLangStr(signConfig.Tips);
-                signTips.SetActive(tip != "未赋值");
+                signTips.SetActive(tip != LanguageData.noValue);
                 if (signTips.activeSelf)
                 {
                     signTipsTxt.text = tip;

@@ -12,7 +12,7 @@ using DG.Tweening;
 /// </summary>
 public class RefreshShopItemsCmd : MsgCmd, UpdateAble
 {
-    private Dictionary<ShopItemConfig, int> oneShopSpellDefines = new Dictionary<ShopItemConfig, int>();
+    private Dictionary<ShopItemConfig, int> oneShopItemDefines = new Dictionary<ShopItemConfig, int>();
 
     public RefreshShopItemsCmd(GameApp _app) : base(_app)
     {
@@ -43,16 +43,16 @@ public class RefreshShopItemsCmd : MsgCmd, UpdateAble
         {
             ShopItemInfo shopItemInfo = app.appData.shopItemsData.shopItemDatas[i];
 
-            oneShopSpellDefines.Clear();
+            oneShopItemDefines.Clear();
             foreach (var it in app.configData.shopItemConfigs)
             {
                 if (it.Value.Pos == shopItemInfo.config.Pos)
                 {
-                    oneShopSpellDefines.Add(it.Value, it.Value.Weight);
+                    oneShopItemDefines.Add(it.Value, it.Value.Weight);
                 }
             }
 
-            ShopItemConfig config = Utils.CalcWeightSection<ShopItemConfig>(oneShopSpellDefines);
+            ShopItemConfig config = Utils.CalcWeightSection<ShopItemConfig>(oneShopItemDefines);
 
             // An item id with no entry in boxByBoxIdConfigs throws KeyNotFoundException.
             List<BoxConfig> boxConfigs = app.configData.boxByBoxIdConfigs[config.ItemID];

@@ -27,16 +27,16 @@ public class SellEquipCmd : MsgCmd
         List<ItemInfo> sellList = args[0] as List<ItemInfo>;
         Promise<object> promise = new Promise<object>();
 
-        var sellGold = 0;
+        var sellPrice = 0;
         for (int i = 0; i < sellList.Count; i++)
         {
             app.appData.itemData.RemoveItem(sellList[i]);
-            sellGold += sellList[i].config.Price;
+            sellPrice += sellList[i].config.Price;
         }
         app.appData.itemData.commit();
         new SaveItemInfoCmd(app).Send();
         // The sell total is credited to diamonds.
-        app.appData.userInfo.diamonds += sellGold;
+        app.appData.userInfo.diamonds += sellPrice;
         app.appData.userInfo.commit();
         new SaveUserInfoCmd(app).Send();
 

@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class StatisticsSystem : UpdateAble
 {
-    private UserInfo UserInfo;
+    private UserInfo userInfo;
     private CpsSystem cpsSystem;
     private GameApp app;
 
@@ -25,7 +25,7 @@ public class StatisticsSystem : UpdateAble
     public StatisticsSystem(BaseApp app,CpsSystem cpsSystem,UserInfo userInfo)
     {
         this.app = (GameApp)app;
-        this.UserInfo = userInfo;
+        this.userInfo = userInfo;
         this.cpsSystem = cpsSystem;
         onlineTimeCount = OnlineTimeList.Count;
     }
@@ -43,16 +43,16 @@ public class StatisticsSystem : UpdateAble
 
     private void StatisticsUserOnlineTime()
     {
-        if (UserInfo != null)
+        if (userInfo != null)
         {
-            UserInfo.total_online_Time += 1;
+            userInfo.total_online_Time += 1;
             // Checks only on whole minutes up to the last milestone; a user save is sent on every
             // such minute, hit or not.
-            if (UserInfo.total_online_Time % M2S == 0 && UserInfo.total_online_Time <= OnlineTimeList[onlineTimeCount-1])
+            if (userInfo.total_online_Time % M2S == 0 && userInfo.total_online_Time <= OnlineTimeList[onlineTimeCount-1])
             {
                 for (int i = 0; i < onlineTimeCount; i++)
                 {
-                    if (UserInfo.total_online_Time == OnlineTimeList[i])
+                    if (userInfo.total_online_Time == OnlineTimeList[i])
                     {
                         cpsSystem.EventRequest((930001 + i).ToString(), "1");
                         break;

@@ -24,10 +24,10 @@ public class TouchSystem
 
     public void Regist(Toggle toggle, Action<bool> handler)
     {
-        toggle.onValueChanged.AddListener(isTrue =>
+        toggle.onValueChanged.AddListener(isOn =>
         {
             app.audioSystem.PlayClickSound();
-            handler(isTrue);
+            handler(isOn);
         });
 
     }

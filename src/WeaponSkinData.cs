@@ -14,8 +14,8 @@ public class WeaponSkinData : IData {
     /// Throws if the skin id or its type list is missing, and returns null if the list lacks the
     /// skin.
     /// </summary>
-    internal WeaponSkinInfo GetSkinById(GameApp app, int trialEquipSkin) {
-        SkinConfig skinConfig = app.configData.skinConfigs[trialEquipSkin];
+    internal WeaponSkinInfo GetSkinById(GameApp app, int skinId) {
+        SkinConfig skinConfig = app.configData.skinConfigs[skinId];
         return GetSkinById(weaponSkins[skinConfig.Type], skinConfig.ID);
     }
 
